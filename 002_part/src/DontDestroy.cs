@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DontDestroy : MonoBehaviour
+{
+	/// <summary>
+	/// Keeps this object alive across scene loads.
+	/// </summary>
+	void Start()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TriggerDoorUse : MonoBehaviour {
+	/// <summary>
+	/// The default does nothing; subclasses override it to react to a door.
+	/// </summary>
+	public virtual void useDoor() {
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TriggerWIndow_save : SavedData {
+	
+	/// <summary>
+	/// The base dispatchEvent is not called here.
+	/// </summary>
+	public override void dispatchEvent( string evt ) {
+		if ( evt == "open" )
+			stringToSave = "open";
+		else if ( evt == "close" )
+			stringToSave = "close";
+		else
+			Debug.LogWarning( "TriggerWIndow_save; Unknown save request!" + evt );
+	}
+	
+	/// <summary>
+	/// A window starts open by default, so loading "open" toggles it with a forced call; a closed
+	/// state needs no action.
+	/// </summary>
+	public override void loadMyState( string[] arr ) {
+		TriggerWindow trigger = GetComponent<TriggerWindow>();
+		
+		if ( arr[0] == "open" )
+			trigger.activateTrigger( true ); //by save
+	}
+}

@@ -1,0 +1,22 @@
+[System.Serializable]
+public class fog_of_war_save : SavedData
+{
+	public virtual void dispatchEvent (string evt) {
+		base.dispatchEvent(evt);
+	}
+	
+	/// <summary>
+	/// Only called for a tile that was visited, so the saved array is not read; the tile switches
+	/// to its dimmer visited alpha.
+	/// </summary>
+	public virtual void loadMyState(string[] arr)
+	{
+		FogOfWar_element fow_ = (FogOfWar_element) GetComponent(typeof(FogOfWar_element));
+		// Also changes hideFogVolume so later reads of the field see the visited value.
+		fow_.hideFogVolume = fow_.hideFogVolumeAfterVisited;
+		float alphaArnd = fow_.hideFogVolume;
+		UnityEngine.Color col = fow_.slcdSprite.color;
+		col.a = alphaArnd;
+		fow_.slcdSprite.color = col;
+	}
+}
