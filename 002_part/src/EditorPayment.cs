@@ -1,0 +1,6 @@
+/// <summary>
+/// The store used off the OUYA: outside the console the purchases go to the same store calls.
+/// </summary>
+public class EditorPayment : OUYAPayment
+{
+}

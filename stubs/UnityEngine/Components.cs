@@ -1,0 +1,59 @@
+// Stand-in for the Unity engine's built-in components: audio, camera and colliders (nothing is drawn or heard).
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length = 1;
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1;
+        public float pitch = 1;
+        public bool loop;
+        public bool mute;
+        public bool playOnAwake = true;
+        public float time;
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = true; time = 0; }
+        public void Stop() { isPlaying = false; time = 0; }
+        public void Pause() { isPlaying = false; }
+        public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
+        public void PlayOneShot(AudioClip c, float volumeScale) { Host.PlayedSounds.Add(c == null ? "" : c.name); }
+
+        /// <summary>A clip stops after its length unless it loops.</summary>
+        internal void Advance(float dt)
+        {
+            if (!isPlaying || clip == null) return;
+            time += dt * pitch;
+            if (time < clip.length) return;
+            if (loop) time %= clip.length;
+            else Stop();
+        }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume = 1;
+        public static bool pause;
+    }
+
+    public class Camera : Behaviour
+    {
+        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+        public float orthographicSize = 5;
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+    }
+}
