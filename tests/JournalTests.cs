@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class JournalTests : MenuTestBase
+    {
+        static TextAsset Text(string name, params int[] ids)
+        {
+            string entries = string.Join(",", ids.Select(id => "{\"id\":\"" + id + "\",\"Title\":\"Title " + id + "\",\"Details\":\"Details " + id + "\"}"));
+            return new TextAsset("{\"Entries\":[" + entries + "]}") { name = name };
+        }
+
+        void BootWithTexts()
+        {
+            Boot();
+            GameData.Current.DiaryTexts = new List<TextAsset> { Text("DiaryEnglish", 3, 5, 7) };
+            GameData.Current.NoteTexts = new List<TextAsset> { Text("NotesEnglish", 1) };
+        }
+
+        [Fact]
+        public void PickedUpEntriesAreListedUnreadAndTheLastOneOpensAtOnce()
+        {
+            BootWithTexts();
+            GameData.Current.SaveDiary(3);
+            GameData.Current.SaveDiary(5);
+            Click("DiaryButton");
+
+            List<WW_JournalEntryButton> titles = LevelLoader.Current.Journal.GetComponent<JournalEventHandler>().Titles;
+            Assert.Equal("Title 3", titles[0].transform.GetChild(1).GetComponent<UILabel>().text);
+            Assert.Equal("Title 5", titles[1].transform.GetChild(1).GetComponent<UILabel>().text);
+            Assert.False(titles[2].gameObject.activeSelf);
+            Assert.Equal("1", Find("PageNumber").GetComponent<UILabel>().text);
+            Assert.Equal("Details 5", Find("Details").GetComponent<UILabel>().text);
+            Assert.False(titles[1].transform.GetChild(0).gameObject.activeSelf);
+            Assert.True(titles[0].transform.GetChild(0).gameObject.activeSelf);
+
+            UICamera.selectedObject = titles[0].gameObject;
+            titles[0].SendMessage("OnClick");
+            Assert.Equal("Details 3", Find("Details").GetComponent<UILabel>().text);
+            Assert.False(titles[0].transform.GetChild(0).gameObject.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("Chapter0_Diary3"));
+            Assert.False(GameData.Current.Diary.IsEntryNew(3));
+        }
+
+        [Fact]
+        public void AnEmptyJournalShowsItsNoEntriesMessage()
+        {
+            BootWithTexts();
+            Click("NotesButton");
+            Assert.NotNull(Find("NoProfile"));
+            Assert.Equal("NO_NOTES", Find("NoProfile").GetComponent<UILocalize>().key);
+            Assert.Equal("BackButton", Selected);
+        }
+
+        [Fact]
+        public void TheInGameJournalListsTheProfilesEntriesTenAChapterInPickupOrder()
+        {
+            BootWithTexts();
+            GameData.Current.DiaryTexts = new List<TextAsset> { Text("DiaryEnglish", Enumerable.Range(0, 14).ToArray()) };
+            SavedSettings.PlayerId = 2;
+            foreach (int id in new[] { 13, 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 13 }) GameData.Current.SaveDiary(id);
+            SavedSettings.PlayerId = 1;
+            GameData.Current.SaveDiary(11);
+            SavedSettings.PlayerId = 2;
+
+            PauseDiary diary = GameData.Current.PauseDiary;
+            diary.MakeIdList();
+            Assert.Equal(new[] { "13", "0", "1", "2", "3", "4", "5", "6", "7", "8" }, diary.CurrentChapters[0].Entries.Select(e => e.id));
+            Assert.Equal(new[] { "9", "10" }, diary.CurrentChapters[1].Entries.Select(e => e.id));
+            Assert.Empty(diary.CurrentChapters[2].Entries);
+
+            MenuDiary found = (MenuDiary)GameData.Current.Diary;
+            found.MakeIdList();
+            Assert.Equal(10, found.CurrentChapters[0].Entries.Count);
+            Assert.Equal(new[] { "10", "11", "13" }, found.CurrentChapters[1].Entries.Select(e => e.id));
+        }
+    }
+}
