@@ -200,7 +200,7 @@ namespace Example
             yes.PressableEscape = no.PressableEscape = no.PressableEnter = quit;
             menu.YesButton = yes.gameObject;
             menu.ErrorPopup = Make("ErrorPopup", t, false);
-            Label("ErrorText", menu.ErrorPopup.transform, "NEWGAME_ERROR_TOO_MANY_PROFILES").gameObject.AddComponent<UILocalize>();
+            Label("ErrorText", menu.ErrorPopup.transform, "All ten profiles are taken.");
             menu.PopupOkButton = Button("OkButton", menu.ErrorPopup.transform, menu, null, 0).gameObject;
             menu.QuitButton = quit;
             menu.StoreItemButtons = new List<WW_StoreItemButton>();

@@ -56,15 +56,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheInGameJournalListsTheProfilesEntriesTenAChapterInPickupOrder()
+        public void TheJournalListsTheProfilesEntriesTenAChapterAndOpensOnTheLastOnesChapter()
         {
             BootWithTexts();
             GameData.Current.DiaryTexts = new List<TextAsset> { Text("DiaryEnglish", Enumerable.Range(0, 14).ToArray()) };
-            SavedSettings.PlayerId = 2;
-            foreach (int id in new[] { 13, 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 13 }) GameData.Current.SaveDiary(id);
             SavedSettings.PlayerId = 1;
             GameData.Current.SaveDiary(11);
             SavedSettings.PlayerId = 2;
+            foreach (int id in new[] { 13, 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }) GameData.Current.SaveDiary(id);
+            GameData.Current.SaveDiary(13);
 
             PauseDiary diary = GameData.Current.PauseDiary;
             diary.MakeIdList();
@@ -72,10 +72,10 @@ namespace Game.Tests
             Assert.Equal(new[] { "9", "10" }, diary.CurrentChapters[1].Entries.Select(e => e.id));
             Assert.Empty(diary.CurrentChapters[2].Entries);
 
-            MenuDiary found = (MenuDiary)GameData.Current.Diary;
-            found.MakeIdList();
-            Assert.Equal(10, found.CurrentChapters[0].Entries.Count);
-            Assert.Equal(new[] { "10", "11", "13" }, found.CurrentChapters[1].Entries.Select(e => e.id));
+            GameData.Current.SaveDiary(10);
+            Click("DiaryButton");
+            Assert.Equal("2", Find("PageNumber").GetComponent<UILabel>().text);
+            Assert.Equal("Details 10", Find("Details").GetComponent<UILabel>().text);
         }
     }
 }

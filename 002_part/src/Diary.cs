@@ -9,6 +9,11 @@ public abstract class Diary : JournalType
         Kind = "Diary";
     }
 
+    public override void MakeIdList()
+    {
+        ListProfileEntries();
+    }
+
     public override bool IsEntryNew(int id)
     {
         return IsUnread(id.ToString());
@@ -26,23 +31,15 @@ public abstract class Diary : JournalType
 }
 
 /// <summary>
-/// The diary of the main menu: every entry found on this device, in journal order.
+/// The diary opened from the main menu.
 /// </summary>
 public class MenuDiary : Diary
 {
-    public override void MakeIdList()
-    {
-        MakeFoundList();
-    }
 }
 
 /// <summary>
-/// The diary shown in game: the current profile's entries in pickup order, by chapter.
+/// The diary opened in game, from the pause screen or after a pickup.
 /// </summary>
 public class PauseDiary : Diary
 {
-    public override void MakeIdList()
-    {
-        MakeProfileList();
-    }
 }

@@ -261,8 +261,8 @@ public class GameData : MonoBehaviour
 
     /// <summary>
     /// Diary entries go into chapters of ten in pickup order. Counts 0–9 go to chapter 0 and 10–19
-    /// to chapter 1, so the 23rd entry (count 22) goes to chapter 2. LastAddedJournalId and
-    /// LastAddedJournalType are set even when the entry already exists.
+    /// to chapter 1, so the 23rd entry (count 22) goes to chapter 2. LastAddedJournalId,
+    /// LastAddedJournalChapterId and LastAddedJournalType are set even when the entry already exists.
     /// </summary>
     public void SaveDiary(int id) {
         int diaryCount = PlayerPrefs.GetInt("Player"+SavedSettings.PlayerId+"DiaryCount", 0);
@@ -297,6 +297,8 @@ public class GameData : MonoBehaviour
             PlayerPrefs.SetInt("Chapter"+0+"_Diary"+id, 2);
             PlayerPrefs.Save();
         }
+        // The journal opens on the chapter the entry was saved in.
+        LastAddedJournalChapterId = PlayerPrefs.GetInt("Player"+SavedSettings.PlayerId+"_Diary"+id+"_Chapter", 0);
     }
 
     /// <summary>
@@ -327,6 +329,7 @@ public class GameData : MonoBehaviour
             PlayerPrefs.SetInt("Chapter"+0+"_Note"+id, 2);
             PlayerPrefs.Save();
         }
+        LastAddedJournalChapterId = PlayerPrefs.GetInt("Player"+SavedSettings.PlayerId+"_Note"+id+"_Chapter", 0);
     }
 
     public void SaveFullscreen()

@@ -54,25 +54,9 @@ public abstract class JournalType
     }
 
     /// <summary>
-    /// Every entry found on this device ("Chapter0_"+Kind+id is set at pickup), in journal order,
-    /// ten a page.
+    /// Lists the current profile's entries in pickup order, each in the chapter it was saved in.
     /// </summary>
-    protected void MakeFoundList() {
-        InitChapters();
-        if(Journal == null || Journal.Entries == null) return;
-        int n = 0;
-        foreach(JournalEntry entry in Journal.Entries) {
-            if(PlayerPrefs.HasKey("Chapter0_"+Kind+entry.id)) {
-                AddEntry(n/10, entry);
-                n++;
-            }
-        }
-    }
-
-    /// <summary>
-    /// The current profile's entries in pickup order, each in the chapter it was saved in.
-    /// </summary>
-    protected void MakeProfileList() {
+    protected void ListProfileEntries() {
         InitChapters();
         if(Journal == null || Journal.Entries == null) return;
         string player = "Player"+SavedSettings.PlayerId;

@@ -9,6 +9,11 @@ public abstract class Notes : JournalType
         Kind = "Note";
     }
 
+    public override void MakeIdList()
+    {
+        ListProfileEntries();
+    }
+
     public override bool IsEntryNew(int id)
     {
         return IsUnread(id.ToString());
@@ -26,23 +31,15 @@ public abstract class Notes : JournalType
 }
 
 /// <summary>
-/// The notes of the main menu: every note found on this device, in journal order.
+/// The notes opened from the main menu.
 /// </summary>
 public class MenuNotes : Notes
 {
-    public override void MakeIdList()
-    {
-        MakeFoundList();
-    }
 }
 
 /// <summary>
-/// The notes shown in game: the current profile's notes in pickup order, by chapter.
+/// The notes opened in game, from the pause screen or after a pickup.
 /// </summary>
 public class PauseNotes : Notes
 {
-    public override void MakeIdList()
-    {
-        MakeProfileList();
-    }
 }
