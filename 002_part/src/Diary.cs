@@ -9,21 +9,6 @@ public abstract class Diary : JournalType
         Kind = "Diary";
     }
 
-    public override void MakeIdList()
-    {
-        ListProfileEntries();
-    }
-
-    public override bool IsEntryNew(int id)
-    {
-        return IsUnread(id.ToString());
-    }
-
-    public override void MarkAsRead(string id)
-    {
-        SetRead(id);
-    }
-
     protected override string LoadText()
     {
         return GameData.Current.LoadDiaryText();
