@@ -128,7 +128,7 @@ public class UISlider : MonoBehaviour
         set
         {
             float v = Mathf.Clamp01(value);
-            if (numberOfSteps > 1) v = Mathf.Round(v * (numberOfSteps - 1)) / (numberOfSteps - 1);
+            if (numberOfSteps > 1) v = (float)System.Math.Round(v * (numberOfSteps - 1)) / (numberOfSteps - 1);
             if (v == current) return;
             current = v;
             EventDelegate.Execute(onChange);

@@ -13,7 +13,6 @@ namespace UnityEngine
         public float pitch = 1;
         public bool loop;
         public bool mute;
-        public bool playOnAwake = true;
         public float time;
         public bool isPlaying { get; private set; }
 
@@ -36,14 +35,11 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour
     {
-        public static float volume = 1;
-        public static bool pause;
     }
 
     public class Camera : Behaviour
     {
         public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
-        public float orthographicSize = 5;
     }
 
     public class Collider : Component

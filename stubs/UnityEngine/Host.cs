@@ -28,7 +28,6 @@ namespace UnityEngine
             PlayerPrefs.Use(prefsFile);
             Errors.Clear(); OpenedUrls.Clear(); PlayedSounds.Clear(); releaseAfterStep.Clear();
             QuitRequested = false;
-            AudioListener.volume = 1;
             UICamera.Reset(); Localization.Reset(); NGUITools.soundVolume = 1;
             InputManager.Reset(); OuyaSDK.Reset(); Moga_Input.Reset();
         }

@@ -20,7 +20,6 @@ namespace UnityEngine
     {
         public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
@@ -55,7 +54,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return now.Contains(key) && !before.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return before.Contains(key) && !now.Contains(key); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int i) { return touches[i]; }
         public static string inputString { get; private set; } = "";

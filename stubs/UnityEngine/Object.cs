@@ -35,7 +35,6 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type t) { return World.ActiveComponents().FirstOrDefault(t.IsInstanceOfType); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object[] FindObjectsOfType(Type t) { return World.ActiveComponents().Where(t.IsInstanceOfType).Cast<Object>().ToArray(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return World.ActiveComponents().OfType<T>().ToArray(); }
     }
 
@@ -86,15 +85,6 @@ namespace UnityEngine
         {
             return transform.Subtree().Where(x => includeInactive || x.gameObject.activeInHierarchy).SelectMany(x => x.gameObject.components.OfType<T>()).ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
 
         public void SetActive(bool value)
         {
@@ -103,8 +93,6 @@ namespace UnityEngine
             active = value;
             if (was != activeInHierarchy) World.ActivationChanged(this, activeInHierarchy);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
@@ -120,14 +108,6 @@ namespace UnityEngine
         {
             World.Deliver(transform.Subtree().Select(t => t.gameObject), method, value, options);
         }
-        public void SendMessageUpwards(string method) { SendMessageUpwards(method, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string method, object value) { SendMessageUpwards(method, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string method, object value, SendMessageOptions options)
-        {
-            var chain = new List<GameObject>();
-            for (Transform t = transform; t != null; t = t.parent) chain.Add(t.gameObject);
-            World.Deliver(chain, method, value, options);
-        }
 
         public static GameObject Find(string name)
         {
@@ -142,7 +122,6 @@ namespace UnityEngine
         }
         public static GameObject FindWithTag(string tag) { return World.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
         public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return World.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
     }
 
     public class Component : Object
@@ -159,8 +138,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
 
         public void SendMessage(string method) { gameObject.SendMessage(method); }
         public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
@@ -170,9 +147,6 @@ namespace UnityEngine
         public void BroadcastMessage(string method, object value) { gameObject.BroadcastMessage(method, value); }
         public void BroadcastMessage(string method, SendMessageOptions options) { gameObject.BroadcastMessage(method, options); }
         public void BroadcastMessage(string method, object value, SendMessageOptions options) { gameObject.BroadcastMessage(method, value, options); }
-        public void SendMessageUpwards(string method) { gameObject.SendMessageUpwards(method); }
-        public void SendMessageUpwards(string method, object value) { gameObject.SendMessageUpwards(method, value); }
-        public void SendMessageUpwards(string method, object value, SendMessageOptions options) { gameObject.SendMessageUpwards(method, value, options); }
     }
 
     public class Behaviour : Component
@@ -188,7 +162,7 @@ namespace UnityEngine
                 if (awoken && gameObject.activeInHierarchy) World.EnabledChanged(this, value);
             }
         }
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
+        internal bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -202,18 +176,7 @@ namespace UnityEngine
             object routine = World.Call(this, method, value);
             return routine is IEnumerator e ? World.StartCoroutine(this, e, method) : null;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-        public void StopCoroutine(string method) { World.StopCoroutines(this, c => c.method == method); }
-        public void StopCoroutine(IEnumerator routine) { World.StopCoroutines(this, c => c.routines.Contains(routine)); }
-        public void StopCoroutine(Coroutine routine) { World.StopCoroutines(this, c => c == routine); }
-        public void StopAllCoroutines() { World.StopCoroutines(this, c => true); }
-
-        public void Invoke(string method, float time) { World.invokes.Add(new World.Invocation { owner = this, method = method, at = Time.time + time, repeat = -1 }); }
-        public void InvokeRepeating(string method, float time, float rate) { World.invokes.Add(new World.Invocation { owner = this, method = method, at = Time.time + time, repeat = rate }); }
-        public void CancelInvoke() { World.invokes.RemoveAll(i => i.owner == this); }
-        public void CancelInvoke(string method) { World.invokes.RemoveAll(i => i.owner == this && i.method == method); }
-        public bool IsInvoking() { return World.invokes.Any(i => i.owner == this); }
-        public bool IsInvoking(string method) { return World.invokes.Any(i => i.owner == this && i.method == method); }
+        public void Invoke(string method, float time) { World.invokes.Add(new World.Invocation { owner = this, method = method, at = Time.time + time }); }
     }
 
     public class Transform : Component, IEnumerable
@@ -240,7 +203,6 @@ namespace UnityEngine
                 if (was != gameObject.activeInHierarchy) World.ActivationChanged(gameObject, !was);
             }
         }
-        public void SetParent(Transform p) { parent = p; }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
@@ -254,12 +216,6 @@ namespace UnityEngine
                 if (t == null) return null;
             }
             return t;
-        }
-        public Transform FindChild(string path) { return Find(path); }
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform) if (t == p) return true;
-            return false;
         }
         internal IEnumerable<Transform> Subtree()
         {
@@ -284,16 +240,10 @@ namespace UnityEngine
             get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
-        public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
+        internal Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         public void Translate(Vector3 d) { localPosition += d; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
     }
 }

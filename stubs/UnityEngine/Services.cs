@@ -13,12 +13,8 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
-        public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - levelStart; } }
-        public static int frameCount { get { return World.frame; } }
-        static float levelStart;
+        internal static float realtimeSinceStartup { get; private set; }
 
         internal static void Advance(float dt)
         {
@@ -26,8 +22,7 @@ namespace UnityEngine
             time += deltaTime;
             realtimeSinceStartup += dt;
         }
-        internal static void LevelLoaded() { levelStart = time; }
-        internal static void Reset() { time = deltaTime = realtimeSinceStartup = levelStart = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
+        internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; timeScale = 1; }
     }
 
     public static class Debug
@@ -47,7 +42,6 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; } = "";
         public static int loadedLevel { get; internal set; }
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
 
         /// <summary>The load takes place at the end of the frame.</summary>
         public static void LoadLevel(string name) { World.pendingLevel = name; }
@@ -68,12 +62,10 @@ namespace UnityEngine
     {
         public static bool fullScreen = true;
         public static int sleepTimeout;
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
+        static int width = 1280, height = 720;
         public static Resolution[] resolutions { get { return new[] { new Resolution { width = 1280, height = 720, refreshRate = 60 }, new Resolution { width = 1920, height = 1080, refreshRate = 60 } }; } }
         [Obsolete("Use resolutions")]
         public static Resolution[] GetResolution { get { return resolutions; } }
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
         internal static void Reset() { fullScreen = true; sleepTimeout = 0; width = 1280; height = 720; }
     }
@@ -84,7 +76,6 @@ namespace UnityEngine
         static int level = 5;
         public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
-        public static void SetQualityLevel(int index) { level = index; }
         internal static void Reset() { level = 5; }
     }
 
@@ -136,12 +127,10 @@ namespace UnityEngine
         public string text { get; private set; }
         public TextAsset() { text = ""; }
         public TextAsset(string text) { this.text = text; }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 
     public class Font : Object { }
     public class Texture : Object { }
-    public class Texture2D : Texture { }
     public class Material : Object { }
 
     public static class Resources
@@ -162,12 +151,9 @@ namespace UnityEngine
         }
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static void UnloadUnusedAssets() { }
     }
 
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 }

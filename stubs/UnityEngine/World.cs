@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     internal static class World
     {
-        internal class Invocation { public MonoBehaviour owner; public string method; public float at; public float repeat; }
+        internal class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
@@ -59,8 +59,7 @@ namespace UnityEngine
             if (building > 0) return;
             foreach (Transform t in go.transform.Subtree())
             {
-                if (t.gameObject != go && !t.gameObject.activeSelf) continue;
-                if (active != t.gameObject.activeInHierarchy) continue;
+                if (!Reaches(t, go) || active != t.gameObject.activeInHierarchy) continue;
                 foreach (Component c in t.gameObject.components.ToList())
                 {
                     if (active)
@@ -71,10 +70,18 @@ namespace UnityEngine
                     else if (c.awoken && c is MonoBehaviour m)
                     {
                         if (m.enabled) Call(c, "OnDisable", null);
-                        coroutines.RemoveAll(r => r.owner == c);
+                        StopCoroutines(m, r => true);
                     }
                 }
             }
+        }
+
+        /// <summary>Whether every object from t up to go, go left out, is active itself.</summary>
+        static bool Reaches(Transform t, GameObject go)
+        {
+            for (Transform x = t; x.gameObject != go; x = x.parent)
+                if (!x.gameObject.activeSelf) return false;
+            return true;
         }
 
         internal static void EnabledChanged(Behaviour b, bool enabled)
@@ -264,7 +271,7 @@ namespace UnityEngine
                 Call(c, "OnDestroy", null);
             }
             c.destroyed = true;
-            coroutines.RemoveAll(r => r.owner == c);
+            if (c is MonoBehaviour mb) StopCoroutines(mb, r => true);
             invokes.RemoveAll(i => i.owner == c);
         }
 
@@ -292,7 +299,7 @@ namespace UnityEngine
             foreach (Invocation i in invokes.ToList())
             {
                 if (Time.time < i.at || !invokes.Contains(i)) continue;
-                if (i.repeat < 0) invokes.Remove(i); else i.at += Math.Max(i.repeat, 0.0001f);
+                invokes.Remove(i);
                 if (i.owner.destroyed || !i.owner.gameObject.activeInHierarchy) continue;
                 Send(i.owner, i.method, null);
             }
@@ -315,7 +322,6 @@ namespace UnityEngine
             if (!levelIndex.ContainsKey(level)) levelIndex[level] = levelIndex.Count;
             Application.loadedLevelName = level;
             Application.loadedLevel = levelIndex[level];
-            Time.LevelLoaded();
             Debug.Log("[engine] level loaded: " + level);
             if (levelBuilders.TryGetValue(level, out Action builder)) Build(builder);
             else Debug.Log("[engine] level " + level + " has no builder: it loads empty");
