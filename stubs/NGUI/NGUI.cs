@@ -57,8 +57,6 @@ public static class NGUITools
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
-    public int depth;
-    public float alpha { get { return color.a; } set { color.a = value; } }
     public void MarkAsChanged() { }
 }
 
