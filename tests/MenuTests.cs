@@ -73,25 +73,22 @@ namespace Game.Tests
         [Fact]
         public void AnOlderSavedVersionWipesThePrefsAndTheCurrentOneKeepsThem()
         {
-            Host.Reset(null);
+            string file = System.IO.Path.GetTempFileName();
+            Host.Reset(file);
             PlayerPrefs.SetFloat("GameVersion", 0.07f);
             PlayerPrefs.SetString("Player0_Name", "Old");
-            GameObject go = new GameObject("GameData");
-            Host.Build(() => { go.AddComponent<GameData>(); new GameObject("L").AddComponent<WW_UIEventListener>(); go.SetActive(false); });
-            go.GetComponent<GameData>().BuyGameButton = new GameObject("Buy");
-            go.GetComponent<GameData>().Demo = new GameObject("Demo");
-            go.SetActive(true);
+            PlayerPrefs.Save();
+            MenuScene.Start(file, null);
+            Host.Advance(MenuScene.PreloadWait + 0.1f);
             Assert.False(PlayerPrefs.HasKey("Player0_Name"));
             Assert.Equal(0.08f, PlayerPrefs.GetFloat("GameVersion"));
 
             PlayerPrefs.SetString("Player0_Name", "Kept");
-            Object.DestroyImmediate(go);
-            go = new GameObject("GameData");
-            go.SetActive(false);
-            go.AddComponent<GameData>().BuyGameButton = new GameObject("Buy");
-            go.GetComponent<GameData>().Demo = new GameObject("Demo");
-            go.SetActive(true);
+            PlayerPrefs.Save();
+            MenuScene.Start(file, null);
+            Host.Advance(MenuScene.PreloadWait + 0.1f);
             Assert.Equal("Kept", PlayerPrefs.GetString("Player0_Name"));
+            System.IO.File.Delete(file);
         }
 
         [Fact]
