@@ -58,7 +58,13 @@ namespace Example
                 button.Wisp = go.AddComponent<WW_Wisp>();
                 button.Wisp.WispPanel = wisp;
             }
-            if (label) Label("Label", go.transform, name);
+            if (label)
+            {
+                // The label's text is looked up under the button's name in the current language.
+                GameObject text = Label("Label", go.transform, "").gameObject;
+                text.AddComponent<UILocalize>().key = name;
+                text.AddComponent<FontLocalizer>();
+            }
             return button;
         }
 
@@ -119,9 +125,16 @@ namespace Example
             loader.MenuAudioListener = Make("MenuAudioListener", root.transform, false);
             loader.MenuAudioListener.AddComponent<AudioListener>();
 
-            GameObject music = Make("MenuMusic", root.transform);
-            music.tag = "MusicManager";
-            music.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("Music/Menu");
+            // The menu's music, one stem; it tags itself "MusicManager" and outlives the level.
+            GameObject music = new GameObject("_MusicManager");
+            AudioSource stem = music.AddComponent<AudioSource>();
+            stem.clip = Resources.Load<AudioClip>("Music/Menu");
+            stem.loop = true;
+            MusicManager musicManager = music.AddComponent<MusicManager>();
+            musicManager.myGameArea = GameArea.Menu;
+            musicManager.stemAudioSources = new[] { stem };
+            musicManager.stems = new[] { new Stem() };
+            musicManager.respawnArrangement = new[] { true };
 
             UIPanel wisp = Make<UIPanel>("WispPanel", root.transform, false);
             Make("Wisp", wisp.transform);

@@ -14,7 +14,7 @@ namespace Example
 Commands (each input command is followed by one frame):
   key <KeyCode>      press a key, e.g. key Escape
   pad <control>      press a controller control: DPadUp/Down/Left/Right, LeftStickUp/Down/Left/Right, Action1, Action2
-  click <name>       touch a named object (Parent/Child paths allowed), e.g. click NewGameButton
+  click <name>       touch a named object (Parent/Child paths allowed), or the one showing that text, e.g. click NewGameButton
   type <text>        type text into the selected input
   wait <seconds>     let time pass
   step [frames]      run frames
@@ -66,7 +66,10 @@ Commands (each input command is followed by one frame):
                     Host.Step();
                     break;
                 case "click":
-                    if (!Host.Click(arg)) Console.WriteLine("! no active object named " + arg);
+                    // By name, or else by the text the player sees on it.
+                    UILabel seen = UnityEngine.Object.FindObjectsOfType<UILabel>().FirstOrDefault(l => l.text == arg);
+                    if (!Host.Click(arg) && (seen == null || !Host.Click(seen.transform.parent.gameObject)))
+                        Console.WriteLine("! no active object named or showing " + arg);
                     Host.Step();
                     break;
                 case "type":

@@ -165,7 +165,10 @@ public class UIInput : MonoBehaviour
     public string value = "";
 }
 
-/// <summary>Reads "KEY = value" lines from Resources/Localization/&lt;language&gt;.txt; an unknown key comes back as itself.</summary>
+/// <summary>
+/// Reads "KEY = value" lines from Resources/Localization/&lt;language&gt;.txt; an unknown key comes back as itself.
+/// It starts in the language saved under the PlayerPrefs key "Language".
+/// </summary>
 public class Localization
 {
     static Localization current;
@@ -178,7 +181,7 @@ public class Localization
 
     public string currentLanguage
     {
-        get { return language ?? (currentLanguage = startingLanguage ?? "English"); }
+        get { return language ?? (currentLanguage = PlayerPrefs.GetString("Language", startingLanguage ?? "English")); }
         set
         {
             language = value;

@@ -15,6 +15,8 @@ namespace UnityEngine
         public bool mute;
         public float time;
         public bool isPlaying { get; private set; }
+        /// <summary>The play position in samples of a 44.1 kHz clip.</summary>
+        public int timeSamples { get { return (int)(time * 44100); } set { time = value / 44100f; } }
 
         public void Play() { isPlaying = true; time = 0; }
         public void Stop() { isPlaying = false; time = 0; }

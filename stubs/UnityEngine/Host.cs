@@ -86,10 +86,10 @@ namespace UnityEngine
         }
 
         /// <summary>A touch or mouse click on a named active object: it is selected, then clicked.</summary>
-        public static bool Click(string name)
+        public static bool Click(string name) { return Click(GameObject.Find(name)); }
+        public static bool Click(GameObject go)
         {
-            GameObject go = GameObject.Find(name);
-            if (go == null) return false;
+            if (go == null || !go.activeInHierarchy) return false;
             UICamera.selectedObject = go;
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             return true;
