@@ -10,7 +10,8 @@ namespace Example
 {
     public static class Program
     {
-        const string Help = @"Options: --prefs <file> (PlayerPrefs file, default player.prefs), --controller (a controller plugged in at the start)
+        const string Help = @"Options: --prefs <file> (PlayerPrefs file, default player.prefs), --controller (a controller plugged in at the start),
+  --offer <ids> (the store item ids the store offers, default 0,1,2,3; every purchase is answered unpaid)
 Commands (each input command is followed by one frame):
   key <KeyCode>      press a key, e.g. key Escape
   pad <control>      press a controller control: DPadUp/Down/Left/Right, LeftStickUp/Down/Left/Right, Action1, Action2
@@ -30,6 +31,9 @@ Commands (each input command is followed by one frame):
             Console.WriteLine("PlayerPrefs file: " + prefs);
             // --controller: a controller is plugged in before the game starts.
             MenuScene.Start(prefs, args.Contains("--controller") ? "Controller" : null);
+            // --offer: the store item ids the store stand-in offers (it answers every purchase unpaid).
+            int offer = Array.IndexOf(args, "--offer");
+            OuyaSDK.Offer((offer >= 0 && offer < args.Length - 1 ? args[offer + 1] : "0,1,2,3").Split(','));
             Console.WriteLine("First scene \"" + Application.loadedLevelName + "\" loaded. Type help for the commands.");
 
             string line;
