@@ -154,6 +154,8 @@ namespace Example
 
             Make<OpenningEventHandler>("Openning", root.transform);
 
+            Make<NewsfeedScript>("Newsfeed", null);
+
             GameVersionLoad version = Make<GameVersionLoad>("GameVersion", null);
             version.textFile = Resources.Load<TextAsset>("GameVersion");
             version.label = version.gameObject.AddComponent<UILabel>();

@@ -11,7 +11,8 @@ namespace Example
     public static class Program
     {
         const string Help = @"Options: --prefs <file> (PlayerPrefs file, default player.prefs), --controller (a controller plugged in at the start),
-  --offer <ids> (the store item ids the store offers, default 0,1,2,3; every purchase is answered unpaid)
+  --offer <ids> (the store item ids the store offers, default 0,1,2,3; every purchase is answered unpaid),
+  --web <folder> (the pages of outside servers, as <folder>/<host>/<path>, e.g. the news feed)
 Commands (each input command is followed by one frame):
   key <KeyCode>      press a key, e.g. key Escape
   pad <control>      press a controller control: DPadUp/Down/Left/Right, LeftStickUp/Down/Left/Right, Action1, Action2
@@ -31,6 +32,9 @@ Commands (each input command is followed by one frame):
             Console.WriteLine("PlayerPrefs file: " + prefs);
             // --controller: a controller is plugged in before the game starts.
             MenuScene.Start(prefs, args.Contains("--controller") ? "Controller" : null);
+            // --web: the folder that stands for the outside servers (<folder>/<host>/<path>).
+            int web = Array.IndexOf(args, "--web");
+            if (web >= 0 && web < args.Length - 1) Host.WebFolder = Path.GetFullPath(args[web + 1]);
             // --offer: the store item ids the store stand-in offers (it answers every purchase unpaid).
             int offer = Array.IndexOf(args, "--offer");
             OuyaSDK.Offer((offer >= 0 && offer < args.Length - 1 ? args[offer + 1] : "0,1,2,3").Split(','));

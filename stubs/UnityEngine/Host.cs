@@ -12,6 +12,8 @@ namespace UnityEngine
     {
         public static float FrameTime = 0.02f;
         public static string ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+        /// <summary>Where WWW finds the pages of outside servers; null: every download fails.</summary>
+        public static string WebFolder;
         public static readonly List<string> Errors = new List<string>();
         public static readonly List<string> OpenedUrls = new List<string>();
         public static readonly List<string> PlayedSounds = new List<string>();
@@ -28,6 +30,7 @@ namespace UnityEngine
             PlayerPrefs.Use(prefsFile);
             Errors.Clear(); OpenedUrls.Clear(); PlayedSounds.Clear(); releaseAfterStep.Clear();
             QuitRequested = false;
+            WebFolder = null;
             UICamera.Reset(); Localization.Reset(); NGUITools.soundVolume = 1;
             InputManager.Reset(); OuyaSDK.Reset(); Moga_Input.Reset();
         }
