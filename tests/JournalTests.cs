@@ -77,5 +77,22 @@ namespace Game.Tests
             Assert.Equal("2", Find("PageNumber").GetComponent<UILabel>().text);
             Assert.Equal("Details 10", Find("Details").GetComponent<UILabel>().text);
         }
+
+        [Fact]
+        public void LongDetailsArePagedAtASpaceEvenOneCharacterOverThePage()
+        {
+            BootWithTexts();
+            string details = string.Concat(Enumerable.Repeat("abcd ", 122)) + "x";
+            GameData.Current.DiaryTexts = new List<TextAsset> { new TextAsset("{\"Entries\":[{\"id\":\"1\",\"Title\":\"T\",\"Details\":\"" + details + "\"}]}") { name = "DiaryEnglish" } };
+            GameData.Current.SaveDiary(1);
+            Click("DiaryButton");
+
+            Assert.Equal(details.Substring(0, 609) + "[-]", Find("Details").GetComponent<UILabel>().text);
+            Assert.Equal("DetailsNextPageButton", Selected);
+            Click("DetailsNextPageButton");
+            Assert.Equal("[000000]x", Find("Details").GetComponent<UILabel>().text);
+            Assert.True(Find("DetailsPrevPageButton").GetComponent<UIImageButton>().isEnabled);
+            Assert.False(Find("DetailsNextPageButton").GetComponent<UIImageButton>().isEnabled);
+        }
     }
 }

@@ -383,7 +383,8 @@ public class JournalEventHandler : WW_UIEventHandler
     private string _detailsPart3;
     private int _detailsIndicator;
     /// <summary>
-    /// Splits long text into up to three pages at the last space at or before index _maxLength + 1.
+    /// Splits long text into up to three pages at the last space at or before index _maxLength + 1
+    /// (or the text's last index, when it is only one character longer than _maxLength).
     /// With _maxLength 610 and a space at index 600, part 1 is characters 0 to 599 and part 2
     /// starts at 601. Anything left after the third page's split stays on page 3, whatever its
     /// length.
@@ -393,7 +394,7 @@ public class JournalEventHandler : WW_UIEventHandler
         UICamera.selectedObject = Details.gameObject;
         if (details.Length > _maxLength)
         {
-            _detailsIndicator = _maxLength + 1;
+            _detailsIndicator = Math.Min(_maxLength + 1, details.Length - 1);
             // Walks back to a space. That space is dropped from both pages.
             while (details[_detailsIndicator] != ' ')
             {
@@ -406,7 +407,7 @@ public class JournalEventHandler : WW_UIEventHandler
             _detailsPart1 = details.Substring(0, _detailsIndicator) + "[-]";
             if (_detailsPart2.Length > _maxLength)
             {
-                _detailsIndicator = _maxLength + 1;
+                _detailsIndicator = Math.Min(_maxLength + 1, _detailsPart2.Length - 1);
                 while (_detailsPart2[_detailsIndicator] != ' ')
                 {
                     _detailsIndicator--;
