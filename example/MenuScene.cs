@@ -167,11 +167,7 @@ namespace Example
             foreach (string language in new[] { "English", "German", "Russian", "Italian", "Spanish", "French", "Ukrainian", "Polish", "Brazil", "Chinese" })
             {
                 TextAsset text = Resources.Load<TextAsset>("Journal/" + kind + language);
-                if (text != null)
-                {
-                    text.name = kind + language;
-                    list.Add(text);
-                }
+                if (text != null) list.Add(text);
             }
             return list;
         }

@@ -116,7 +116,7 @@ namespace Game.Tests
             Assert.Equal("Credits", Application.loadedLevelName);
             Assert.Null(LevelLoader.Current.ActiveScene);
             Assert.True(SavedSettings.IsGameOn);
-            Assert.NotNull(LevelLoader.Current);
+            Assert.True(LevelLoader.Current, "the menu root outlives the level");
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 // Stand-in for the NGUI user-interface plug-in: selection and click messages, widgets, sliders, popups, toggles,
 // inputs and localization (nothing is drawn).
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 
