@@ -143,8 +143,8 @@ namespace Example
             UITexture brightness = Make<UITexture>("BrightnessSprite", root.transform);
 
             loader.Menu = BuildMainScreen(root.transform, data, wisp);
-            loader.NewGame = Make("NewGame", root.transform, false);
-            loader.LoadGame = Make("LoadGame", root.transform, false);
+            loader.NewGame = BuildNewGame(root.transform, wisp);
+            loader.LoadGame = BuildLoadGame(root.transform, wisp);
             loader.Pause = Make("Pause", root.transform, false);
             loader.Credits = Make("Credits", root.transform, false);
             loader.BrightnessSetting = BuildBrightness(root.transform, brightness);
@@ -216,6 +216,91 @@ namespace Example
             menu.QuitButton = quit;
             menu.StoreItemButtons = new List<WW_StoreItemButton>();
             menu.InitialPressable = menu.CurrentPressable = newGame;
+            return screen;
+        }
+
+        static GameObject BuildNewGame(Transform root, UIPanel wisp)
+        {
+            GameObject screen = Make("NewGame", root, false);
+            NewGameEventHandler newGame = screen.AddComponent<NewGameEventHandler>();
+            Transform t = screen.transform;
+
+            GameObject nameGo = Make("ProfileNameButton", t);
+            WW_InputButton name = nameGo.AddComponent<WW_InputButton>();
+            name.WwUIEventHandler = newGame;
+            name.UIInput = nameGo.AddComponent<UIInput>();
+
+            // The underlines follow the order NewGameEventHandler gives the languages.
+            newGame.LanguageUnderlines = new List<GameObject>();
+            var languages = new List<Pressable>();
+            foreach (string language in new[] { "English", "German", "Russian", "Italian", "Spanish", "French", "Ukrainian", "Polish", "Chinese", "Brazil" })
+            {
+                WW_LanguageButton button = Button<WW_LanguageButton>(language, t, newGame, null, 2);
+                button.Language = language;
+                newGame.LanguageUnderlines.Add(Make("Underline", button.transform, false));
+                languages.Add(button);
+            }
+            Row(languages.ToArray());
+
+            WW_Button brightness = Button("BrightnessButton", t, newGame, wisp, 1);
+            WW_Button start = Button("StartButton", t, newGame, wisp, 0);
+            WW_Button back = Button("BackButton", t, newGame, wisp, -1);
+            Column(name, languages[0], brightness, start, back);
+            foreach (Pressable language in languages)
+            {
+                language.PressableOnUp = name;
+                language.PressableOnDown = brightness;
+            }
+            newGame.InitialPressable = newGame.CurrentPressable = start;
+            return screen;
+        }
+
+        static GameObject BuildLoadGame(Transform root, UIPanel wisp)
+        {
+            GameObject screen = Make("LoadGame", root, false);
+            LoadGameEventHandler load = screen.AddComponent<LoadGameEventHandler>();
+            Transform t = screen.transform;
+            load.BackButton = Button("BackButton", t, load, wisp, 4);
+            load.LeftEntrance = Make("LeftEntrance", t).transform;
+            load.LeftEntrance.localPosition = new Vector3(-10, 0, 0);
+            load.Center = Make("Center", t).transform;
+            load.RightEntrance = Make("RightEntrance", t).transform;
+            load.RightEntrance.localPosition = new Vector3(10, 0, 0);
+
+            // Two pages of five slots; a slot shows its chapter, name and scene, and once pressed
+            // its Load and Delete buttons.
+            load.Profiles = new List<WW_LoadEntryButton>();
+            for (int page = 0; page < 2; page++)
+            {
+                Transform pageRoot = Make("Page" + (page + 1), t).transform;
+                for (int i = 0; i < 5; i++)
+                {
+                    WW_LoadEntryButton title = Button<WW_LoadEntryButton>("Title", pageRoot, load, wisp, 3 - i, false);
+                    Transform texts = Make("Texts", title.transform).transform;
+                    Label("Chapter", texts, "");
+                    Label("Name", texts, "");
+                    Label("Scene", texts, "");
+                    title.TitlePressed = Make("TitlePressed", title.transform, false);
+                    title.TitleNotPressed = Make("TitleNotPressed", title.transform);
+                    WW_Button loadButton = Button("LoadButton", title.TitlePressed.transform, load, null, 0);
+                    WW_Button deleteButton = Button("DeleteButton", title.TitlePressed.transform, load, null, 0);
+                    Row(loadButton, deleteButton);
+                    loadButton.PressableEscape = deleteButton.PressableEscape = title;
+                    title.PressableEnter = loadButton;
+                    title.PressableOnUp = i == 0 ? load.BackButton : load.Profiles[load.Profiles.Count - 1];
+                    load.Profiles.Add(title);
+                }
+            }
+            load.NextButton = Button("NextPageButton", t, load, wisp, -3).gameObject.AddComponent<UIImageButton>();
+            load.PrevButton = Button("PrevPageButton", t, load, wisp, -3).gameObject.AddComponent<UIImageButton>();
+            load.NextButton.GetComponent<Pressable>().PressableOnLeft = load.PrevButton.GetComponent<Pressable>();
+            load.PrevButton.GetComponent<Pressable>().PressableOnRight = load.NextButton.GetComponent<Pressable>();
+            load.NoProfile = Label("NoProfile", t, "").transform;
+            load.PopupPanel = Make("PopupPanel", t, false);
+            WW_Button yes = Button("YesButton", load.PopupPanel.transform, load, null, 0);
+            WW_Button no = Button("NoButton", load.PopupPanel.transform, load, null, 0);
+            Row(yes, no);
+            load.InitialPressable = load.CurrentPressable = load.BackButton;
             return screen;
         }
 

@@ -20,6 +20,9 @@ namespace Game.Tests
             Host.Output = Log.Add;
             foreach (var field in typeof(SavedSettings).GetFields()) field.SetValue(null, field.FieldType.IsValueType ? System.Activator.CreateInstance(field.FieldType) : null);
             WW_UIEventHandler.lastPressTime = 0;
+            NewGameEventHandler.leaveForEvsatix_sceneName = null;
+            NewGameEventHandler.leaveForEvsatix_chapter1Text = false;
+            HandlePlayerInput.ignoreGameInput = false;
         }
 
         protected void Boot(string controller = null)

@@ -43,6 +43,7 @@ public static class WW_ZOrder
 
         //scene
         CAMERA = -11000,
+        NEW_CAMERA_FOLLOW = -11000, // the camera's depth while it follows the player
 
     }
 

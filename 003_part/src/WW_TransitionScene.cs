@@ -37,14 +37,14 @@ public class WW_TransitionScene : MonoBehaviour{
 
     public virtual void transitionNow()
     {
-    	// A pending leaveForKreso scene overrides any earlier request, and with no message set
+    	// A pending leaveForEvsatix scene overrides any earlier request, and with no message set
     	// LOADING is used; sceneName can end up null here.
-    	if ( NewGameEventHandler.leaveForKreso_sceneName != null || saveOrLoad == null )
+    	if ( NewGameEventHandler.leaveForEvsatix_sceneName != null || saveOrLoad == null )
     	{
 	    	saveOrLoad = LOADING;
-	    	sceneName = NewGameEventHandler.leaveForKreso_sceneName;
-	    	NewGameEventHandler.leaveForKreso_sceneName = null;
-	    	NewGameEventHandler.leaveForKreso_chapter1Text = false;
+	    	sceneName = NewGameEventHandler.leaveForEvsatix_sceneName;
+	    	NewGameEventHandler.leaveForEvsatix_sceneName = null;
+	    	NewGameEventHandler.leaveForEvsatix_chapter1Text = false;
     	}
         Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(":GAME Transitioning in ", (object) transitionTime), 
 			"secs.. to:"), (object) sceneName), ", "), 

@@ -38,7 +38,7 @@ public class play_video : MonoBehaviour
 		   	Debug.Log("Loading next scene.." + nextScene);
 			// While both static flags are at their initial values, the transition scene replaces
 			// nextScene.
-			if (NewGameEventHandler.leaveForKreso_sceneName == NewGameEventHandler.leaveForKreso_sceneNameInitial && NewGameEventHandler.leaveForKreso_chapter1Text == hidden){
+			if (NewGameEventHandler.leaveForEvsatix_sceneName == NewGameEventHandler.leaveForEvsatix_sceneNameInitial && NewGameEventHandler.leaveForEvsatix_chapter1Text == hidden){
 				Application.LoadLevel("TransitionScene");
 			}else{
 				Application.LoadLevel(nextScene);

@@ -14,9 +14,9 @@ public class transition_scare : MonoBehaviour
 
     public virtual void Awake()
     {
-        if (NewGameEventHandler.leaveForKreso_chapter1Text)
+        if (NewGameEventHandler.leaveForEvsatix_chapter1Text)
         {
-            NewGameEventHandler.leaveForKreso_chapter1Text = false;
+            NewGameEventHandler.leaveForEvsatix_chapter1Text = false;
             // A pending first-chapter text request is consumed here, so it shows once.
             WW_TransitionScene.SHOW_CHAPTER = 1;
         }

@@ -8,7 +8,8 @@ namespace InControl
     {
         LeftStickUp, LeftStickDown, LeftStickLeft, LeftStickRight,
         DPadUp, DPadDown, DPadLeft, DPadRight,
-        Action1, Action2, Action3, Action4
+        Action1, Action2, Action3, Action4,
+        LeftBumper, RightBumper, LeftTrigger, RightTrigger
     }
 
     public class InputControl

@@ -174,7 +174,7 @@ public class Localization
     public static Localization instance { get { return current ?? (current = new Localization()); } }
     internal static void Reset() { current = null; }
 
-    readonly Dictionary<string, string> texts = new Dictionary<string, string>();
+    Dictionary<string, string> texts = new Dictionary<string, string>();
     string language;
     public string startingLanguage;
 
@@ -184,15 +184,9 @@ public class Localization
         set
         {
             language = value;
-            texts.Clear();
             TextAsset asset = Resources.Load("Localization/" + value) as TextAsset;
             if (asset == null) Debug.LogWarning("Localization: no text for " + value);
-            else
-                foreach (string line in asset.text.Split('\n'))
-                {
-                    int eq = line.IndexOf('=');
-                    if (eq > 0) texts[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim().Replace("\\n", "\n");
-                }
+            texts = asset == null ? new Dictionary<string, string>() : new ByteReader(asset).ReadDictionary();
             foreach (UILocalize l in Object.FindObjectsOfType<UILocalize>()) l.Localize();
         }
     }
@@ -214,5 +208,23 @@ public class UILocalize : MonoBehaviour
         if (label == null) return;
         if (string.IsNullOrEmpty(key)) key = label.text;
         label.text = Localization.instance.Get(key);
+    }
+}
+
+/// <summary>Reads a text asset's "KEY = value" lines; "\n" in a value is a line break.</summary>
+public class ByteReader
+{
+    readonly string text;
+    public ByteReader(TextAsset asset) { text = asset.text; }
+
+    public Dictionary<string, string> ReadDictionary()
+    {
+        var dictionary = new Dictionary<string, string>();
+        foreach (string line in text.Split('\n'))
+        {
+            int eq = line.IndexOf('=');
+            if (eq > 0) dictionary[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim().Replace("\\n", "\n");
+        }
+        return dictionary;
     }
 }

@@ -42,6 +42,37 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+        public int cullingMask = -1;
+        internal float orthographicSize = 5;
+
+        /// <summary>An orthographic camera's view: (0,0) is the bottom left corner, (1,1) the top right; z is the distance.</summary>
+        public Vector3 ViewportToWorldPoint(Vector3 p)
+        {
+            float aspect = (float)Screen.width / Screen.height;
+            Vector3 c = transform.position;
+            return new Vector3(c.x + (p.x - 0.5f) * 2 * orthographicSize * aspect, c.y + (p.y - 0.5f) * 2 * orthographicSize, c.z + p.z);
+        }
+    }
+
+    public struct LayerMask
+    {
+        public int value;
+        public static implicit operator int(LayerMask mask) { return mask.value; }
+        public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
+    }
+
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 size;
+    }
+
+    /// <summary>A renderer's bounds are its object's position and scale: a unit sprite scaled to the size it covers.</summary>
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public Material material = new Material();
+        public Bounds bounds { get { return new Bounds { center = transform.position, size = transform.lossyScale }; } }
     }
 
     public class Collider : Component

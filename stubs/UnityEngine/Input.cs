@@ -10,6 +10,7 @@ namespace UnityEngine
         A = 97, D = 100, S = 115, W = 119,
         UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
         RightShift = 303, LeftShift = 304,
+        JoystickButton12 = 342, JoystickButton13, JoystickButton14, JoystickButton15,
         Joystick1Button0 = 350, Joystick1Button1, Joystick1Button2, Joystick1Button3, Joystick1Button4, Joystick1Button5,
         Joystick1Button6, Joystick1Button7, Joystick1Button8, Joystick1Button9, Joystick1Button10, Joystick1Button11
     }
@@ -51,6 +52,12 @@ namespace UnityEngine
         }
 
         public static bool GetKey(KeyCode key) { return now.Contains(key); }
+        /// <summary>By the engine's key name: "joystick button N" is KeyCode.JoystickButtonN.</summary>
+        public static bool GetKey(string name)
+        {
+            const string joystick = "joystick button ";
+            return name.StartsWith(joystick) && GetKey((KeyCode)(330 + int.Parse(name.Substring(joystick.Length))));
+        }
         public static bool GetKeyDown(KeyCode key) { return now.Contains(key) && !before.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return before.Contains(key) && !now.Contains(key); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }

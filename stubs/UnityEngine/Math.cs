@@ -141,6 +141,25 @@ namespace UnityEngine
             return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
         }
         public static float Sqrt(float v) { return (float)Math.Sqrt(v); }
+
+        /// <summary>Smooth noise in 0..1: the same point gives the same value.</summary>
+        public static float PerlinNoise(float x, float y)
+        {
+            int x0 = (int)Math.Floor(x), y0 = (int)Math.Floor(y);
+            float fx = x - x0, fy = y - y0;
+            float u = fx * fx * (3 - 2 * fx), v = fy * fy * (3 - 2 * fy);
+            float a = Lerp(Hash(x0, y0), Hash(x0 + 1, y0), u), b = Lerp(Hash(x0, y0 + 1), Hash(x0 + 1, y0 + 1), u);
+            return Lerp(a, b, v);
+        }
+        static float Hash(int x, int y)
+        {
+            unchecked
+            {
+                uint h = (uint)(x * 374761393 + y * 668265263);
+                h = (h ^ (h >> 13)) * 1274126177;
+                return (h ^ (h >> 16)) / (float)uint.MaxValue;
+            }
+        }
         public static float Floor(float v) { return (float)Math.Floor(v); }
         public static int FloorToInt(float v) { return (int)Math.Floor(v); }
     }
@@ -151,5 +170,13 @@ namespace UnityEngine
         internal static void Reset() { rng = new System.Random(1); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                double angle = rng.NextDouble() * 2 * Math.PI, r = Math.Sqrt(rng.NextDouble());
+                return new Vector2((float)(Math.Cos(angle) * r), (float)(Math.Sin(angle) * r));
+            }
+        }
     }
 }

@@ -47,6 +47,7 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
@@ -131,6 +132,7 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public Renderer renderer { get { return gameObject.GetComponent<Renderer>(); } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type t) { return gameObject.GetComponent(t); }

@@ -62,7 +62,7 @@ namespace UnityEngine
     {
         public static bool fullScreen = true;
         public static int sleepTimeout;
-        static int width = 1280, height = 720;
+        internal static int width = 1280, height = 720;
         public static Resolution[] resolutions { get { return new[] { new Resolution { width = 1280, height = 720, refreshRate = 60 }, new Resolution { width = 1920, height = 1080, refreshRate = 60 } }; } }
         [Obsolete("Use resolutions")]
         public static Resolution[] GetResolution { get { return resolutions; } }
@@ -131,7 +131,10 @@ namespace UnityEngine
 
     public class Font : Object { }
     public class Texture : Object { }
-    public class Material : Object { }
+    public class Material : Object
+    {
+        public Color color = Color.white;
+    }
 
     public static class Resources
     {
