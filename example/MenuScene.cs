@@ -1,5 +1,6 @@
-// The scenes of the start, built as the game's scenes would hold them: the boot scene "Preload" and the menu scene
-// "MainMenu" with the menu root (kept across loads), its screens, and buttons named with the actions their handlers expect.
+// The scenes of the start, built as the game's scenes would hold them: the first scene "Start" (ChooseStartScene), the
+// boot scene "Preload", and the menu scene "MainMenu" with the menu root (kept across loads), its screens, and buttons
+// named with the actions their handlers expect.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -9,7 +10,8 @@ namespace Example
 {
     public static class MenuScene
     {
-        public const string FirstLevel = "Preload";
+        public const string FirstLevel = "Start";
+        public const string PreloadLevel = "Preload";
         public const string MenuLevel = "MainMenu";
         public static float PreloadWait = 2;
 
@@ -18,7 +20,8 @@ namespace Example
         {
             Host.Reset(prefsFile);
             if (controller != null) Host.AttachController(controller);
-            Host.RegisterLevel(FirstLevel, BuildPreload);
+            Host.RegisterLevel(FirstLevel, BuildStart);
+            Host.RegisterLevel(PreloadLevel, BuildPreload);
             Host.RegisterLevel(MenuLevel, BuildMenu);
             Host.LoadLevel(FirstLevel);
         }
@@ -90,6 +93,11 @@ namespace Example
                 buttons[i].PressableOnLeft = i > 0 ? buttons[i - 1] : null;
                 buttons[i].PressableOnRight = i < buttons.Length - 1 ? buttons[i + 1] : null;
             }
+        }
+
+        static void BuildStart()
+        {
+            new GameObject("ChooseStartScene").AddComponent<ChooseStartScene>().loadProperly = true;
         }
 
         static void BuildPreload()

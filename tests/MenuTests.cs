@@ -56,6 +56,8 @@ namespace Game.Tests
         public void FirstSceneWaitsThenOpensTheMenuWithItsFirstButtonSelected()
         {
             MenuScene.Start(null, null);
+            Assert.Equal("Start", Application.loadedLevelName);
+            Host.Step();
             Assert.Equal("Preload", Application.loadedLevelName);
             Assert.True(Find("UnityNvidia") != null && Find("UnityLogo") == null);
             Host.Advance(MenuScene.PreloadWait - 0.1f);
