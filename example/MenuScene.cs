@@ -153,7 +153,7 @@ namespace Example
             loader.Menu = BuildMainScreen(root.transform, data, wisp);
             loader.NewGame = BuildNewGame(root.transform, wisp);
             loader.LoadGame = BuildLoadGame(root.transform, wisp);
-            loader.Pause = Make("Pause", root.transform, false);
+            loader.Pause = BuildPause(root.transform, wisp);
             loader.Credits = Make("Credits", root.transform, false);
             loader.BrightnessSetting = BuildBrightness(root.transform, brightness);
             loader.Settings = BuildSettings(root.transform, brightness, wisp);
@@ -309,6 +309,27 @@ namespace Example
             WW_Button no = Button("NoButton", load.PopupPanel.transform, load, null, 0);
             Row(yes, no);
             load.InitialPressable = load.CurrentPressable = load.BackButton;
+            return screen;
+        }
+
+        static GameObject BuildPause(Transform root, UIPanel wisp)
+        {
+            GameObject screen = Make("Pause", root, false);
+            PauseEventHandler pause = screen.AddComponent<PauseEventHandler>();
+            Transform t = screen.transform;
+            WW_Button back = Button("BackButton", t, pause, wisp, 2);
+            WW_Button diary = Button("DiaryButton", t, pause, wisp, 1);
+            WW_Button notes = Button("NotesButton", t, pause, wisp, 0);
+            WW_Button settings = Button("SettingsButton", t, pause, wisp, -1);
+            WW_Button quit = Button("QuitButton", t, pause, wisp, -2);
+            Column(back, diary, notes, settings, quit);
+            pause.PopupPanel = Make("PopupPanel", t, false);
+            WW_Button yes = Button("YesButton", pause.PopupPanel.transform, pause, null, 0);
+            WW_Button no = Button("NoButton", pause.PopupPanel.transform, pause, null, 0);
+            Row(yes, no);
+            yes.PressableEscape = no.PressableEscape = no.PressableEnter = quit;
+            pause.YesButton = yes.gameObject;
+            pause.InitialPressable = pause.CurrentPressable = back;
             return screen;
         }
 

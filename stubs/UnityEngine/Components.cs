@@ -37,6 +37,8 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour
     {
+        /// <summary>The volume at which everything is heard.</summary>
+        public static float volume = 1;
     }
 
     public class Camera : Behaviour

@@ -31,6 +31,7 @@ namespace UnityEngine
             Errors.Clear(); OpenedUrls.Clear(); PlayedSounds.Clear(); releaseAfterStep.Clear();
             QuitRequested = false;
             WebFolder = null;
+            AudioListener.volume = 1;
             UICamera.Reset(); Localization.Reset(); NGUITools.soundVolume = 1;
             InputManager.Reset(); OuyaSDK.Reset(); Moga_Input.Reset();
         }

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// On the game camera: the game's sounds are heard at the sound effects volume of the settings.
+/// </summary>
+public class ListenerVolume : MonoBehaviour
+{
+    public void AdjustSfx()
+    {
+        AudioListener.volume = SavedSettings.SfxValue;
+    }
+}
