@@ -74,6 +74,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material = new Material();
+        public Material sharedMaterial { get { return material; } set { material = value; } }
         public Bounds bounds { get { return new Bounds { center = transform.position, size = transform.lossyScale }; } }
     }
 

@@ -33,6 +33,16 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
 
+        public static Object Instantiate(Object original) { return World.Instantiate(original); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            Object clone = World.Instantiate(original);
+            Transform t = clone is Component c ? c.transform : ((GameObject)clone).transform;
+            t.position = position;
+            t.rotation = rotation;
+            return clone;
+        }
+
         public static Object FindObjectOfType(Type t) { return World.ActiveComponents().FirstOrDefault(t.IsInstanceOfType); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static T[] FindObjectsOfType<T>() where T : Object { return World.ActiveComponents().OfType<T>().ToArray(); }

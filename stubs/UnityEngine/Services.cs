@@ -29,6 +29,8 @@ namespace UnityEngine
     {
         public static void Log(object message) { Host.Print(message == null ? "Null" : message.ToString()); }
         public static void LogWarning(object message) { Host.Print("WARNING: " + message); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogError(object message)
         {
             Host.Errors.Add(message == null ? "Null" : message.ToString());

@@ -103,6 +103,66 @@ namespace UnityEngine
                 if (!c.destroyed && c.gameObject.activeInHierarchy) Wake(c);
         }
 
+        /// <summary>
+        /// Copies an object with its children and components; references inside the copied tree point at the copies.
+        /// The copies wake together afterwards, as a loaded scene's objects do.
+        /// </summary>
+        internal static Object Instantiate(Object original)
+        {
+            GameObject source = original is Component oc ? oc.gameObject : (GameObject)original;
+            var map = new Dictionary<Object, Object>();
+            GameObject copy = null;
+            Build(() =>
+            {
+                copy = CloneTree(source.transform, null, map);
+                copy.name = source.name + "(Clone)";
+                foreach (KeyValuePair<Object, Object> pair in map.ToList())
+                    if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
+            });
+            return original is Component c ? map[c] : copy;
+        }
+
+        static GameObject CloneTree(Transform source, Transform parent, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(source.name) { tag = source.gameObject.tag, layer = source.gameObject.layer };
+            go.transform.parent = parent;
+            go.transform.localPosition = source.localPosition;
+            go.transform.localRotation = source.localRotation;
+            go.transform.localScale = source.localScale;
+            go.SetActive(source.gameObject.activeSelf);
+            map[source.gameObject] = go;
+            map[source] = go.transform;
+            foreach (Component c in source.gameObject.components)
+                if (!(c is Transform)) map[c] = go.AddComponent(c.GetType());
+            foreach (Transform child in source.children) CloneTree(child, go.transform, map);
+            return go;
+        }
+
+        static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
+        {
+            for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsInitOnly) f.SetValue(to, Remap(f.GetValue(from), map));
+        }
+
+        static object Remap(object value, Dictionary<Object, Object> map)
+        {
+            if (value is Object o) return !ReferenceEquals(o, null) && map.TryGetValue(o, out Object copy) ? copy : o;
+            if (value is Array array)
+            {
+                Array copy = (Array)array.Clone();
+                for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+                return copy;
+            }
+            if (value is IList list && value.GetType().IsGenericType)
+            {
+                IList copy = (IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in list) copy.Add(Remap(item, map));
+                return copy;
+            }
+            return value;
+        }
+
         internal static IEnumerable<Component> ActiveComponents()
         {
             return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => !c.destroyed).ToList();

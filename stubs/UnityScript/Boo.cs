@@ -8,6 +8,10 @@ namespace Boo.Lang.Runtime
     {
         static bool IsNumber(object v) { return v is int || v is float || v is double || v is long || v is short || v is byte; }
 
+        public static string op_Addition(string a, string b) { return a + b; }
+        public static string op_Addition(string a, object b) { return (string)op_Addition((object)a, b); }
+        public static string op_Addition(object a, string b) { return (string)op_Addition(a, (object)b); }
+
         /// <summary>A string on either side concatenates; two numbers add.</summary>
         public static object op_Addition(object a, object b)
         {

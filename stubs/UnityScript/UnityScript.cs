@@ -31,6 +31,12 @@ namespace UnityScript.Lang
 
     public static class UnityBuiltins
     {
+        public static int parseInt(string value)
+        {
+            int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int result);
+            return result;
+        }
+
         public static float parseFloat(string value)
         {
             float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float result);
