@@ -88,4 +88,17 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size = Vector3.one;
     }
+
+    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+
+    /// <summary>The phone's video player: a movie plays at once; the host records which.</summary>
+    public static class Handheld
+    {
+        public static bool PlayFullScreenMovie(string path, Color background, FullScreenMovieControlMode mode)
+        {
+            Host.PlayedMovies.Add(path);
+            Debug.Log("[engine] movie played: " + path);
+            return true;
+        }
+    }
 }

@@ -17,6 +17,7 @@ namespace UnityEngine
         public static readonly List<string> Errors = new List<string>();
         public static readonly List<string> OpenedUrls = new List<string>();
         public static readonly List<string> PlayedSounds = new List<string>();
+        public static readonly List<string> PlayedMovies = new List<string>();
         public static bool QuitRequested;
         public static Action<string> Output = Console.WriteLine;
         static readonly List<InputControlType> releaseAfterStep = new List<InputControlType>();
@@ -28,7 +29,7 @@ namespace UnityEngine
         {
             World.Reset(); Time.Reset(); Input.Reset(); Screen.Reset(); QualitySettings.Reset(); Application.Reset(); Random.Reset();
             PlayerPrefs.Use(prefsFile);
-            Errors.Clear(); OpenedUrls.Clear(); PlayedSounds.Clear(); releaseAfterStep.Clear();
+            Errors.Clear(); OpenedUrls.Clear(); PlayedSounds.Clear(); PlayedMovies.Clear(); releaseAfterStep.Clear();
             QuitRequested = false;
             WebFolder = null;
             AudioListener.volume = 1;
