@@ -24,8 +24,10 @@ namespace UnityEngine
         internal static int frame;
         static int building;
 
+        /// <summary>The world ends as a quitting player's does: every object is destroyed, with OnDestroy.</summary>
         internal static void Reset()
         {
+            foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
             objects.Clear(); invokes.Clear(); coroutines.Clear(); pendingStart.Clear(); started.Clear();
             pendingDestroy.Clear(); built.Clear(); levelIndex.Clear(); levelBuilders.Clear();
             pendingLevel = null; frame = 0; building = 0;
