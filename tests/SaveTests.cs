@@ -47,5 +47,25 @@ namespace Game.Tests
             Assert.Contains(Host.Errors, e => e.StartsWith("Found key UID [12] that doesn't match."));
             Assert.Equal("3|4|0", PlayerPrefs.GetString("pl_0_obj12"));
         }
+
+        [Fact]
+        public void AnObjectLeftInactiveStaysInactiveOnTheNextLoad()
+        {
+            Boot();
+            Host.RegisterLevel("Room", () =>
+            {
+                new GameObject("_SaveLoad").AddComponent<SaveLoadObjectState>();
+                GameObject gate = new GameObject("Gate");
+                gate.AddComponent<SaveThisObject>().myUID = "30";
+                gate.AddComponent<active_save>();
+            });
+            Host.LoadLevel("Room");
+            GameObject.Find("Gate").SetActive(false);
+            SaveLoadObjectState.saveAllAndClean(true);
+            Assert.Equal("n", PlayerPrefs.GetString("pl_0_obj30"));
+
+            Host.LoadLevel("Room");
+            Assert.Null(GameObject.Find("Gate"));
+        }
     }
 }

@@ -19,7 +19,7 @@ public class Ch1_scr2_runmessage_save : SavedData
         hideMessage();
     }
 
-    public override void hideMessage()
+    public virtual void hideMessage()
     {
         Debug.Log(":TRIGGER Already showed runmessage, HIDE NOW.");
 
@@ -27,7 +27,7 @@ public class Ch1_scr2_runmessage_save : SavedData
         myT.isActive = false; //hide message
     }
 
-    public override void showMessage()
+    public virtual void showMessage()
     {
         Debug.Log(":TRIGGER Show runmessage now.");
 

@@ -24,11 +24,11 @@ public class TriggerDialog_save : SavedData {
 		myState = arr[0];
 	}
 	
-	public override string getState() {
+	public virtual string getState() {
 		return myState;
 	}
 	
-	public override void saveState( string state ) {
+	public virtual void saveState( string state ) {
 		myState = state;
 		dispatchEvent(state);
 	}

@@ -6,7 +6,7 @@ public class active_save : SavedData {
 	public bool startAsInactive = false;
 	public bool loaded = false;
 	
-	public override void Start() {
+	public virtual void Start() {
 		// A loaded state takes priority over startAsInactive, so an object the save shows as
 		// active is not hidden again.
 		if ( startAsInactive && ! loaded )//there can be a situation that this object will be switched as true later... do not do this if loaded
