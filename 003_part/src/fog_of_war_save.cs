@@ -1,7 +1,7 @@
 [System.Serializable]
 public class fog_of_war_save : SavedData
 {
-	public virtual void dispatchEvent (string evt) {
+	public override void dispatchEvent (string evt) {
 		base.dispatchEvent(evt);
 	}
 	
@@ -9,7 +9,7 @@ public class fog_of_war_save : SavedData
 	/// Only called for a tile that was visited, so the saved array is not read; the tile switches
 	/// to its dimmer visited alpha.
 	/// </summary>
-	public virtual void loadMyState(string[] arr)
+	public override void loadMyState(string[] arr)
 	{
 		FogOfWar_element fow_ = (FogOfWar_element) GetComponent(typeof(FogOfWar_element));
 		// Also changes hideFogVolume so later reads of the field see the visited value.

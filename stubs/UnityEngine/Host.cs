@@ -27,7 +27,7 @@ namespace UnityEngine
         /// <summary>Empties the world; PlayerPrefs are read from the file (kept in memory when null).</summary>
         public static void Reset(string prefsFile)
         {
-            World.Reset(); Time.Reset(); Input.Reset(); Screen.Reset(); QualitySettings.Reset(); Application.Reset(); Random.Reset();
+            World.Reset(); Physics.Reset(); Time.Reset(); Input.Reset(); Screen.Reset(); QualitySettings.Reset(); Application.Reset(); Random.Reset();
             PlayerPrefs.Use(prefsFile);
             Errors.Clear(); OpenedUrls.Clear(); PlayedSounds.Clear(); PlayedMovies.Clear(); releaseAfterStep.Clear();
             QuitRequested = false;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's services: Time, Debug, Application, Screen, QualitySettings, PlayerPrefs, Resources.
+// Stand-in for the Unity engine's services: Time, Debug, Gizmos, GUILayout, Application, Screen, QualitySettings, PlayerPrefs, Resources.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -29,6 +29,7 @@ namespace UnityEngine
     {
         public static void Log(object message) { Host.Print(message == null ? "Null" : message.ToString()); }
         public static void LogWarning(object message) { Host.Print("WARNING: " + message); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void Log(object message, Object context) { Log(message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogError(object message)
@@ -37,6 +38,22 @@ namespace UnityEngine
             Host.Print("ERROR: " + message);
         }
         public static void LogException(Exception e) { LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+        /// <summary>Lines are drawn in the editor's scene view only: here they are nothing.</summary>
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+    }
+
+    /// <summary>Scene-view drawing in the editor: here it draws nothing.</summary>
+    public static class Gizmos
+    {
+        public static Color color = Color.white;
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+    }
+
+    /// <summary>The immediate-mode GUI: nothing is drawn, so no button is ever clicked.</summary>
+    public static class GUILayout
+    {
+        public static bool Button(string text) { return false; }
     }
 
     public static class Application
@@ -155,6 +172,18 @@ namespace UnityEngine
             return placeholder;
         }
         public static Object Load(string path) { return Load(path, typeof(Object)); }
+        /// <summary>
+        /// What Load gives for each file in the folder under Resources/ and below it, by path; none without the folder.
+        /// The array is an Object[] whatever the type, as the engine's is.
+        /// </summary>
+        public static Object[] LoadAll(string path, Type type)
+        {
+            string folder = Path.Combine(Host.ResourcesFolder, path);
+            if (!Directory.Exists(folder)) return new Object[0];
+            return Directory.GetFiles(folder, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal)
+                .Select(f => Load(Path.ChangeExtension(Path.GetRelativePath(Host.ResourcesFolder, f), null).Replace('\\', '/'), type))
+                .Where(o => o != null).ToArray();
+        }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
     }
 

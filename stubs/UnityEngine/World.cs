@@ -357,6 +357,7 @@ namespace UnityEngine
                 Send(c, "Start", null);
             }
             foreach (MonoBehaviour m in Running().ToList()) if (!m.destroyed) Call(m, "FixedUpdate", null);
+            Physics.Step(Time.deltaTime);
             foreach (MonoBehaviour m in Running().ToList()) if (!m.destroyed) Call(m, "Update", null);
             foreach (Invocation i in invokes.ToList())
             {
@@ -367,6 +368,7 @@ namespace UnityEngine
             }
             RunCoroutines();
             foreach (AudioSource a in ActiveComponents().OfType<AudioSource>().ToList()) a.Advance(dt);
+            foreach (Animation a in ActiveComponents().OfType<Animation>().ToList()) if (a.enabled) a.Advance(Time.deltaTime);
             foreach (MonoBehaviour m in Running().ToList()) if (!m.destroyed) Call(m, "LateUpdate", null);
             foreach (KeyValuePair<Object, float> d in pendingDestroy.Where(d => d.Value <= Time.time).ToList())
             {

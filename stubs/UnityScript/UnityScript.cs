@@ -25,6 +25,18 @@ namespace UnityScript.Lang
             }
         }
 
+        public void Add(object value) { items.Add(value); }
+        public void Push(object value) { items.Add(value); }
+        public void RemoveAt(int index) { items.RemoveAt(index); }
+
+        /// <summary>A typed array of the items, e.g. ToBuiltin(typeof(bool)) as bool[].</summary>
+        public System.Array ToBuiltin(System.Type type)
+        {
+            System.Array result = System.Array.CreateInstance(type, items.Count);
+            for (int i = 0; i < items.Count; i++) result.SetValue(items[i], i);
+            return result;
+        }
+
         public static implicit operator Array(System.Array values) { return values == null ? null : new Array(values); }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }
