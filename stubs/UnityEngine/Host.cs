@@ -34,7 +34,7 @@ namespace UnityEngine
             WebFolder = null;
             AudioListener.volume = 1;
             UICamera.Reset(); Localization.Reset(); NGUITools.soundVolume = 1;
-            InputManager.Reset(); OuyaSDK.Reset(); Moga_Input.Reset();
+            InputManager.Reset(); OuyaSDK.Reset(); Moga_Input.Reset(); Steamworks.SteamUserStats.Reset();
         }
 
         public static void RegisterLevel(string name, Action builder) { World.levelBuilders[name] = builder; }

@@ -1,0 +1,57 @@
+using Steamworks;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class AchievementTests : MenuTestBase
+    {
+        static bool Achieved(SteamStatsAndAchievements.Achievement_ID id)
+        {
+            SteamUserStats.GetAchievement(id.ToString(), out bool achieved);
+            return achieved;
+        }
+
+        [Fact]
+        public void TheSteamSceneStartsSteamThenAnActionSetsItsAchievement()
+        {
+            Host.Reset(null);
+            SteamManager.Initialized = false;
+            Host.RegisterLevel("testSteam", () => new GameObject("SteamManager").AddComponent<SteamManager>().nextScene = "Preload");
+            Host.Build(() => new GameObject("EnableSteam").AddComponent<EnableSteamScene>());
+            Host.Step();
+            Assert.Equal("testSteam", Application.loadedLevelName);
+            Host.Step();
+            Assert.Equal("Preload", Application.loadedLevelName);
+            Assert.True(SteamManager.Initialized);
+
+            var action = new GameObject("Action").AddComponent<achievementGameAction>();
+            action.ach = SteamStatsAndAchievements.Achievement_ID.AC_DARBYGONE;
+            action.perform();
+            Assert.True(Achieved(SteamStatsAndAchievements.Achievement_ID.AC_DARBYGONE));
+            new GameObject("Boo").AddComponent<achievement_boo>().perform();
+            Assert.True(Achieved(SteamStatsAndAchievements.Achievement_ID.ACHIEVEMENT_15));
+
+            SteamManager.UnlockAchievement(SteamStatsAndAchievements.Achievement_ID.AC_DARBYGONE.ToString(), false);
+            Assert.False(Achieved(SteamStatsAndAchievements.Achievement_ID.AC_DARBYGONE));
+        }
+
+        [Fact]
+        public void WithoutSteamNothingIsSetAndTheTestSceneStays()
+        {
+            Host.Reset(null);
+            SteamManager.Initialized = false;
+            SteamManager.UnlockAchievement(SteamStatsAndAchievements.Achievement_ID.ACHIEVEMENT_6.ToString());
+            Assert.False(Achieved(SteamStatsAndAchievements.Achievement_ID.ACHIEVEMENT_6));
+
+            Host.Build(() =>
+            {
+                SteamManager steam = new GameObject("SteamManager").AddComponent<SteamManager>();
+                steam.nextScene = "Preload";
+                new GameObject("Test").AddComponent<testAchievement>().steamManLink = steam;
+            });
+            Host.Step(2);
+            Assert.Equal("", Application.loadedLevelName);
+        }
+    }
+}
