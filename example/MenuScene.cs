@@ -76,6 +76,16 @@ namespace Example
             return Button<WW_Button>(name, parent, handler, wisp, y);
         }
 
+        /// <summary>The screen's confirmation: a hidden panel with Yes and No side by side.</summary>
+        static GameObject Popup(Transform screen, WW_UIEventHandler handler, out WW_Button yes, out WW_Button no)
+        {
+            GameObject panel = Make("PopupPanel", screen, false);
+            yes = Button("YesButton", panel.transform, handler, null, 0);
+            no = Button("NoButton", panel.transform, handler, null, 0);
+            Row(yes, no);
+            return panel;
+        }
+
         /// <summary>Each button's up and down neighbours are the ones beside it in the list.</summary>
         static void Column(params Pressable[] buttons)
         {
@@ -212,10 +222,8 @@ namespace Example
             newsfeed.PressableOnUp = quit;
 
             menu.TransparentLayer = Make("TransparentLayer", t, false);
-            menu.PopupPanel = Make("PopupPanel", t, false);
-            WW_Button yes = Button("YesButton", menu.PopupPanel.transform, menu, null, 0);
-            WW_Button no = Button("NoButton", menu.PopupPanel.transform, menu, null, 0);
-            Row(yes, no);
+            WW_Button yes, no;
+            menu.PopupPanel = Popup(t, menu, out yes, out no);
             yes.PressableEscape = no.PressableEscape = no.PressableEnter = quit;
             menu.YesButton = yes.gameObject;
             menu.ErrorPopup = Make("ErrorPopup", t, false);
@@ -304,10 +312,8 @@ namespace Example
             load.NextButton.GetComponent<Pressable>().PressableOnLeft = load.PrevButton.GetComponent<Pressable>();
             load.PrevButton.GetComponent<Pressable>().PressableOnRight = load.NextButton.GetComponent<Pressable>();
             load.NoProfile = Label("NoProfile", t, "").transform;
-            load.PopupPanel = Make("PopupPanel", t, false);
-            WW_Button yes = Button("YesButton", load.PopupPanel.transform, load, null, 0);
-            WW_Button no = Button("NoButton", load.PopupPanel.transform, load, null, 0);
-            Row(yes, no);
+            WW_Button yes, no;
+            load.PopupPanel = Popup(t, load, out yes, out no);
             load.InitialPressable = load.CurrentPressable = load.BackButton;
             return screen;
         }
@@ -323,10 +329,8 @@ namespace Example
             WW_Button settings = Button("SettingsButton", t, pause, wisp, -1);
             WW_Button quit = Button("QuitButton", t, pause, wisp, -2);
             Column(back, diary, notes, settings, quit);
-            pause.PopupPanel = Make("PopupPanel", t, false);
-            WW_Button yes = Button("YesButton", pause.PopupPanel.transform, pause, null, 0);
-            WW_Button no = Button("NoButton", pause.PopupPanel.transform, pause, null, 0);
-            Row(yes, no);
+            WW_Button yes, no;
+            pause.PopupPanel = Popup(t, pause, out yes, out no);
             yes.PressableEscape = no.PressableEscape = no.PressableEnter = quit;
             pause.YesButton = yes.gameObject;
             pause.InitialPressable = pause.CurrentPressable = back;
@@ -415,10 +419,8 @@ namespace Example
             s.ControlsPanelPC = Make("ControlsPanelPC", t, false);
             s.ControlsPanelAndroid_NOT_OUYA = Make("ControlsPanelAndroid_NOT_OUYA", t, false);
 
-            s.PopupPanel = Make("PopupPanel", t, false);
-            WW_Button yes = Button("YesButton", s.PopupPanel.transform, s, null, 0);
-            WW_Button no = Button("NoButton", s.PopupPanel.transform, s, null, 0);
-            Row(yes, no);
+            WW_Button yes, no;
+            s.PopupPanel = Popup(t, s, out yes, out no);
             s.YesButton = yes.gameObject;
             s.InitialPressable = s.CurrentPressable = audio;
             screen.AddComponent<HandlePauseSettingsLanguage>().language = s.LanguageButton;
