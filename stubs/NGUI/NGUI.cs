@@ -87,22 +87,21 @@ public class UIButton : MonoBehaviour
 {
     public bool isEnabled = true;
     public string normalSprite;
-    public bool isHovered { get; private set; }
-    void OnHover(bool isOver) { isHovered = isOver && isEnabled; }
+    /// <summary>The hover look; nothing is drawn.</summary>
+    void OnHover(bool isOver) { }
 }
 
 public class UIImageButton : MonoBehaviour
 {
     public bool isEnabled = true;
-    public bool isHovered { get; private set; }
-    void OnHover(bool isOver) { isHovered = isOver && isEnabled; }
+    void OnHover(bool isOver) { }
 }
 
 public class UISpriteAnimation : MonoBehaviour
 {
     public string namePrefix = "";
-    public int frame { get; private set; }
-    public void Reset() { frame = 0; }
+    /// <summary>Restarts the animation from its first frame; nothing is drawn.</summary>
+    public void Reset() { }
 }
 
 public class UIPlaySound : MonoBehaviour

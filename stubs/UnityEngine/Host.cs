@@ -68,9 +68,6 @@ namespace UnityEngine
 
         /// <summary>The key is down in the next frame and up in the one after.</summary>
         public static void PressKey(KeyCode key) { Input.taps.Add(key); }
-        public static void HoldKey(KeyCode key, bool down) { if (down) Input.held.Add(key); else Input.held.Remove(key); }
-        public static void SetAxis(string name, float value) { Input.axes[name] = value; }
-        public static void SetTouches(params Touch[] touches) { Input.nextTouches = touches.ToList(); }
 
         /// <summary>Types into the selected UIInput, and into Input.inputString for the next frame.</summary>
         public static void TypeText(string text)
@@ -81,7 +78,6 @@ namespace UnityEngine
         }
 
         public static void AttachController(string name) { InputManager.AttachDevice(new InputDevice(name)); }
-        public static void DetachController() { InputManager.DetachDevice(InputManager.ActiveDevice); }
         public static void SetControl(InputControlType type, float value) { InputManager.ActiveDevice.GetControl(type).Set(value); }
         /// <summary>The control is pressed during the next frame only.</summary>
         public static void PressControl(InputControlType type)

@@ -12,9 +12,8 @@ public class tk2dTextMesh : MonoBehaviour
     public string text = "";
     public Vector3 scale = Vector3.one;
     public tk2dFontData font;
-    /// <summary>The text as last committed, as the mesh would show it.</summary>
-    public string shownText { get; private set; }
-    public void Commit() { shownText = text; }
+    /// <summary>Rebuilds the mesh from the text; nothing is drawn.</summary>
+    public void Commit() { }
 }
 
 /// <summary>A sprite of the collection; the stand-in knows only its name.</summary>
