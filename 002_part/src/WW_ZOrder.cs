@@ -30,7 +30,10 @@ public static class WW_ZOrder
         PLAYER_GHOST_2DLIGHT = -500,
         PLAYER_COVERHUMANONLY = 720,
         PLAYER_HUMAN = 770,
+        POSSESS_ITEM = 780, // a ghost leaving a possessed item, behind the human
         FRONT_OF_PLAYER = 690,
+        _7 = 690, // a stair rail in front of the player
+        _8 = 780, // a stair rail behind the player
 
         //foreground
         FRONT_SPRITE = -6000,

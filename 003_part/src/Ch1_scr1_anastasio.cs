@@ -119,7 +119,7 @@ public class Ch1_scr1_anastasio : TriggerDialogFinished
 	/// Undoes dialogFinished: the blocker and dialog trigger come back, and the message again
 	/// reacts to the human form.
 	/// </summary>
-	public override void stopFollowing ()
+	public virtual void stopFollowing ()
 	{
 		followElena = false;
 		lanternLight.SetActive (false);

@@ -66,7 +66,7 @@ public class Ch1_scr1_caveinTrigger : TriggerBasic
 	* THIS FUNCTION IS CALLED TO DO THE TASKS AFTER CERTAIN DELAY
 	*
 	*/
-	public override IEnumerator callTheRestAfterYield ()
+	public virtual IEnumerator callTheRestAfterYield ()
 	{
 		yield return new WaitForSeconds (0.7f);
 		//all done with yielding

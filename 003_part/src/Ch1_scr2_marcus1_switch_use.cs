@@ -26,7 +26,7 @@ public class Ch1_scr2_marcus1_switch_use : TriggerSwitchUse
     }
 
     #region GET OUT AUTOMATICALLY IF POSSESSED (takes time to access possess script)
-    public override IEnumerator getOutIfPossessed()
+    public virtual IEnumerator getOutIfPossessed()
     {
         // access ancestor possess trigger, try to get out from there
 

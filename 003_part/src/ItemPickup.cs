@@ -123,7 +123,7 @@ public class ItemPickup : TriggerPossess {
 	}
 	
 	//note
-    public override IEnumerator readAttachedNote() {
+    public virtual IEnumerator readAttachedNote() {
 		// A note ID of 0 means there is no note, so no window appears.
 		if(noteIDWhenPickedUp == 0) yield break;
 
@@ -132,7 +132,7 @@ public class ItemPickup : TriggerPossess {
         showNoteWindow();
     }
 	
-	public override void showNoteWindow() {	
+	public virtual void showNoteWindow() {	
 		GameObject go = Instantiate(linkToNewEntryPrefab, new Vector3(1,1,1), Quaternion.identity) as GameObject;
 		NewEntryBox raNewEntryBox = go.GetComponent<NewEntryBox>();
 		// Without GameData.Current the window still appears, but the note is neither typed nor

@@ -15,7 +15,7 @@ public class TriggerClimbUp : TriggerBasic {
 	}
 
     // climbing animation has been played, now move Elena up and close the trigger access
-    public override void onClimbAniFinished()
+    public virtual void onClimbAniFinished()
     {
         Player.disableInputAndCollision(false);
         WW_ManageTriggersEvents.releaseAllActiveTriggers();

@@ -62,7 +62,7 @@ public class TriggerClock : TriggerBasic {
 				
 		}
 	}
-	public override void  playHandSound ()
+	public virtual void  playHandSound ()
 	{
 		if(!audio.isPlaying)
 			audio.Play();
@@ -178,7 +178,7 @@ public class TriggerClock : TriggerBasic {
 	/// <summary>
 	/// The short delay lets the correct-time sound start before the action runs.
 	/// </summary>
-	public override IEnumerator activateClock ()
+	public virtual IEnumerator activateClock ()
 	{
 		yield return new WaitForSeconds(0.75f);
 		clockActionCorrect.perform();

@@ -53,7 +53,7 @@ public class TriggerCloset : TriggerBasic {
 	/// <summary>
 	/// Frame 0 is the closed sprite and frame 1 is the open one.
 	/// </summary>
-	public override void gotoFrame (int frm)
+	public virtual void gotoFrame (int frm)
 	{
 			closetAni.SetFrame(frm);
 		}

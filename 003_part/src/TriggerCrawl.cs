@@ -81,7 +81,7 @@ public class TriggerCrawl : TriggerBasic {
 	/// <summary>
 	/// Called when CrouchDown ends; it switches to crawl speed and idle.
 	/// </summary>
-	public override void crouched ()
+	public virtual void crouched ()
 	{
 		isAnimating = false ;
 		Player.speed = Player.speed_crawl ;

@@ -42,12 +42,12 @@ public class TriggerDoor : TriggerBasic {
 		openDoor();
 	}
 	
-	public override void openDoor ()
+	public virtual void openDoor ()
 	{		
 		openDoor(false);
 	}
 	
-	public override void  openDoor (bool forced)
+	public virtual void  openDoor (bool forced)
 	{
 		bool open = true;
 		// Opening is idempotent; a second call skips the sprite, sound and actionAfterOpen.
@@ -77,11 +77,11 @@ public class TriggerDoor : TriggerBasic {
 	}
 	
 	// close door
-	public override void closeDoor ()
+	public virtual void closeDoor ()
 	{
 		closeDoor(false);
 		}
-	public override void closeDoor (bool  forced)
+	public virtual void closeDoor (bool  forced)
 	{
 		
 		if ( ! doorOpened ) return; // door is already closed
@@ -101,7 +101,7 @@ public class TriggerDoor : TriggerBasic {
 		
 		}
 	
-	public override bool loadDoorSprite (){
+	public virtual bool loadDoorSprite (){
 		if ( doorSprite ) {
 			
 			// A char always turns into a one-character string, so this test always passes and the

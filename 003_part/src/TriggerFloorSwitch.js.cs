@@ -58,7 +58,7 @@ public class TriggerFloorSwitch : TriggerBasic
 		return false;
 	}
 
-	public override void  pushSwitch(string actor)
+	public virtual void  pushSwitch(string actor)
 	{
 		Debug.Log("PUSH!" + actor);
 		if (pushedAction)
@@ -88,7 +88,7 @@ public class TriggerFloorSwitch : TriggerBasic
 			
 	}
 
-	public override void  unpushSwitch(string actor)
+	public virtual void  unpushSwitch(string actor)
 	{
 		Debug.Log("UNPUSH!" + actor);
 		if (unPushedAction)
@@ -117,7 +117,7 @@ public class TriggerFloorSwitch : TriggerBasic
 	/// <summary>
 	/// Down while either the player or a movable block is on it.
 	/// </summary>
-	public override bool  isBeingPushed()
+	public virtual bool  isBeingPushed()
 	{
 		return (flooredbByPlayer || flooredByMovable);
 	}

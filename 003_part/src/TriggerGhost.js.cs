@@ -49,7 +49,7 @@ public class TriggerGhost : TriggerBasic
 		return false;
 	}
 
-	public override void turnFromWhispToGhost ()
+	public virtual void turnFromWhispToGhost ()
 	{
 		ghostSpriteWhispTK2D.AnimationCompleted = null;
 		ghostSpriteWhisp.SetActive(false);
@@ -73,7 +73,7 @@ public class TriggerGhost : TriggerBasic
 		}
 	}
 
-	public override void turnFromGhostToWhisp ()
+	public virtual void turnFromGhostToWhisp ()
 	{
 		Debug.Log(":TRIGGERS ghost to whisp end"+ghostFormActive);
 		ghostSpriteWhispTK2D.Play("Animation_Whisp_Idle");
@@ -93,7 +93,7 @@ public class TriggerGhost : TriggerBasic
 	/// <summary>
 	/// Sets the form flag directly, without any animation or sound.
 	/// </summary>
-	public override void setGhostActive (bool flag)
+	public virtual void setGhostActive (bool flag)
 	{
 		ghostFormActive = flag;
 	}

@@ -56,7 +56,7 @@ public class TriggerKnightPuzzle : TriggerBasic
 		
 	}
 	
-	public override void activatePuzzle ( bool flag )
+	public virtual void activatePuzzle ( bool flag )
 	{
 		if (flag == true)
 		{			
@@ -104,7 +104,7 @@ public class TriggerKnightPuzzle : TriggerBasic
 		}
 	}
 
-	public override void checkCorrectRotation()
+	public virtual void checkCorrectRotation()
 	{
 		// eulerAngles.z lies in 0..360, so a target of 0 is treated as 360.
 		if (destRotation == 0)
@@ -137,7 +137,7 @@ public class TriggerKnightPuzzle : TriggerBasic
 	/// Starts the loop only if it is not already playing, so each frame of rotation does not
 	/// restart it.
 	/// </summary>
-	public override void weaponSound()
+	public virtual void weaponSound()
 	{
 		if (rotatingGloveSnd.isPlaying == false)
 		{

@@ -28,7 +28,7 @@ public class TriggerKnightWeapon : TriggerBasic
 	/// true hands control to the puzzle (weapon trigger off, puzzle on) and drops this from the
 	/// active trigger list; false does the reverse.
 	/// </summary>
-	public override void disableWeaponEnablePuzzle ( bool flag )
+	public virtual void disableWeaponEnablePuzzle ( bool flag )
 	{
 		Debug.Log(":TRIGGERS disableWeaponEnablePuzzle..."+flag);
 		this.isActive = !flag;

@@ -265,7 +265,7 @@ public class TriggerLadderClimb : TriggerBasic
 	/// Undoes what activateTrigger set: clears the active triggers, snaps x back to the ladder, and
 	/// turns input and the cantRun message back on.
 	/// </summary>
-	public override void releaseLadder ()
+	public virtual void releaseLadder ()
 	{
 		base.actionComplete();
 		WW_ManageTriggersEvents.releaseAllActiveTriggers();

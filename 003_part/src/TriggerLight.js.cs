@@ -32,7 +32,7 @@ public class TriggerLight : TriggerBasic
 		
 	}
 
-	public override void startLights()
+	public virtual void startLights()
 	{
 		startLightIntensity = myLight.intensity;
 
@@ -40,7 +40,7 @@ public class TriggerLight : TriggerBasic
 	}
 
 
-	public override void activateLight ()
+	public virtual void activateLight ()
 	{
 		// Only one light is on at a time, the one nearest the player; a nearer light switches the
 		// current one off through its triggerExit.
@@ -97,7 +97,7 @@ public class TriggerLight : TriggerBasic
 		
 	}
 	
-	public override void flickerTorch (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNum) 
+	public virtual void flickerTorch (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNum) 
 	{
 		if (triggerEntered == false)
 			return ;

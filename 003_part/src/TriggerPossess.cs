@@ -180,7 +180,7 @@ public class TriggerPossess : TriggerBasic   //this is an interactable object, t
 	//-------
 	// when player is human - dispatched by the trigger itself
 	//-------
-	public override void activateTriggerHuman(){
+	public virtual void activateTriggerHuman(){
 		base.activateTrigger();
 		
 		
@@ -194,7 +194,7 @@ public class TriggerPossess : TriggerBasic   //this is an interactable object, t
 	//-------
 	// when player is ghost - dispatched by the trigger itself
 	//-------	
-	public override void activateTriggerGhost() {
+	public virtual void activateTriggerGhost() {
 		
 			// The possess action runs even when possessable is false.
 			if (actionGhostPossess) actionGhostPossess.perform(); //larger actions, that can be read from EasyInspector system
@@ -248,7 +248,7 @@ public class TriggerPossess : TriggerBasic   //this is an interactable object, t
 	//------------------
 	// ghost can leave!
 	//------------------
-	public override void leavePossessedItem (bool toHuman){
+	public virtual void leavePossessedItem (bool toHuman){
 		// Used both to return to the ghost (toHuman false) and to switch to human (toHuman true).
 		Debug.Log(":PLAYER leavePossessedItem ("+toHuman+")");
 		
@@ -328,14 +328,14 @@ public class TriggerPossess : TriggerBasic   //this is an interactable object, t
 	//------------------
 	// to extend - when robert activates something usefull (press it etc)
 	//------------------
-	public override void humanUsesItem(){
+	public virtual void humanUsesItem(){
 		//to extend..
 	}
 
 	//------------------
 	// to extend - onPossess perform. Elena hsa just started to posess this object
 	//------------------
-	public override void possessItem(){
+	public virtual void possessItem(){
 		//to extend..
 	}
 
@@ -343,7 +343,7 @@ public class TriggerPossess : TriggerBasic   //this is an interactable object, t
 	//------------------
 	// to extend - onPossess perform. Elena hsa just started to posess this object
 	//------------------
-	public override void whilePossessed(){
+	public virtual void whilePossessed(){
 		
 		//wait some time, allow player to choose?
 		if (Time.time<=Player.nextTriggTime) return;
@@ -458,7 +458,7 @@ public class TriggerPossess : TriggerBasic   //this is an interactable object, t
 	//--------------
 	// show/dissapear glow for this interactable object
 	//--------------
-	public override void showOrHideGlow(bool flag){
+	public virtual void showOrHideGlow(bool flag){
 		
 		//if is not possessable, doesn't have glow sprite - must be switced off
 		if(!possessable || !flag)

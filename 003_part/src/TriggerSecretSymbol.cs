@@ -27,7 +27,7 @@ public class TriggerSecretSymbol : TriggerMessage  //glow, script check in updat
 	//------------------ 
 	// check after every of my interactions - if have ring, i can see
 	//------------------ 	
-	public override void checkIfGotRing(){
+	public virtual void checkIfGotRing(){
 				
 		if(Inventory.getInvItem(ItemPickup.itemType.WORTHAMRING+"",true)){
 			hasRing=true;

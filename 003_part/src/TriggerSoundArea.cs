@@ -114,7 +114,7 @@ public class TriggerSoundArea : TriggerBasic
 	}
 	
 	
-	public override void fetchNewClip(){
+	public virtual void fetchNewClip(){
 		audioSourceLink.clip = soundClips[Random.Range(0, soundClips.Length)];
 	}
 	

@@ -357,7 +357,7 @@ public class TriggerStairs : TriggerBasic {
 	
 
 	
-	public override void goDownStairs(){
+	public virtual void goDownStairs(){
 		climbingDirection = CLIMBDIRECTION_DOWN;
 		Player.changeAnimation( "Stairclimb_down");
 		
@@ -402,7 +402,7 @@ public class TriggerStairs : TriggerBasic {
 	const float posScalerY = 0.62f; // scaling down y speed, because of added x speed the climb looked strange (it was too fast, compared with the walk-on-ladder)
 
 	
-	public override void goUpStairs() {
+	public virtual void goUpStairs() {
 		climbingDirection = CLIMBDIRECTION_UP;
 		Player.changeAnimation("Stairclimb_up");
 		
@@ -436,7 +436,7 @@ public class TriggerStairs : TriggerBasic {
 		
 	}
 	
-	public override void releaseLadder(string TopOrBottom){
+	public virtual void releaseLadder(string TopOrBottom){
 
 		Player.humanFormObject.transform.position = virtualPosition;
 		

@@ -87,13 +87,13 @@ public class TriggerSwitch : TriggerPossess {
 		
 	}
 	
-	public override void TriggerSwitchUp(){
+	public virtual void TriggerSwitchUp(){
 		TriggerSwitchUp(false);
 	}
 	
 	
 	
-	public override void TriggerSwitchUp(bool forced){
+	public virtual void TriggerSwitchUp(bool forced){
 		
 		if (switchCanBeUp){
 			
@@ -143,11 +143,11 @@ public class TriggerSwitch : TriggerPossess {
 	}
 	
 	
-	public override void TriggerSwitchDown(){
+	public virtual void TriggerSwitchDown(){
 		TriggerSwitchDown(false);
 	}
 	
-	public override void TriggerSwitchDown(bool forced){
+	public virtual void TriggerSwitchDown(bool forced){
 		
 		if (switchCanBeDown){
 
@@ -185,7 +185,7 @@ public class TriggerSwitch : TriggerPossess {
 		
 	}
 	
-	public override void playSwitchSound(){
+	public virtual void playSwitchSound(){
 			if (switchAudioClips.Length > 0){
 				audioSourceLink.clip = switchAudioClips[Random.Range(0, switchAudioClips.Length)];
 				audioSourceLink.Play();
@@ -197,7 +197,7 @@ public class TriggerSwitch : TriggerPossess {
 		
 	/**ObjectSelector special, gets the id (letter) of the sprite for easy inverting switch sprite
 	 */
-	public override bool loadSwitchSprite(){
+	public virtual bool loadSwitchSprite(){
 		
 			string myName = sprite.GetCurrentSpriteDef().name as string;	
 			switchSpriteID = myName[0];

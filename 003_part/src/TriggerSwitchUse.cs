@@ -1,6 +1,9 @@
 using UnityEngine;
 
 public class TriggerSwitchUse : MonoBehaviour {
+	public virtual void Awake() {}
+	public virtual void Start() {}
+	
 	/// <summary>
 	/// The no-argument form forwards forced=false, so subclasses override only the bool version.
 	/// </summary>

@@ -76,7 +76,7 @@ public class TriggerTelescope : TriggerBasic
 		
 	}
 	
-	public override void selectButton(){
+	public virtual void selectButton(){
 
 		Debug.Log(":TRIGGERS Telescope selectButton.." + selected +", " + lastSelected);
 		cursorMove.Play();
@@ -93,7 +93,7 @@ public class TriggerTelescope : TriggerBasic
 	}
 
 	
-	public override void pushButton(){
+	public virtual void pushButton(){
 		Player.nextTriggTime = Time.time + 0.2f; 
 		tk2dSprite  mySprite = btnArray[selected].GetComponent(typeof(tk2dSprite)) as tk2dSprite;
 		
@@ -171,7 +171,7 @@ public class TriggerTelescope : TriggerBasic
 		
 	}
 	
-	public override bool checkPuzzle()
+	public virtual bool checkPuzzle()
 	{
 
 		// Exactly five buttons are assumed; shorter arrays throw.
@@ -201,7 +201,7 @@ public class TriggerTelescope : TriggerBasic
 
 	// TOGGLE TELESCOPE OPEN/CLOSED
 	//
-	public override void showTelescope(bool flag){
+	public virtual void showTelescope(bool flag){
 		
 		
 		// Closed shows the use prompt, open shows the how-to text.

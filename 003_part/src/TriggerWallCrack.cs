@@ -106,7 +106,7 @@ public class TriggerWallCrack : TriggerBasic
 	/// Runs from the animation-completed callback, so capsCollider must already have been fetched
 	/// in triggerEnter.
 	/// </summary>
-	public override void turnedToWhisp() {
+	public virtual void turnedToWhisp() {
 		Debug.Log("WALLCRACK turnedToWhisp");
 		
 		capsCollider.radius = 0.06f; 
@@ -147,7 +147,7 @@ public class TriggerWallCrack : TriggerBasic
 		
 	}
 
-	public override void turnedBackToGhost() {
+	public virtual void turnedBackToGhost() {
 		Debug.Log("WALLCRACK turnedBackToGhost");
 		Player.activeForm = Player.FORM_GHOST;
 		

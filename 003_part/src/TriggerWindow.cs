@@ -22,7 +22,7 @@ public class TriggerWindow : TriggerBasic
 	/// A forced call, which comes from loading a save, toggles the window and records its state but
 	/// plays no sound.
 	/// </summary>
-	public override void activateTrigger(bool forced) {
+	public virtual void activateTrigger(bool forced) {
 		// This is a toggle, not a set, so calling it twice restores the starting state.
 		isOpen = ! isOpen;
 		drawWindow();

@@ -17,7 +17,7 @@ public class ch2_hubert_random_dialog : TriggerDialogFinished {
 	/// Picks a dialog ID from baseID plus a number from 1 to maxDialogs inclusive, since the upper
 	/// bound of Random.Range for ints is exclusive.
 	/// </summary>
-	public override void getRandDialog(){
+	public virtual void getRandDialog(){
 		TriggerDialog td = (TriggerDialog)GetComponent("TriggerDialog");
 
 		int rand = Random.Range(1,maxDialogs+1);

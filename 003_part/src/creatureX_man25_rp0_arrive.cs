@@ -18,13 +18,13 @@ public class creatureX_man25_rp0_arrive : WW_Game_Action {
 		creatX.creatureSpriteAni.Play("turn_out");
 	}
 
-	public override void wentInsideHole () {
+	public virtual void wentInsideHole () {
 		// Cleared first so that the "hide" clip finishing does not call this again.
 		creatX.creatureSpriteAni.AnimationCompleted = null;
 		StartCoroutine(IEnumeratorFunction());
 	}
 	
-	public override IEnumerator IEnumeratorFunction () {
+	public virtual IEnumerator IEnumeratorFunction () {
 		creatX.creatureSpriteAni.Play("hide");
 		creatX.creatureX_component.playSound(creatX.creatureX_component.creatureInsideWall);
 		

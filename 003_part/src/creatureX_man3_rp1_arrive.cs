@@ -17,13 +17,13 @@ public class creatureX_man3_rp1_arrive : WW_Game_Action {
 		creatX.creatureSpriteAni.Play("turn_out");
 	}
 	
-	public override void wentInsideHole () {
+	public virtual void wentInsideHole () {
 		// Cleared so that the "hide" clip ending does not restart this coroutine.
 		creatX.creatureSpriteAni.AnimationCompleted = null;
 		StartCoroutine(IEnumeratorFunction());
 	}
 	
-	public override IEnumerator IEnumeratorFunction () {
+	public virtual IEnumerator IEnumeratorFunction () {
 		
 		creatX.creatureSpriteAni.Play("hide");
 		creatX.creatureX_component.playSound(creatX.creatureX_component.creatureInsideWall);

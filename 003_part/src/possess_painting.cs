@@ -38,7 +38,7 @@ public class possess_painting : TriggerPossess {
 	/// <summary>
 	/// Four one-second steps: camera to the left door, doors open, camera back, control returned.
 	/// </summary>
-	public override IEnumerator turningPainting()
+	public virtual IEnumerator turningPainting()
 	{
 		yield return new WaitForSeconds(1f);
 		
@@ -60,7 +60,7 @@ public class possess_painting : TriggerPossess {
 		Player.disableInputAndCollision(false);
 	}
 	
-	public override void turnedPainting (bool forced) {
+	public virtual void turnedPainting (bool forced) {
 		
 		isActive = false;
 		possessable = false;

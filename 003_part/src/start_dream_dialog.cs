@@ -21,7 +21,7 @@ foreach ( TriggerSwitch trig in disablePossessableObjs ) {
 	
 	}
 	
-	public override void enableTriggers(){
+	public virtual void enableTriggers(){
 	foreach ( TriggerSwitch trig in disablePossessableObjs ) {
 									trig.isActive = true;
 								}
@@ -48,13 +48,13 @@ foreach ( TriggerSwitch trig in disablePossessableObjs ) {
 		}
 	}
 
-	public override void afterPause1(){
+	public virtual void afterPause1(){
 		Player.disableInputAndCollision(true);
 		MyCamera.objectToFollow = cameraObject;
 		
 	}
 
-	public override void afterPause2(){
+	public virtual void afterPause2(){
 	
 	
 	if ( dialogLink ) dialogLink.activateTrigger();

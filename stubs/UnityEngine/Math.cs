@@ -150,6 +150,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float v) { return Math.Abs(v); }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Abs(int v) { return Math.Abs(v); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
