@@ -23,6 +23,7 @@ namespace Example
             Host.RegisterLevel(FirstLevel, BuildStart);
             Host.RegisterLevel(PreloadLevel, BuildPreload);
             Host.RegisterLevel(MenuLevel, BuildMenu);
+            GameScene.Register();
             Host.LoadLevel(FirstLevel);
         }
 

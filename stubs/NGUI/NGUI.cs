@@ -91,6 +91,18 @@ public class UIButton : MonoBehaviour
     void OnHover(bool isOver) { }
 }
 
+/// <summary>Sends functionName to target when clicked, unless the button is disabled.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+    void OnClick()
+    {
+        UIButton button = GetComponent<UIButton>();
+        if (button == null || button.isEnabled) target.SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
+    }
+}
+
 public class UIImageButton : MonoBehaviour
 {
     public bool isEnabled = true;

@@ -38,6 +38,8 @@ namespace UnityEngine
         }
 
         public static void RegisterLevel(string name, Action builder) { World.levelBuilders[name] = builder; }
+        /// <summary>The builder of every level that has none of its own.</summary>
+        public static void RegisterOtherLevels(Action builder) { World.otherLevelsBuilder = builder; }
 
         /// <summary>Loads a level now, as the player does for the first scene.</summary>
         public static void LoadLevel(string name)
@@ -68,6 +70,14 @@ namespace UnityEngine
 
         /// <summary>The key is down in the next frame and up in the one after.</summary>
         public static void PressKey(KeyCode key) { Input.taps.Add(key); }
+        /// <summary>The key is held from the next frame until released.</summary>
+        public static void HoldKey(KeyCode key, bool down) { if (down) Input.held.Add(key); else Input.held.Remove(key); }
+        public static void SetAxis(string name, float value) { Input.axes[name] = value; }
+        /// <summary>A finger's touch in the next frame, in screen pixels.</summary>
+        public static void Touch(int fingerId, Vector2 position, TouchPhase phase)
+        {
+            Input.nextTouches.Add(new Touch { fingerId = fingerId, position = position, phase = phase });
+        }
 
         /// <summary>Types into the selected UIInput, and into Input.inputString for the next frame.</summary>
         public static void TypeText(string text)

@@ -20,6 +20,7 @@ namespace UnityEngine
         static readonly List<Component> built = new List<Component>();
         static readonly Dictionary<string, int> levelIndex = new Dictionary<string, int>();
         internal static readonly Dictionary<string, Action> levelBuilders = new Dictionary<string, Action>();
+        internal static Action otherLevelsBuilder;
         internal static string pendingLevel;
         internal static int frame;
         static int building;
@@ -29,7 +30,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
             objects.Clear(); invokes.Clear(); coroutines.Clear(); pendingStart.Clear(); started.Clear();
-            pendingDestroy.Clear(); built.Clear(); levelIndex.Clear(); levelBuilders.Clear();
+            pendingDestroy.Clear(); built.Clear(); levelIndex.Clear(); levelBuilders.Clear(); otherLevelsBuilder = null;
             pendingLevel = null; frame = 0; building = 0;
         }
 
@@ -387,7 +388,7 @@ namespace UnityEngine
             Application.loadedLevelName = level;
             Application.loadedLevel = levelIndex[level];
             Debug.Log("[engine] level loaded: " + level);
-            if (levelBuilders.TryGetValue(level, out Action builder)) Build(builder);
+            if (levelBuilders.TryGetValue(level, out Action builder) || (builder = otherLevelsBuilder) != null) Build(builder);
             else Debug.Log("[engine] level " + level + " has no builder: it loads empty");
             foreach (GameObject go in objects.ToList()) go.SendMessage("OnLevelWasLoaded", Application.loadedLevel, SendMessageOptions.DontRequireReceiver);
         }
