@@ -149,6 +149,7 @@ namespace Example
             Player player = human.AddComponent<Player>();
             player.ghostForm = ghost;
             player.emoteAudio = human.AddComponent<AudioSource>();
+            player.glow = Make("Glow", human.transform).AddComponent<tk2dSprite>();
             player.floorAudio1 = Make("Foot1", human.transform).AddComponent<AudioSource>();
             player.floorAudio2 = Make("Foot2", human.transform).AddComponent<AudioSource>();
             player.floorClips = new AudioClip[24];

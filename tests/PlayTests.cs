@@ -66,6 +66,7 @@ namespace Game.Tests
             Tilt(0.5f, 0, 1);
             float walked = ElenaX;
             Assert.InRange(walked, 1.3f, 1.7f);
+            Assert.StartsWith("StepStone", Player.floorAudio1Src.clip.name);
             Assert.Equal("Idle", Player.activeAniSpriteAnimator.CurrentClip.name);
             Tilt(1, 0, 1);
             Assert.True(ElenaX - walked > 2 * walked * 0.9f);
@@ -74,6 +75,7 @@ namespace Game.Tests
             Host.Step();
             Assert.Equal(Player.FORM_GHOST, Player.activeForm);
             Assert.Same(Player.ghostFormObject, MyCamera.objectToFollow);
+            Assert.Equal("HUD_SpectralButton_SpectralForm_Default", Find("XButton").GetComponent<UIButton>().normalSprite);
             Tilt(0, 1, 0.5f);
             Assert.True(Player.ghostFormObject.transform.position.y > 1);
             Assert.Equal(0, Player.humanFormObject.transform.position.y);
@@ -85,6 +87,7 @@ namespace Game.Tests
             Assert.False(Player.ghostFormObject.activeSelf);
             Assert.Same(Player.humanFormObject, MyCamera.objectToFollow);
             Assert.False(Player.inputDisabled);
+            Assert.Equal("HUD_SpectralButton_HumanForm_Default", Find("XButton").GetComponent<UIButton>().normalSprite);
 
             Click("BButton");
             Host.Step();
