@@ -287,6 +287,7 @@ namespace Example
             // Two pages of five slots; a slot shows its chapter, name and scene, and once pressed
             // its Load and Delete buttons.
             load.Profiles = new List<WW_LoadEntryButton>();
+            var deleteButtons = new List<WW_Button>();
             for (int page = 0; page < 2; page++)
             {
                 Transform pageRoot = Make("Page" + (page + 1), t).transform;
@@ -302,6 +303,7 @@ namespace Example
                     WW_Button loadButton = Button("LoadButton", title.TitlePressed.transform, load, null, 0);
                     WW_Button deleteButton = Button("DeleteButton", title.TitlePressed.transform, load, null, 0);
                     Row(loadButton, deleteButton);
+                    deleteButtons.Add(deleteButton);
                     loadButton.PressableEscape = deleteButton.PressableEscape = title;
                     title.PressableEnter = loadButton;
                     title.PressableOnUp = i == 0 ? load.BackButton : load.Profiles[load.Profiles.Count - 1];
@@ -315,6 +317,8 @@ namespace Example
             load.NoProfile = Label("NoProfile", t, "").transform;
             WW_Button yes, no;
             load.PopupPanel = Popup(t, load, out yes, out no);
+            // Delete hands the selection to the confirmation it opens.
+            foreach (WW_Button delete in deleteButtons) delete.PressableEnter = yes;
             load.InitialPressable = load.CurrentPressable = load.BackButton;
             return screen;
         }

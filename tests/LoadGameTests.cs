@@ -72,6 +72,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDeleteConfirmationIsAnsweredWithTheControllerAlone()
+        {
+            BootWithProfiles(2);
+            Host.AttachController("Pad");
+            UICamera.selectedObject = Load.Profiles[0].gameObject;
+            foreach (InControl.InputControlType press in new[] { InControl.InputControlType.Action1, InControl.InputControlType.DPadRight, InControl.InputControlType.Action1 })
+            {
+                Host.Advance(0.3f);
+                Pad(press);
+            }
+            Assert.NotNull(Find("PopupPanel"));
+            Assert.Equal("YesButton", Selected);
+            Host.Advance(0.3f);
+            Pad(InControl.InputControlType.DPadRight);
+            Assert.Equal("NoButton", Selected);
+            Host.Advance(0.3f);
+            Pad(InControl.InputControlType.Action1);
+            Assert.Null(Find("PopupPanel"));
+            Assert.Equal("1100000000", GameData.Current.PlayerProfiles);
+            Assert.Equal("DeleteButton", Selected);
+
+            Host.Advance(0.3f);
+            Pad(InControl.InputControlType.Action1);
+            Assert.Equal("YesButton", Selected);
+            Host.Advance(0.3f);
+            Pad(InControl.InputControlType.Action1);
+            Assert.Null(Find("PopupPanel"));
+            Assert.Equal("0100000000", PlayerPrefs.GetString("PlayerProfiles"));
+            Assert.False(PlayerPrefs.HasKey("Player0_SceneToLoad"));
+        }
+
+        [Fact]
         public void WithoutProfilesTheScreenSaysSoAndBackIsSelected()
         {
             BootWithProfiles(0);
