@@ -15,16 +15,15 @@ public class SaveLoadObjectState : MonoBehaviour {
 
 	
 	/// <summary>
-	/// Once set, dontSavePointer is static and nothing here resets it, so saving stays off for the
-	/// rest of the run.
+	/// Each level sets dontSavePointer for itself, so saving is off only in a level that asks.
 	/// </summary>
 	public virtual void Awake()
 	{
 		if(dontSaveForThisLevel)
 		{
 			Debug.Log(":SAVEDATA Not gonna save this level!");
-			dontSavePointer = true;
 		}
+		dontSavePointer = dontSaveForThisLevel;
 	}
 	
 	public virtual void OnDestroy()
