@@ -102,8 +102,26 @@ public class TriggerBasic : MonoBehaviour
 	// dispatched by the player on this trigger's button
 	//------------------
 	public virtual void preActivateTrigger() {
+		if (needItemToActivate) {
+			// The item is used up; without it the trigger says so.
+			if (Inventory.getInvItem(itemUsedToActivate)) {
+				playClip(itemSoundWhenYesItem);
+				activateTrigger();
+			} else {
+				playClip(itemSoundWhenNoItem);
+				ScreenMessages.showShortMessage(itemMsgWhenNoItem);
+			}
+			return;
+		}
 		doPlayInspectAnimation();
 		activateTrigger();
+	}
+	
+	void playClip(AudioClip clip) {
+		if (clip && audio) {
+			audio.clip = clip;
+			audio.Play();
+		}
 	}
 	
 	public virtual void activateTrigger() {

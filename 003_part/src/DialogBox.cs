@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// The dialog window TriggerDialog opens: the speaker's name and thumbnail and the text, a page at
+/// a time. O shows the next page; after the last, input comes back, onDialogFinished runs and the
+/// box goes. A dialog read before may be skipped with A.
+/// </summary>
+public class DialogBox : MonoBehaviour
+{
+	public tk2dTextMesh dialogName;
+	public tk2dSprite dialogThumb;
+	public tk2dTextMesh dialogText;
+	[HideInInspector]
+	public string dialogWholeText = string.Empty;
+	[HideInInspector]
+	public TriggerDialogFinished onDialogFinished;
+	[HideInInspector]
+	public bool haveNeededItem;
+	[HideInInspector]
+	public bool hasBeenRead;
+	public int charsPerPage = 160;
+	
+	int shown;
+	
+	public virtual void Start() {
+		showPage();
+	}
+	
+	public virtual void Update() {
+		if (SavedSettings.IsGamePaused || Time.time < Player.nextTriggTime) return;
+		string button = HandlePlayerInput.CURRENT_BUTTON_DOWN;
+		if (button == HandlePlayerInput.KEY_O) {
+			Player.nextTriggTime = Time.time + Player.nextTriggTimePause;
+			if (shown < dialogWholeText.Length) showPage();
+			else close();
+		}
+		else if (button == HandlePlayerInput.KEY_A && hasBeenRead) {
+			Player.nextTriggTime = Time.time + Player.nextTriggTimePause;
+			close();
+		}
+	}
+	
+	/// <summary>The next page: up to charsPerPage characters, broken at a space.</summary>
+	void showPage() {
+		int length = Mathf.Min(charsPerPage, dialogWholeText.Length - shown);
+		if (shown + length < dialogWholeText.Length) {
+			int space = dialogWholeText.LastIndexOf(' ', shown + length, length);
+			if (space > shown) length = space - shown + 1;
+		}
+		dialogText.text = dialogWholeText.Substring(shown, length).Trim();
+		dialogText.Commit();
+		shown += length;
+	}
+	
+	void close() {
+		Player.disableInputAndCollision(false);
+		if (onDialogFinished) onDialogFinished.dialogFinished();
+		Destroy(gameObject);
+	}
+}
