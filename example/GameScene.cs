@@ -10,6 +10,8 @@ namespace Example
     {
         public const string StartVideoLevel = "StartVideo";
         public const string TransitionLevel = "TransitionScene";
+        /// <summary>The prefabs every level's dialogs and notes share (the scenes' triggers link them).</summary>
+        public static GameObject DialogBoxPrefab, NewEntryPrefab;
 
         /// <summary>Registers the scenes: the ones that hold nothing load empty, every other level is a game level.</summary>
         public static void Register()
@@ -64,6 +66,17 @@ namespace Example
             myCamera.screenDarkener = Make("ScreenDarkener", camera.transform, false);
             myCamera.screenDarkener.AddComponent<Renderer>();
             myCamera.walls = walls;
+            if (walls == null) return myCamera;
+            // The rain of chapter 4: lightning, thunder, drops and its sound; WW_Manage_rain in a level turns it on.
+            WW_rain rain = Make("Rain", camera.transform).AddComponent<WW_rain>();
+            rain.l = Make("Lightning", rain.transform).AddComponent<Light>();
+            rain.l.enabled = false;
+            rain.Thunder = new[] { Resources.Load<AudioClip>("Sounds/Thunder") };
+            rain.lightingAudioSource = Make("Thunder", rain.transform).AddComponent<AudioSource>();
+            rain.rainAudioSource = Make("RainSound", rain.transform).AddComponent<AudioSource>();
+            rain.rainAudioSource.clip = Resources.Load<AudioClip>("Sounds/Rain");
+            rain.rainAudioSource.loop = true;
+            rain.rainParticle = Make("Drops", rain.transform).AddComponent<ParticleSystem>();
             return myCamera;
         }
 
@@ -105,6 +118,31 @@ namespace Example
             ScreenMessages messages = hud.AddComponent<ScreenMessages>();
             messages.instructionsLabel = Make("Instructions", hud.transform).AddComponent<UILabel>();
             messages.shortMessageLabel = Make("ShortMessage", hud.transform).AddComponent<UILabel>();
+            Inventory inventory = Make("Inventory", hud.transform).AddComponent<Inventory>();
+            inventory.window = Make("InventoryWindow", inventory.transform);
+            inventory.itemsLabel = Make("Items", inventory.window.transform).AddComponent<UILabel>();
+            inventory.useSound = inventory.gameObject.AddComponent<AudioSource>();
+
+            // The picture of a picked-up item, which slides in beside the camera.
+            GameObject itemPicture = Make("ItemPicture", prefabs);
+            itemUsedPrefab picture = itemPicture.AddComponent<itemUsedPrefab>();
+            picture.itemName = Make("Name", itemPicture.transform).AddComponent<tk2dTextMesh>();
+            picture.itemSprite = Make("Sprite", itemPicture.transform).AddComponent<tk2dSprite>();
+            inventory.itemUsedPrefabLink = itemPicture;
+
+            GameObject dialogBox = Make("DialogBox", prefabs);
+            DialogBox box = dialogBox.AddComponent<DialogBox>();
+            box.dialogName = Make("Name", dialogBox.transform).AddComponent<tk2dTextMesh>();
+            box.dialogThumb = Make("Thumb", dialogBox.transform).AddComponent<tk2dSprite>();
+            box.dialogText = Make("Text", dialogBox.transform).AddComponent<tk2dTextMesh>();
+            DialogBoxPrefab = dialogBox;
+
+            GameObject newEntry = Make("NewEntryBox", prefabs);
+            newEntry.AddComponent<BoxCollider>();
+            NewEntryBox entry = newEntry.AddComponent<NewEntryBox>();
+            entry.diaryLook = Make("NewDiaryEntry", newEntry.transform);
+            entry.noteLook = Make("NewNote", newEntry.transform);
+            NewEntryPrefab = newEntry;
         }
 
         static tk2dSpriteAnimationClip Clip(string name, int frames, bool once, bool steps = false)

@@ -132,7 +132,7 @@ public class Player : MonoBehaviour
 		return d > 0 ? 1 : d < 0 ? -1 : 0;
 	}
 	
-	/// <summary>The button pressed goes to the active trigger on it, else changes form or pauses.</summary>
+	/// <summary>The button pressed goes to the active trigger on it, else changes form, pauses or opens the inventory.</summary>
 	bool runButton() {
 		string button = HandlePlayerInput.CURRENT_BUTTON_DOWN;
 		for (int i = 0; i < WW_ManageTriggersEvents.triggersActive.Count; i++) {
@@ -150,6 +150,10 @@ public class Player : MonoBehaviour
 			return true;
 		}
 		if (button == HandlePlayerInput.KEY_A) return pauseNow();
+		if (button == HandlePlayerInput.KEY_Y) {
+			Inventory.makeVisible(true);
+			return true;
+		}
 		return false;
 	}
 	
