@@ -76,7 +76,7 @@ public class ItemPickup : TriggerPossess {
 		// playing.
 		base.destroy();
 		
-		linkToAnimation.SetActive(false);
+		animationLink.gameObject.SetActive(false);
 		
 		if(references.Length > 0)
 			references[0].SetActive(false);

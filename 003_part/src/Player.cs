@@ -206,6 +206,8 @@ public class Player : MonoBehaviour
 		ghostFormObject.transform.position = pos;
 		ghostFormObject.SetActive(true);
 		enterGhostRealm(true);
+		// The zones she is in meet the ghost afresh.
+		WW_ManageTriggersEvents.releaseAllActiveTriggers();
 	}
 	
 	/// <summary>The ghost, already placed and shown, becomes the form in play; fade shows the whisp flash.</summary>
@@ -244,6 +246,7 @@ public class Player : MonoBehaviour
 		if (MyCamera.mainCam) MyCamera.mainCam.cullingMask = (int)humanFormObject.GetComponent<Player>().visibleInHuman;
 		if (!isDead) disableInputAndCollision(false);
 		switchHUDButton(true);
+		WW_ManageTriggersEvents.releaseAllActiveTriggers();
 	}
 	
 	static void switchHUDButton(bool human) {

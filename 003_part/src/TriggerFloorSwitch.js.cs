@@ -22,6 +22,7 @@ public class TriggerFloorSwitch : TriggerBasic
 	public override void Awake()
 	{
 		base.Awake();
+		reactArea = gameObject;
 		myButtonMsg = string.Empty;
 		startTime = Time.time;
 		if (this.sensitivityArea == sensitivityAreaOpts.circle)

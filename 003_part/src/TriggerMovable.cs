@@ -10,7 +10,7 @@ public class TriggerMovable : TriggerPossess
 {
 	public bool canMoveUpAndDown=false;
 	[HideInInspector]
-	public GameObject reactArea;	//* not used, Ngui?
+	public GameObject reactArea;	//the crate body, tested against floor switches
 	private bool pushing=false;
 	public AudioSource draggFloorAudio;
 	public Vector3 movablePosition;
@@ -33,6 +33,7 @@ public class TriggerMovable : TriggerPossess
 			}
 		}
 		if (!cameraFollowObj) Debug.LogError("This movable doesn't have BoxCollider attached (couldn't find it)!"+this.transform.parent.gameObject.name,this.gameObject);
+		reactArea = cameraFollowObj;
 		
 		//-------------
 		movablePosition = this.transform.parent.gameObject.transform.position; //for play sound dependign on movment		

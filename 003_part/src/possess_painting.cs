@@ -11,9 +11,9 @@ public class possess_painting : TriggerPossess {
 	public AudioSource pictureRotateSnd;
 	
 	public override void Start () {
-		base.Start();
 		// The camera returns to this parent object once the doors have been shown.
 		cameraFollowObj = transform.parent.gameObject;
+		base.Start();
 	}
 	
 	public override void whilePossessed () {
