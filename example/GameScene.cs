@@ -183,7 +183,10 @@ namespace Example
                 Clip("Stairclimb_down", 12, false), Clip("Inspect", 4, true), Clip("Startle", 4, true), Clip("Bucket", 4, true),
                 Clip("Death", 8, true));
             human.AddComponent<Rigidbody>();
-            human.AddComponent<CapsuleCollider>();
+            // Her body is a box, which a crawl space flattens (the size Ch1_scr2_marcus1 sets back); the capsule is the ghost's.
+            BoxCollider body = human.AddComponent<BoxCollider>();
+            body.size = new Vector3(0.28f, 0.95625f, 8);
+            body.center = new Vector3(0, -0.00625f, 0);
             Player player = human.AddComponent<Player>();
             player.ghostForm = ghost;
             player.emoteAudio = human.AddComponent<AudioSource>();

@@ -23,6 +23,7 @@ namespace Game.Tests
             NewGameEventHandler.leaveForEvsatix_sceneName = null;
             NewGameEventHandler.leaveForEvsatix_chapter1Text = false;
             HandlePlayerInput.ignoreGameInput = false;
+            WW_TransitionScene.saveOrLoad = null;
         }
 
         protected void Boot(string controller = null)

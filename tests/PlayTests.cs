@@ -13,6 +13,7 @@ namespace Game.Tests
         {
             Player.canSwitchForm = true;
             Player.nextTriggTime = 0;
+            Player.floorSoundType = 0;
             VirtualController.current_button = "";
             MyCamera.shakeDuration = MyCamera.shakeOffset = 0;
         }

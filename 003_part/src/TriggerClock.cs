@@ -161,8 +161,10 @@ public class TriggerClock : TriggerBasic {
 		    if(crntTimeMinus.Hour>12)
 		       crntTimeMinus = new DateTime(2012,05,04  , (crntTimeMinus.Hour%12 ), crntTimeMinus.Minute ,0)   ;
 		    DateTime crntTimePlus = crntTime.AddMinutes(mistakeOffsetMinutes) ; // allow some minutes offset
-		    if(crntTimePlus.Hour>12)
-		       crntTimePlus = new DateTime(2012,05,06 , (crntTimePlus.Hour%12) , crntTimePlus.Minute ,0)   ;
+		    // A window that reaches 12 (an hour hand at 0 degrees reads 12) takes a goal early in the
+		    // hour 0 as one after 12.
+		    if(crntTimePlus.Hour>=12 && correctTime < crntTimeMinus)
+		       correctTime = correctTime.AddHours(12) ;
 		
 		Debug.Log(crntTimeMinus.ToString("g"));
 		Debug.Log(crntTimePlus.ToString("g"));

@@ -98,6 +98,8 @@ public class TriggerCrawl : TriggerBasic {
 		Player.activeForm = Player.FORM_HUMAN ;
 		Player.animationHeldOffEnough() ;
 		Player.changeAnimation("CrouchUp",true,true);
+		// Standing up only ends the hold: crouched() must not run again and set the crawl speed.
+		Player.activeAniSpriteAnimator.AnimationCompleted = (animator, clip) => { Player.activeAniSpriteAnimator.AnimationCompleted = null; Player.animationHeldOffEnough(); };
 
         
 		if(outoffCrawlPosition.clip)

@@ -110,16 +110,13 @@ public class TriggerKnightPuzzle : TriggerBasic
 		if (destRotation == 0)
 			destRotation = 360;
 
-		float minR;
-		float maxR;
-		// Window of plus or minus 5 degrees. Example: z = 358 gives minR 353 and maxR 3 (363 %
-		// 360), and destRotation 360 then fails the test.
-		minR = weaponObj.transform.eulerAngles.z - allowMistake;
-		maxR = (weaponObj.transform.eulerAngles.z + allowMistake) % 360;
+		// Window of plus or minus 5 degrees, measured round the circle: z = 358 is 2 degrees from
+		// a destRotation of 360 and 4 from one of 2.
+		float off = Mathf.Abs(weaponObj.transform.eulerAngles.z - destRotation) % 360;
 
-		Debug.Log(destRotation+">"+minR+" && "+destRotation+"<"+maxR);
+		Debug.Log(destRotation+" off by "+off);
 	
-		if ( (destRotation >= minR) &&  (destRotation <= maxR) )
+		if ( (off <= allowMistake) || (off >= 360 - allowMistake) )
 		{
 			Debug.Log("act cor");
 			if (actionCorrect)

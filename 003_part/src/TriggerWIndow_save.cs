@@ -16,13 +16,13 @@ public class TriggerWIndow_save : SavedData {
 	}
 	
 	/// <summary>
-	/// A window starts open by default, so loading "open" toggles it with a forced call; a closed
-	/// state needs no action.
+	/// activateTrigger toggles, so a forced call is made only when the saved state differs from the
+	/// window's starting one.
 	/// </summary>
 	public override void loadMyState( string[] arr ) {
 		TriggerWindow trigger = GetComponent<TriggerWindow>();
 		
-		if ( arr[0] == "open" )
+		if ( (arr[0] == "open") != trigger.isOpen )
 			trigger.activateTrigger( true ); //by save
 	}
 }

@@ -67,6 +67,8 @@ public class WW_TransitionScene : MonoBehaviour{
 		GC.Collect();
         Application.LoadLevel(sceneName);
 		GC.Collect();
+		// The text is this transition's: the next one (a Load Game) starts from none.
+		saveOrLoad = null;
     }
 
 	public void Update()
