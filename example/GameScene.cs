@@ -35,7 +35,9 @@ namespace Example
         {
             play_video video = new GameObject("Video").AddComponent<play_video>();
             video.movieFileName = "intro";
-            video.nextScene = NewGameEventHandler.leaveForEvsatix_sceneNameInitial;
+            // Read only when New Game goes to the presaved games (GameData.enableLoadingPresavedGames); else the
+            // transition scene takes the first scene.
+            video.nextScene = "select_loadgame";
         }
 
         static void BuildTransition()

@@ -11,7 +11,8 @@ namespace Game.Tests
     {
         protected PlayTestBase()
         {
-            Player.canSwitchForm = true;
+            Player.canSwitchForm = Player.canLeavePossessedImmediately = true;
+            Player.isScared = Player.isForcedToRunNow = false;
             Player.nextTriggTime = 0;
             Player.floorSoundType = 0;
             VirtualController.current_button = "";

@@ -25,12 +25,11 @@ public class ch2_garden_dig : TriggerDoorUse {
 	
 		yield return new WaitForSeconds ( 3f );
 		bouqeutItem.humanUsesItem();
-		// The three flowers are taken out before the bouquet is added.
+		// The pickup has added the bouquet; the three flowers are taken out.
 		Inventory.getInvItem(ItemPickup.itemType.FLOWER1.ToString(), false, true);
 		Inventory.getInvItem(ItemPickup.itemType.FLOWER2.ToString(), false, true);
 		Inventory.getInvItem(ItemPickup.itemType.FLOWER3.ToString(), false, true);
 		Debug.Log("invoking in 3");
-		Inventory.addInvItem(ItemPickup.itemType.FLOWERBOUQUET.ToString());
 		yield return new WaitForSeconds ( 10 );	
 		// Disabling this object after the wait keeps the dig from being used again.
 		gameObject.SetActive(false);
