@@ -66,10 +66,10 @@ namespace Game.Tests
             });
             AudioSource right = clock.clockActionCorrect.GetComponent<AudioSource>(), wrong = clock.clockActionIncorrect.GetComponent<AudioSource>();
             Tilt(0.5f, 0, 1);
-            Assert.Equal("TRIGGER_CLOCK_USE", Prompt);
+            Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_CLOCK_USE", "O"), Prompt);
             Press();
             Assert.True(clock.clockParts[2].GetComponent<Renderer>().enabled);
-            Assert.Equal("TRIGGER_CLOCK_HOWTOUSE", Prompt);
+            Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_CLOCK_HOWTOUSE", "O"), Prompt);
 
             // Half past twelve is wrong; two to twelve is near enough.
             Turn(1, 30);
@@ -123,26 +123,26 @@ namespace Game.Tests
                 slot.gameObject.AddComponent<TriggerKnightPuzzle_save>();
             });
             Tilt(0.5f, 0, 1.5f);
-            Assert.Equal("TRIGGER_KNIGHTPUZZLE_NO_WEAPON_INSPECT", Prompt);
+            Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_KNIGHTPUZZLE_NO_WEAPON_INSPECT", "O"), Prompt);
             Press();
-            Assert.Equal("TRIGGER_KNIGHTPUZZLE_NO_WEAPON_INSPECTED", ShortMessage);
+            Assert.Equal(GameLocalizer.GetText("TRIGGER_KNIGHTPUZZLE_NO_WEAPON_INSPECTED"), ShortMessage);
             Assert.Equal("KNIGHTWEAPON0", slot.weaponSprite.spriteName);
 
             // With the weapon, back at the statue: it goes into the slot and the puzzle opens.
             Inventory.addInvItem("KNIGHTWEAPON3");
             Tilt(-1, 0, 1);
             Tilt(1, 0, 1);
-            Assert.Equal("TRIGGER_KNIGHTPUZZLE_YES_WEAPON", Prompt);
+            Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_KNIGHTPUZZLE_YES_WEAPON", "O"), Prompt);
             Host.Advance(0.6f);
             Press();
             Assert.Equal("KNIGHTWEAPON3", slot.weaponSprite.spriteName);
             Assert.False(Inventory.getInvItem("KNIGHTWEAPON3", true));
-            Assert.Equal("TRIGGER_KNIGHTPUZZLE_USE", Prompt);
+            Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_KNIGHTPUZZLE_USE", "O"), Prompt);
 
             // Left as it is, the weapon is wrong; turned down to 0 degrees, it is right.
             Host.Advance(0.6f);
             Press();
-            Assert.Equal("TRIGGER_KNIGHTSPUZZLE_HOWTOUSE", Prompt);
+            Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_KNIGHTSPUZZLE_HOWTOUSE", "O"), Prompt);
             Host.Advance(0.6f);
             Press();
             Assert.False(door.doorOpened);
@@ -230,7 +230,7 @@ namespace Game.Tests
             Assert.True(telescope.isActive);
 
             Tilt(1, 0, 0.7f);
-            Assert.Equal("TRIGGER_TELESCOPE_USE", Prompt);
+            Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_TELESCOPE_USE", "O"), Prompt);
             Host.Advance(0.6f);
             Press();
             Assert.True(telescope.background.GetComponent<Renderer>().enabled);
@@ -294,7 +294,7 @@ namespace Game.Tests
             });
             AudioSource right = rack.bottlesActionCorrect.GetComponent<AudioSource>();
             Tilt(0.5f, 0, 1.5f);
-            Assert.Equal("TRIGGER_WINEPUZZLE_USE", Prompt);
+            Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_WINEPUZZLE_USE", "O"), Prompt);
             Press();
             Assert.True(rack.bottlesObj.activeSelf);
             Host.Advance(0.6f);

@@ -171,7 +171,7 @@ namespace Game.Tests
             });
 
             Tilt(0.5f, 0, 1.2f);
-            Assert.Equal("TRIGGER_LADDER_LOWER", Prompt);
+            Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_LADDER_LOWER", "O"), Prompt);
             Click("AButton");
             Host.Step();
             Assert.True(Player.inputDisabled);
