@@ -135,7 +135,7 @@ Commands (each input command is followed by one frame):
                     stick.vertical = a[1];
                     Host.Advance(a[2]);
                     stick.horizontal = stick.vertical = 0;
-                    Host.Step();
+                    Host.Step(2);
                     break;
                 }
                 case "moga":

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The dialog window TriggerDialog opens: the speaker's name and thumbnail and the text, a page at
 /// a time. O shows the next page; after the last, input comes back, onDialogFinished runs and the
-/// box goes. A dialog read before may be skipped with A.
+/// box goes.
 /// </summary>
 public class DialogBox : MonoBehaviour
 {
@@ -33,10 +33,6 @@ public class DialogBox : MonoBehaviour
 			Player.nextTriggTime = Time.time + Player.nextTriggTimePause;
 			if (shown < dialogWholeText.Length) showPage();
 			else close();
-		}
-		else if (button == HandlePlayerInput.KEY_A && hasBeenRead) {
-			Player.nextTriggTime = Time.time + Player.nextTriggTimePause;
-			close();
 		}
 	}
 	

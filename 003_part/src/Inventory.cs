@@ -42,9 +42,8 @@ public class Inventory : MonoBehaviour
 			isAnimating = false;
 			if (!visible) window.SetActive(false);
 		}
-		// Y or A closes the open window once the press that opened it is over.
-		if (visible && !isAnimating && Time.time >= Player.nextTriggTime
-		    && (HandlePlayerInput.CURRENT_BUTTON_DOWN == HandlePlayerInput.KEY_Y || HandlePlayerInput.CURRENT_BUTTON_DOWN == HandlePlayerInput.KEY_A)) {
+		// Y closes the open window once the press that opened it is over.
+		if (visible && !isAnimating && Time.time >= Player.nextTriggTime && HandlePlayerInput.CURRENT_BUTTON_DOWN == HandlePlayerInput.KEY_Y) {
 			Player.nextTriggTime = Time.time + Player.nextTriggTimePause;
 			makeVisible(false);
 		}

@@ -179,6 +179,8 @@ public class Player : MonoBehaviour
 			scale.x = Mathf.Abs(scale.x) * key_x;
 			activeAniSpriteAnimator.Sprite.scale = scale;
 		}
+		// A clip that plays once (inspecting, a startle) plays out unless she moves.
+		if (!moving && activeAniSpriteAnimator.Playing && activeAniSpriteAnimator.CurrentClip.wrapMode == tk2dSpriteAnimationClip.WrapMode.Once) return;
 		if (activeForm == FORM_GHOST) changeAnimation(moving ? "Fly" : "Idle");
 		else if (activeForm == FORM_CROUCH) changeAnimation(moving ? "Crawl" : "Idle");
 		else changeAnimation(!moving ? "Idle" : isRunning ? "Run" : "Walk");
