@@ -60,12 +60,10 @@ public class Ch1_scr2_marcus1 : TriggerBasic
             audioSourceLink.Play();
 
             // Closing the door switch while markAsMarcusChasingMe is set makes the switch script
-            // drop possession at once, without its usual half-second wait.
-            doorSwitch.TriggerSwitchDown();
-
-            // Must be set right after TriggerSwitchDown, since the switch's possession check runs
-            // as a coroutine on a later frame and reads this flag then.
+            // drop possession at once, without its usual half-second wait. The flag is set first:
+            // the switch's possession check reads it at once, in the coroutine's first step.
             doorSwitchUse.markAsMarcusChasingMe = true;
+            doorSwitch.TriggerSwitchDown();
 
             // Input stays off until fadeAndGoAway or death; the later steps only run as
             // coroutines.

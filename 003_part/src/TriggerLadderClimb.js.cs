@@ -50,7 +50,7 @@ public class TriggerLadderClimb : TriggerBasic
 			myButton = HandlePlayerInput.KEY_TRIGGER_DOWN;
 		}
 
-		myButtonMsg = "TRIGGER_LADDER_CLIMB";
+		myButtonMsg = ScreenMessages.getFormatedMessageWithColors("TRIGGER_LADDER_CLIMB");
 		
 		posY = this.transform.position.y;
 		lastFrame = -1;

@@ -68,7 +68,7 @@ public class TriggerStairs : TriggerBasic {
 		}
 		
 		myButton = HandlePlayerInput.KEY_TRIGGER_NA;
-		myButtonMsg = "TRIGGER_STAIRS_CLIMB";
+		myButtonMsg = ScreenMessages.getFormatedMessageWithColors("TRIGGER_STAIRS_CLIMB");
 		
 		if (stairsBottom){
 		    bottomOfStairs = this.transform.position.y -  offsetToFloorFromTrigger +  offsetPlayerToFloor;

@@ -28,6 +28,8 @@ public class Ch1_scr1_flyingHawk2_switch_save : SavedData
 	{
 		var sw = GetComponent<TriggerSwitch>();
 		Debug.LogWarning("GOT IT!" + gameObject.name);
+		// Marked as restored, so the switch's Start leaves it up.
+		sw.loadedFromSavedState = true;
 		sw.TriggerSwitchUp(true);
 		dialog1.destroy();
 		dialog1Component.destroy();

@@ -25,7 +25,9 @@ public class Ch1_scr2_leftcorner_switch_use : TriggerSwitchUse
 		yield return new WaitForSeconds(0.5f);
 		// The half-second wait lets the door open before the player is ejected and the switch goes
 		// inactive.
-		GetComponent<TriggerSwitch>().leavePossessedItem(false);
+		// A lever restored from a save or set up at the start holds no ghost to eject.
+		if (GetComponent<TriggerSwitch>().isPossessed)
+			GetComponent<TriggerSwitch>().leavePossessedItem(false);
 		Player.disableInputAndCollision(false);
 		GetComponent<TriggerSwitch>().isActive = false;
 	}

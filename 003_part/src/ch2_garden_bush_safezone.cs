@@ -8,7 +8,7 @@ public class ch2_garden_bush_safezone : TriggerBasic
 	public override void  Start()
 	{
 		// No button prompt; the zone reacts to entering and leaving only.
-		myButtonMsg = HandlePlayerInput.KEY_TRIGGER_NA;
+		myButton = HandlePlayerInput.KEY_TRIGGER_NA;
 	}
 	
 	

@@ -21,6 +21,15 @@ public class mansion_2_gotWorthamLetter : TriggerBasic
 		myButtonMsg = string.Empty;
 	}
 
+	// The check runs on entering: the trigger has no button.
+	public override bool triggerEnter()
+	{
+		if( !base.triggerEnter() )
+			return false;
+		activateTrigger();
+		return true;
+	}
+
 	public override bool triggerExit()
 	{
 		// Leaving the area resets usedOnce, so the letter check can run again on the next entry.

@@ -19,7 +19,11 @@ public class mansion_2_open_cabinet : TriggerSwitchUse
 		// 2. Make an switch item from the table appear if he gets it I have to use a saved_data because its a irregular action
 		knifeItemLink.SetActive(true);
 		
-		// 3.
+		// 3. A ghost in the switch is put out first: an inactive switch no longer lets her leave.
+		if( triggSwitch.isPossessed ) {
+			triggSwitch.leavePossessedItem(false);
+			Player.disableInputAndCollision(false);
+		}
 		triggSwitch.isActive = false;
 	}
 	

@@ -14,7 +14,7 @@ public class mansion_3_right_switch_use : TriggerSwitchUse
 	// Abstract. 
 	// This gets called when the ghost selects the switch
 	// It gets called when WE press the switch
-	// IT IS NOT CALLED WHEN WE READ A SAVED ACTION. We need dispatchEvent and DataToStringformat for this
+	// It is also called, forced, when a saved switch is read back.
 	public override void SwitchUp(bool forced)
 	{
 		// 1.
@@ -34,7 +34,9 @@ public class mansion_3_right_switch_use : TriggerSwitchUse
 	{
 		// Waits 0.8 s, a bit less than the one second lightning.
 		yield return new WaitForSeconds(0.8f); // wait slightly faster than the lightining speed (1sec)
-		swtch.leavePossessedItem(false);
+		// A switch restored from a save holds no ghost to put out.
+		if (swtch.isPossessed)
+			swtch.leavePossessedItem(false);
 		Player.disableInputAndCollision(false);
 		
 		// 6
