@@ -165,6 +165,8 @@ namespace Game.Tests
                 GameObject look = new GameObject("KeyLook");
                 look.transform.parent = key.transform.parent;
                 key.animationLink = look.AddComponent<Animation>();
+                key.noteIDWhenPickedUp = 3;
+                key.linkToNewEntryPrefab = GameScene.NewEntryPrefab;
                 key.gameObject.AddComponent<SaveThisObject>().myUID = "61";
                 key.gameObject.AddComponent<ItemPickup_save>();
                 Exit("RoomDoor", 3.5f, 1, "Hall", 2);
@@ -185,6 +187,9 @@ namespace Game.Tests
             Assert.Null(Find("Key"));
             Assert.Equal("InvItemKEYBRASS_big", Object.FindObjectOfType<itemUsedPrefab>().itemSprite.spriteName);
             Assert.Equal("KEYBRASS", PlayerPrefs.GetString("Player0_Inventory"));
+            Host.Advance(2.6f);
+            Assert.Equal(NewEntryBox.ENTRY_NOTE, Object.FindObjectOfType<NewEntryBox>().typeOfEntry);
+            Assert.Equal(3, GameData.Current.LastAddedJournalId);
 
             Tilt(0.5f, 0, 1);
             PressO();

@@ -52,7 +52,8 @@ public class ItemPickup : TriggerPossess {
 	}
 	
 	public override void humanUsesItem () {
-		StartCoroutine(readAttachedNote());
+		// The wait runs on Elena: this object goes inactive before the note would open.
+		Player.humanFormObject.GetComponent<Player>().StartCoroutine(readAttachedNote());
 		
 		if(actionAfterPickup)
 			actionAfterPickup.perform();

@@ -66,11 +66,10 @@ public class itemUsedPrefab : MonoBehaviour
 	public virtual IEnumerator animateItem ()
 	{
 		// Only one item picture is tracked at a time: a newcomer sends the current one sliding out
-		// but does not take the slot itself, so it fills only once destroyMe clears it.
-		if (!crntItemPicShowing)
-			crntItemPicShowing = this;
-		else
+		// and takes the slot.
+		if (crntItemPicShowing)
 			crntItemPicShowing.slideOut();
+		crntItemPicShowing = this;
 		
 		// The one-second wait gives the previous picture time to finish its 0.7 s slide out before
 		// this one enters.
