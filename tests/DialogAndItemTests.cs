@@ -27,11 +27,6 @@ namespace Game.Tests
 
         static DialogBox Box { get { return Object.FindObjectOfType<DialogBox>(); } }
 
-        static void PressO()
-        {
-            Click("AButton");
-            Host.Step(2);
-        }
 
         [Fact]
         public void ADialogOpensOnOWithTheSpeakersTextPagesOnAndClosingGivesInputBackAndRunsWhatFollows()
@@ -139,19 +134,7 @@ namespace Game.Tests
             return door;
         }
 
-        static void Exit(string name, float x, int door, string target, int targetDoor)
-        {
-            TriggerChangeScene exit = Zone<TriggerChangeScene>(name, x, 1);
-            exit.myDoorId = door;
-            exit.sceneToLoad = target;
-            exit.doorIdInNextScene = targetDoor;
-        }
 
-        static void PressO()
-        {
-            Click("AButton");
-            Host.Step(2);
-        }
 
         [Fact]
         public void APickedUpKeyStaysInTheInventoryThroughAnExitAndIsUsedUpOnTheDoorThatNeedsIt()

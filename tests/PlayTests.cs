@@ -47,6 +47,23 @@ namespace Game.Tests
             return go.AddComponent<T>();
         }
 
+        /// <summary>Presses the on-screen O button; the press reaches the game in the next frames.</summary>
+        protected static void PressO()
+        {
+            Click("AButton");
+            Host.Step(2);
+        }
+
+        /// <summary>A scene exit: its door id here, the level it leads to and the door she arrives at there.</summary>
+        protected static TriggerChangeScene Exit(string name, float x, int door, string target, int targetDoor)
+        {
+            TriggerChangeScene exit = Zone<TriggerChangeScene>(name, x, 1);
+            exit.myDoorId = door;
+            exit.sceneToLoad = target;
+            exit.doorIdInNextScene = targetDoor;
+            return exit;
+        }
+
         protected static string Prompt { get { return Find("HUD/Instructions").GetComponent<UILabel>().text; } }
         protected static string ShortMessage { get { return Find("HUD/ShortMessage").GetComponent<UILabel>().text; } }
         protected static float ElenaX { get { return Player.humanFormObject.transform.position.x; } }

@@ -25,11 +25,6 @@ namespace Game.Tests
             return go;
         }
 
-        static void Press()
-        {
-            Click("AButton");
-            Host.Step(2);
-        }
 
         /// <summary>A short push of the joystick, as a puzzle's cursor takes it.</summary>
         static void Nudge(float x, float y)
@@ -67,22 +62,22 @@ namespace Game.Tests
             AudioSource right = clock.clockActionCorrect.GetComponent<AudioSource>(), wrong = clock.clockActionIncorrect.GetComponent<AudioSource>();
             Tilt(0.5f, 0, 1);
             Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_CLOCK_USE", "O"), Prompt);
-            Press();
+            PressO();
             Assert.True(clock.clockParts[2].GetComponent<Renderer>().enabled);
             Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_CLOCK_HOWTOUSE", "O"), Prompt);
 
             // Half past twelve is wrong; two to twelve is near enough.
             Turn(1, 30);
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Assert.True(wrong.isPlaying);
             Assert.False(clock.clockParts[2].GetComponent<Renderer>().enabled);
             Assert.False(Player.inputDisabled);
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Turn(-1, 32);
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Assert.True(clock.correctTimeAudio.isPlaying);
             Assert.False(right.isPlaying);
             Host.Advance(0.8f);
@@ -124,7 +119,7 @@ namespace Game.Tests
             });
             Tilt(0.5f, 0, 1.5f);
             Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_KNIGHTPUZZLE_NO_WEAPON_INSPECT", "O"), Prompt);
-            Press();
+            PressO();
             Assert.Equal(GameLocalizer.GetText("TRIGGER_KNIGHTPUZZLE_NO_WEAPON_INSPECTED"), ShortMessage);
             Assert.Equal("KNIGHTWEAPON0", slot.weaponSprite.spriteName);
 
@@ -134,24 +129,24 @@ namespace Game.Tests
             Tilt(1, 0, 1);
             Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_KNIGHTPUZZLE_YES_WEAPON", "O"), Prompt);
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Assert.Equal("KNIGHTWEAPON3", slot.weaponSprite.spriteName);
             Assert.False(Inventory.getInvItem("KNIGHTWEAPON3", true));
             Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_KNIGHTPUZZLE_USE", "O"), Prompt);
 
             // Left as it is, the weapon is wrong; turned down to 0 degrees, it is right.
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_KNIGHTSPUZZLE_HOWTOUSE", "O"), Prompt);
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Assert.False(door.doorOpened);
             Assert.False(Player.inputDisabled);
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Turn(1, 64);
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Assert.Equal("A_open", door.doorSprite.spriteName);
 
             SaveLoadObjectState.saveAllAndClean(true);
@@ -226,29 +221,29 @@ namespace Game.Tests
             Tilt(1, 0, 1);
             Assert.Equal("", Prompt);
             Tilt(-0.5f, 0, 1.35f);
-            Press();
+            PressO();
             Assert.True(telescope.isActive);
 
             Tilt(1, 0, 0.7f);
             Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_TELESCOPE_USE", "O"), Prompt);
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Assert.True(telescope.background.GetComponent<Renderer>().enabled);
             Host.Advance(0.8f);
-            Press();
+            PressO();
             Assert.Equal("Only clouds.", ShortMessage);
             Assert.False(door.animation.isPlaying);
             Assert.False(Player.inputDisabled);
 
             // Stars 1, 3 and 4 on.
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Host.Advance(0.6f);
             foreach (Vector2 move in new[] { new Vector2(0, -1), new Vector2(1, 0), new Vector2(0, -1), new Vector2(0, -1), new Vector2(1, 0), new Vector2(0, -1), new Vector2(1, 0) })
                 Nudge(move.x, move.y);
             Assert.Equal("telescope_mech_on", telescope.btnArray[3].GetComponent<tk2dSprite>().spriteName);
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Assert.False(telescope.background.GetComponent<Renderer>().enabled);
             Host.Advance(3.1f);
             Assert.Same(door.gameObject, MyCamera.objectToFollow);
@@ -295,17 +290,17 @@ namespace Game.Tests
             AudioSource right = rack.bottlesActionCorrect.GetComponent<AudioSource>();
             Tilt(0.5f, 0, 1.5f);
             Assert.Equal(ScreenMessages.getFormatedMessageWithColors("TRIGGER_WINEPUZZLE_USE", "O"), Prompt);
-            Press();
+            PressO();
             Assert.True(rack.bottlesObj.activeSelf);
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Assert.True(rack.noSuccessSFX.isPlaying);
             Assert.False(right.isPlaying);
             Assert.False(rack.bottlesObj.activeSelf);
 
             // Row 1 column 2, row 2 column 1, rows 3 and 4 column 3.
             Host.Advance(0.6f);
-            Press();
+            PressO();
             Host.Advance(0.3f);
             foreach (Vector2 move in new[] { new Vector2(1, 0), new Vector2(0, 1), new Vector2(-1, 0), new Vector2(0, 1), new Vector2(-1, 0), new Vector2(0, 1) })
             {
@@ -314,7 +309,7 @@ namespace Game.Tests
             }
             Assert.Equal("slide_out", GameObject.Find("Bottles/4-1").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
             Host.Advance(0.3f);
-            Press();
+            PressO();
             Assert.True(right.isPlaying);
             Assert.False(Player.inputDisabled);
             Assert.Empty(Host.Errors);
@@ -334,7 +329,7 @@ namespace Game.Tests
             });
             Tilt(0.5f, 0, 1.5f);
             Assert.Equal("", Prompt);
-            Press();
+            PressO();
             Assert.Equal("", ShortMessage);
 
             Inventory.addInvItem("WORTHAMRING");
@@ -342,7 +337,7 @@ namespace Game.Tests
             Host.Step();
             Tilt(0.5f, 0, 1.5f);
             Assert.Equal("A faint mark.", Prompt);
-            Press();
+            PressO();
             Assert.Equal("It reads: W.", ShortMessage);
             Assert.True(GameObject.Find("Symbol/Read").GetComponent<AudioSource>().isPlaying);
             Assert.Empty(Host.Errors);

@@ -6,14 +6,6 @@ namespace Game.Tests
 {
     public class SceneChangeTests : PlayTestBase
     {
-        static TriggerChangeScene Exit(string name, float x, int door, string target, int targetDoor)
-        {
-            TriggerChangeScene exit = Zone<TriggerChangeScene>(name, x, 1);
-            exit.myDoorId = door;
-            exit.sceneToLoad = target;
-            exit.doorIdInNextScene = targetDoor;
-            return exit;
-        }
 
         /// <summary>The hall: its exit (door 1) to the cellar at x 3, a quake saved once it has shaken, a sign that changes the chapter.</summary>
         static void RegisterHallAndCellar()

@@ -44,14 +44,6 @@ namespace Game.Tests
             return dialog;
         }
 
-        protected static TriggerChangeScene Exit(string name, float x, int door, string target, int targetDoor)
-        {
-            TriggerChangeScene exit = Zone<TriggerChangeScene>(name, x, 1);
-            exit.myDoorId = door;
-            exit.sceneToLoad = target;
-            exit.doorIdInNextScene = targetDoor;
-            return exit;
-        }
 
         /// <summary>The open dialog box's text, or null when none is open.</summary>
         protected static string DialogText
@@ -75,7 +67,7 @@ namespace Game.Tests
             Host.Step(2);
         }
 
-        protected static void PressO()
+        protected static new void PressO()
         {
             Click("AButton");
             Host.Advance(0.6f);

@@ -7,14 +7,6 @@ namespace Game.Tests
     /// <summary>Doors: a locked one and its key, the secret door, and both kept open across a visit elsewhere.</summary>
     public class DoorTests : PlayTestBase
     {
-        internal static TriggerChangeScene Exit(string name, float x, int door, string target, int targetDoor)
-        {
-            TriggerChangeScene exit = Zone<TriggerChangeScene>(name, x, 1);
-            exit.myDoorId = door;
-            exit.sceneToLoad = target;
-            exit.doorIdInNextScene = targetDoor;
-            return exit;
-        }
 
         [Fact]
         public void ALockedDoorRefusesWithoutItsKeyOpensWithItAndIsStillOpenOnReturn()
@@ -346,7 +338,7 @@ namespace Game.Tests
                 window.windowBackgroundSpriteObj = new GameObject("WindowView");
                 window.gameObject.AddComponent<SaveThisObject>().myUID = "60";
                 window.gameObject.AddComponent<TriggerWIndow_save>();
-                DoorTests.Exit("Door", 3, 1, "Room", 1);
+                Exit("Door", 3, 1, "Room", 1);
             });
             Assert.NotNull(Find("WindowOpen"));
             Tilt(0.5f, 0, 0.7f);
