@@ -23,13 +23,7 @@ namespace Example
             Host.RegisterOtherLevels(Build);
         }
 
-        static GameObject Make(string name, Transform parent, bool active = true)
-        {
-            var go = new GameObject(name);
-            go.transform.parent = parent;
-            go.SetActive(active);
-            return go;
-        }
+        static GameObject Make(string name, Transform parent, bool active = true) { return MenuScene.Make(name, parent, active); }
 
         static void BuildStartVideo()
         {

@@ -27,7 +27,7 @@ namespace Example
             Host.LoadLevel(FirstLevel);
         }
 
-        static GameObject Make(string name, Transform parent, bool active = true)
+        internal static GameObject Make(string name, Transform parent, bool active = true)
         {
             var go = new GameObject(name);
             go.transform.parent = parent;
