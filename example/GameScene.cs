@@ -97,15 +97,7 @@ namespace Example
             walls.AddComponent<Renderer>();
             walls.transform.localScale = new Vector3(40, 12, 1);
 
-            GameObject music = new GameObject("_MusicManager");
-            AudioSource stem = music.AddComponent<AudioSource>();
-            stem.clip = Resources.Load<AudioClip>("Music/Game");
-            stem.loop = true;
-            MusicManager musicManager = music.AddComponent<MusicManager>();
-            musicManager.myGameArea = GameArea.Catacombs;
-            musicManager.stemAudioSources = new[] { stem };
-            musicManager.stems = new[] { new Stem() };
-            musicManager.respawnArrangement = new[] { true };
+            MenuScene.Music("Music/Game", GameArea.Catacombs);
 
             Elena(prefabs);
             GameCamera(walls);

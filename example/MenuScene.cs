@@ -144,16 +144,7 @@ namespace Example
             loader.MenuAudioListener = Make("MenuAudioListener", root.transform, false);
             loader.MenuAudioListener.AddComponent<AudioListener>();
 
-            // The menu's music, one stem; it tags itself "MusicManager" and outlives the level.
-            GameObject music = new GameObject("_MusicManager");
-            AudioSource stem = music.AddComponent<AudioSource>();
-            stem.clip = Resources.Load<AudioClip>("Music/Menu");
-            stem.loop = true;
-            MusicManager musicManager = music.AddComponent<MusicManager>();
-            musicManager.myGameArea = GameArea.Menu;
-            musicManager.stemAudioSources = new[] { stem };
-            musicManager.stems = new[] { new Stem() };
-            musicManager.respawnArrangement = new[] { true };
+            Music("Music/Menu", GameArea.Menu);
 
             UIPanel wisp = Make<UIPanel>("WispPanel", root.transform, false);
             Make("Wisp", wisp.transform);
@@ -178,6 +169,20 @@ namespace Example
             GameVersionLoad version = Make<GameVersionLoad>("GameVersion", null);
             version.textFile = Resources.Load<TextAsset>("GameVersion");
             version.label = version.gameObject.AddComponent<UILabel>();
+        }
+
+        /// <summary>An area's music, one stem; it tags itself "MusicManager" and outlives the level.</summary>
+        internal static void Music(string clip, GameArea area)
+        {
+            GameObject music = new GameObject("_MusicManager");
+            AudioSource stem = music.AddComponent<AudioSource>();
+            stem.clip = Resources.Load<AudioClip>(clip);
+            stem.loop = true;
+            MusicManager musicManager = music.AddComponent<MusicManager>();
+            musicManager.myGameArea = area;
+            musicManager.stemAudioSources = new[] { stem };
+            musicManager.stems = new[] { new Stem() };
+            musicManager.respawnArrangement = new[] { true };
         }
 
         static List<TextAsset> Texts(string kind)
