@@ -11,7 +11,7 @@ namespace Game.Tests
     {
         protected PlayTestBase()
         {
-            Player.canSwitchForm = Player.canLeavePossessedImmediately = true;
+            Player.canSwitchForm = true;
             Player.isScared = Player.isForcedToRunNow = false;
             Player.nextTriggTime = 0;
             Player.floorSoundType = 0;
@@ -108,10 +108,15 @@ namespace Game.Tests
             Assert.False(Player.inputDisabled);
             Assert.Equal("HUD_SpectralButton_HumanForm_Default", Find("XButton").GetComponent<UIButton>().normalSprite);
 
+            Stick.horizontal = 0.5f;
+            Host.Step();
             Click("BButton");
             Host.Step();
             Assert.Equal("Pause", LevelLoader.Current.ActiveScene.name);
+            float paused = ElenaX;
             Host.Advance(0.3f);
+            Assert.Equal(paused, ElenaX);
+            Stick.horizontal = 0;
             Click("BackButton");
             Assert.False(SavedSettings.IsGamePaused);
             Tilt(-0.5f, 0, 0.5f);

@@ -60,11 +60,12 @@ namespace Game.Tests
             crate.draggFloorAudio = item.AddComponent<AudioSource>();
             crate.draggFloorAudio.clip = Resources.Load<AudioClip>("Sounds/Drag");
             crate.msgHuman = "A heavy crate.";
+            crate.interactBtnHuman = TriggerMessage.buttonActivatesTrigger.O;
             return crate;
         }
 
         [Fact]
-        public void TheGhostWorksALeverAndPushesACrateOntoAFloorPlateButTheHumanCannotPossess()
+        public void TheHumanPushesACrateOntoAFloorPlateButCannotPossessAndTheGhostWorksALever()
         {
             TriggerSwitch lever = null, other = null;
             TriggerMovable crate = null;
@@ -86,14 +87,21 @@ namespace Game.Tests
                 crate = Crate("Crate", -2);
                 plate = Zone<TriggerFloorSwitch>("Plate", -4, 1);
                 plate.graphics = new GameObject("PlateUp");
+                plate.showMessage = true;
                 plate.pushedAction = pressed = plate.gameObject.AddComponent<CountAction>();
             });
 
             Tilt(-0.5f, 0, 1.4f);
             Assert.Equal("A heavy crate.", Prompt);
-            Click("AButton");
-            Host.Step(2);
+            PressO();
             Assert.False(crate.isPossessed);
+            Tilt(-1, 0, 2.5f);
+            Assert.Equal("Something clicked.", ShortMessage);
+            Host.Advance(0.6f);
+            PressO();
+            Tilt(1, 0, 0.67f);
+            Assert.Equal(-4, crate.transform.parent.position.x, 1);
+            Assert.True(plate.isBeingPushed() && !plate.graphics.activeSelf);
 
             Click("XButton");
             Tilt(1, 0, 1.6f);
@@ -113,17 +121,6 @@ namespace Game.Tests
             Assert.Equal(2, Player.ghostFormObject.transform.position.x);
             Assert.False(Player.inputDisabled);
             Assert.False(lever.isActive || other.isActive);
-
-            Tilt(-1, 0, 1.6f);
-            Click("AButton");
-            Host.Step(2);
-            Tilt(-1, 0, 2.5f);
-            Assert.Equal(1, pressed.count);
-            Assert.False(plate.graphics.activeSelf);
-            Host.Advance(0.6f);
-            Click("AButton");
-            Host.Step(2);
-            Assert.True(plate.isBeingPushed());
 
             SaveLoadObjectState.saveAllAndClean(true);
             Host.LoadLevel("Room");

@@ -50,6 +50,9 @@ namespace Game.Tests
             Host.Advance(MenuScene.PreloadWait + 0.1f);
             Assert.Equal("Neues Spiel", Label("NewGameButton"));
             Assert.Equal(0.4f, Music.volume, 3);
+            LevelLoader.Current.OpenGame("Room");
+            Host.Step(2);
+            Assert.Equal(0.3f, AudioListener.volume, 3);
             System.IO.File.Delete(file);
         }
 

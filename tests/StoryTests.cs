@@ -10,7 +10,6 @@ namespace Game.Tests
     {
         protected StoryTestBase()
         {
-            Player.canLeavePossessedImmediately = true;
             SteamManager.Initialized = true;
         }
 
@@ -377,6 +376,7 @@ namespace Game.Tests
             Host.Advance(2.1f);
             Assert.Equal("DIALOG_DREAM2_TEXT", DialogText);
             PressO();
+            Assert.True(Player.inputDisabled);
             Host.Advance(4.4f);
             Assert.Equal("n", PlayerPrefs.GetString("pl_0_obj400"));
             Host.Advance(1);
@@ -411,8 +411,10 @@ namespace Game.Tests
             Host.Advance(2);
             Assert.Equal("DIALOG_WORTHAM_DREAM2_TEXT", DialogText);
             PressO();
+            Assert.False(Player.canLeavePossessedImmediately);
             Host.Advance(8);
             Assert.Equal("Dream3_0", Application.loadedLevelName);
+            Assert.True(Player.canLeavePossessedImmediately);
         }
     }
 

@@ -5,6 +5,11 @@ using UnityEngine;
 /// </summary>
 public class ListenerVolume : MonoBehaviour
 {
+    void Start()
+    {
+        AdjustSfx();
+    }
+
     public void AdjustSfx()
     {
         AudioListener.volume = SavedSettings.SfxValue;

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The dialog window TriggerDialog opens: the speaker's name and thumbnail and the text, a page at
-/// a time. O shows the next page; after the last, input comes back, onDialogFinished runs and the
-/// box goes.
+/// a time. O shows the next page; after the last, onDialogFinished runs (a follow-up may keep
+/// input held), or else input comes back, and the box goes.
 /// </summary>
 public class DialogBox : MonoBehaviour
 {
@@ -49,8 +49,8 @@ public class DialogBox : MonoBehaviour
 	}
 	
 	void close() {
-		Player.disableInputAndCollision(false);
 		if (onDialogFinished) onDialogFinished.dialogFinished();
+		else Player.disableInputAndCollision(false);
 		Destroy(gameObject);
 	}
 }

@@ -96,6 +96,7 @@ public class Player : MonoBehaviour
 		floorAudio1Src = floorAudio1;
 		floorAudio2Src = floorAudio2;
 		inputDisabled = isDead = isRunning = isClimbingStairs = ghostFormActive = false;
+		canLeavePossessedImmediately = true;
 		holdOffAnimationChange = holdOffCameraObjectFollowChange = false;
 		dragObject = null;
 		crntLightActive = null;
@@ -123,7 +124,7 @@ public class Player : MonoBehaviour
 		if (isDead || inputDisabled) return;
 		
 		if (Time.time >= nextTriggTime && runButton()) nextTriggTime = Time.time + nextTriggTimePause;
-		if (!inputDisabled) move();
+		if (!inputDisabled && !SavedSettings.IsGamePaused) move();
 	}
 	
 	// The input paths give the forces different signs: only their size counts.
@@ -171,6 +172,8 @@ public class Player : MonoBehaviour
 		} else if (activeForm == FORM_HUMAN || activeForm == FORM_CROUCH) {
 			isRunning = moving && (HandlePlayerInput.IS_RUN_BUTTON_DOWN || isForcedToRunNow) && activeForm == FORM_HUMAN && speed == speed_walk;
 			body.velocity = new Vector3(key_x * (isRunning ? speed_run : speed), body.velocity.y, 0);
+			// A crate she has grabbed moves with her.
+			if (dragObject) dragObject.rigidbody.velocity = new Vector3(body.velocity.x, dragObject.rigidbody.velocity.y, 0);
 		} else return;
 		
 		// Pushing or pulling keeps her facing the object.
@@ -261,12 +264,21 @@ public class Player : MonoBehaviour
 	//------------------
 	// input and animation
 	//------------------
+	/// <summary>Input held or given back; a story beat's hold on leaving a possessed object ends with it.</summary>
 	public static void disableInputAndCollision(bool flag) {
 		inputDisabled = flag;
-		if (!flag) return;
+		if (!flag) {
+			canLeavePossessedImmediately = true;
+			return;
+		}
 		HandlePlayerInput.cancelForces();
 		isRunning = false;
+		stopMoving();
+	}
+	
+	static void stopMoving() {
 		if (activeFormObject && activeFormObject.rigidbody) activeFormObject.rigidbody.velocity = Vector3.zero;
+		if (dragObject) dragObject.rigidbody.velocity = Vector3.zero;
 	}
 	
 	public static void changeAnimation(string clip) {
@@ -293,7 +305,7 @@ public class Player : MonoBehaviour
 		if (SavedSettings.IsGamePaused) return true;
 		if (!LevelLoader.Current) return false;
 		HandlePlayerInput.cancelForces();
-		if (activeFormObject && activeFormObject.rigidbody) activeFormObject.rigidbody.velocity = Vector3.zero;
+		stopMoving();
 		LevelLoader.Current.OpenPause();
 		return true;
 	}

@@ -56,8 +56,9 @@ public class ScreenMessages : MonoBehaviour
 		if (Current) Current.Update();
 	}
 	
+	/// <summary>A text key shows its text; any other text shows as itself.</summary>
 	public static void showShortMessage(string text) {
-		shortMessage = text ?? string.Empty;
+		shortMessage = getFormatedMessageWithColors(text);
 		shortMessageUntil = Time.time + shortMessageTime;
 		if (Current) Current.Update();
 	}
