@@ -166,10 +166,11 @@ namespace Game.Tests
                 walker = talker.ghost = new GameObject("WandererSprite").transform;
                 walker.position = new Vector3(-10, 0, 0);
                 walker.gameObject.AddComponent<ghost_walkingaround_script>().ghostTrigg = talker;
+                walker.gameObject.AddComponent<Animation>()["walk"].clip.AddEvent(new AnimationEvent { functionName = "turn", time = 1 });
+                walker.animation.Play();    // the walk clip plays automatically; its event turns the ghost
             });
             Host.Advance(1);
             Assert.InRange(walker.position.x, -9.6f, -9.4f);
-            walker.SendMessage("turn");
             Host.Advance(1);
             Assert.InRange(walker.position.x, -10.1f, -9.9f);
             Assert.Equal(-1, walker.localScale.x);

@@ -204,7 +204,7 @@ namespace Game.Tests
             {
                 crate = Crate("Vase", -2.5f);
                 GameObject item = crate.transform.parent.gameObject;
-                item.AddComponent<Animation>();
+                item.AddComponent<Animation>()["vase_wobble"].clip.AddEvent(new AnimationEvent { functionName = "falling", time = 1 });
                 vase = item.AddComponent<vase_fall>();
                 vase.triggMovable = crate;
                 vase.triggMov = crate.gameObject;
@@ -230,8 +230,7 @@ namespace Game.Tests
             Assert.True(Player.ghostFormObject.activeSelf);
             Assert.False(Player.inputDisabled);
             Assert.True(vase.soundWobble.isPlaying);
-            vase.SendMessage("falling"); // the event at the end of the wobble
-            Host.Step();
+            Host.Advance(1); // the event at the end of the wobble
             Assert.Equal("vase_break", vase.vaseObj.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
             Assert.True(vase.keyItem.activeSelf);
 

@@ -190,7 +190,7 @@ namespace Game.Tests
             GameObject wall = Part("SecretDoor", null);
             wall.transform.position = new Vector3(8, 0, 0);
             wall.AddComponent<tk2dClippedSprite>();
-            wall.AddComponent<Animation>();
+            wall.AddComponent<Animation>()["secret_door_open"].clip.AddEvent(new AnimationEvent { functionName = "doorOpened", time = 1 });
             wall.AddComponent<AudioSource>();
             secret_door_open door = wall.AddComponent<secret_door_open>();
             door.cameraFocus = wall;
@@ -248,9 +248,8 @@ namespace Game.Tests
             Host.Advance(3.1f);
             Assert.Same(door.gameObject, MyCamera.objectToFollow);
             Assert.True(door.animation.isPlaying);
-            // The end of the door's animation.
-            door.doorOpened();
-            Host.Advance(4);
+            // The door's clip ends with its doorOpened event.
+            Host.Advance(4.5f);
             Assert.Same(Player.humanFormObject, MyCamera.objectToFollow);
             Assert.False(Player.inputDisabled);
             Assert.True(door.changeSceneLink.isActive);

@@ -80,7 +80,7 @@ namespace Game.Tests
                 telescope.solutions = new GameObject[5];
                 for (int i = 0; i < 5; i++) { telescope.btnArray[i] = Shown("Lever" + i); telescope.solutions[i] = Shown("Star" + i); }
                 GameObject door = Shown("SecretDoor");
-                door.AddComponent<Animation>();
+                door.AddComponent<Animation>()["secret_door_open"].clip.AddEvent(new AnimationEvent { functionName = "doorOpened", time = 1 });
                 door.AddComponent<AudioSource>();
                 door.AddComponent<tk2dClippedSprite>();
                 secret_door_open opener = door.AddComponent<secret_door_open>();
@@ -101,8 +101,7 @@ namespace Game.Tests
             Host.Advance(3.1f);
             Assert.Same(Find("SecretDoor"), MyCamera.objectToFollow);
             Assert.True(Player.inputDisabled);
-            Find("SecretDoor").SendMessage("doorOpened");    // the event on the opening clip's last frame
-            Host.Advance(3.6f);
+            Host.Advance(4.5f);    // the opening clip's last frame sends doorOpened
             Assert.False(Find("SecretDoor").GetComponent<Renderer>().enabled);
             Assert.False(Player.inputDisabled);
             Assert.Equal("[FFCC00][O][-] Go through", Prompt);

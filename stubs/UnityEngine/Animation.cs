@@ -1,16 +1,35 @@
-// Stand-in for the Unity engine's animation: the legacy Animation component with named states, the Animator's
-// parameters and AnimationCurve. Nothing is drawn; play state and time run as in the engine.
+// Stand-in for the Unity engine's animation: the legacy Animation component with named states and their clips' events,
+// the Animator's parameters and AnimationCurve. Nothing is drawn; play state and time run as in the engine.
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
+    /// <summary>A message sent to the animated object when its state's time passes this time.</summary>
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
+
+    /// <summary>A clip holds only its events here; its length is its state's.</summary>
+    public class AnimationClip : Object
+    {
+        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+
+        public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+    }
+
     /// <summary>The play state of one named clip on an Animation.</summary>
     public class AnimationState
     {
         internal string name;
         internal bool playing;
+        /// <summary>Played and not yet stepped: an event at its time fires on the first step.</summary>
+        internal bool fresh;
         internal Animation owner;
+        /// <summary>The clip; a copied object's state shares it.</summary>
+        public AnimationClip clip { get; internal set; } = new AnimationClip();
         public float time;
         public float speed = 1;
         /// <summary>The clip's length in seconds: a scene sets it, 1 unless set.</summary>
@@ -19,15 +38,16 @@ namespace UnityEngine
 
         internal AnimationState CopyFor(Animation animation)
         {
-            return new AnimationState { name = name, playing = playing, owner = animation, time = time, speed = speed, length = length };
+            return new AnimationState { name = name, playing = playing, owner = animation, time = time, speed = speed, length = length, clip = clip };
         }
     }
 
     /// <summary>
     /// Legacy animation. A state is had by name; a name not seen before gets a new state. Play starts a state from its
     /// time (it doesn't rewind) and stops the others. Each frame after Update the playing state runs on by
-    /// Time.deltaTime * speed; when it passes its end (its start when the speed is negative) it stops and rewinds, as a
-    /// clip that doesn't loop does. Stop stops and rewinds every state.
+    /// Time.deltaTime * speed, and each event of its clip that it passes (one at its time too on the first step after
+    /// Play) is sent as a message to this object; when it passes its end (its start when the speed is negative) it
+    /// stops and rewinds, as a clip that doesn't loop does. Stop stops and rewinds every state.
     /// </summary>
     public class Animation : Behaviour
     {
@@ -60,7 +80,11 @@ namespace UnityEngine
         public bool Play(string animation)
         {
             AnimationState played = this[animation];
-            foreach (AnimationState s in States) s.playing = s == played;
+            foreach (AnimationState s in States)
+            {
+                if (s == played && !s.playing) s.fresh = true;
+                s.playing = s == played;
+            }
             return true;
         }
 
@@ -73,9 +97,26 @@ namespace UnityEngine
         {
             foreach (AnimationState s in States.Where(x => x.playing).ToList())
             {
+                float from = s.time;
+                bool first = s.fresh;
+                s.fresh = false;
                 s.time += dt * s.speed;
-                if (s.speed >= 0 ? s.time >= s.length : s.time <= 0) { s.playing = false; s.time = 0; }
+                bool ended = s.speed >= 0 ? s.time >= s.length : s.time <= 0;
+                float to = Mathf.Clamp(s.time, 0, s.length);
+                foreach (AnimationEvent e in s.clip.events.Where(e => Passes(e.time, from, to, first)).OrderBy(e => from <= to ? e.time : -e.time).ToList())
+                {
+                    if (!s.playing || !gameObject.activeInHierarchy) break;
+                    gameObject.SendMessage(e.functionName);
+                }
+                if (ended && s.playing) { s.playing = false; s.time = 0; }
             }
+        }
+
+        /// <summary>Whether a step from one time to another passes the time (reaches it, or starts on it).</summary>
+        static bool Passes(float time, float from, float to, bool first)
+        {
+            if (time == from) return first;
+            return from <= to ? from < time && time <= to : to <= time && time < from;
         }
     }
 
