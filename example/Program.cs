@@ -23,7 +23,7 @@ Commands (each input command is followed by one frame):
   touch <x> <y>                  tap the screen at a pixel
   swipe <x1> <y1> <x2> <y2>      drag a finger across the screen
   player             Elena's form, position and animation, and the prompts shown
-  click <name>       touch a named object (Parent/Child paths allowed), or the one showing that text, e.g. click NewGameButton
+  click <name>       touch a named object (Parent/Child paths allowed), or the one showing that text, or an OnGUI button's text, e.g. click NewGameButton
   type <text>        type text into the selected input
   wait <seconds>     let time pass
   step [frames]      run frames
@@ -99,9 +99,9 @@ Commands (each input command is followed by one frame):
                     Host.Step();
                     break;
                 case "click":
-                    // By name, or else by the text the player sees on it.
+                    // By name, or else by the text the player sees on it, or on an OnGUI button.
                     UILabel seen = UnityEngine.Object.FindObjectsOfType<UILabel>().FirstOrDefault(l => l.text == arg);
-                    if (!Host.Click(arg) && (seen == null || !Host.Click(seen.transform.parent.gameObject)))
+                    if (!Host.Click(arg) && (seen == null || !Host.Click(seen.transform.parent.gameObject)) && !Host.ClickButton(arg))
                         Console.WriteLine("! no active object named or showing " + arg);
                     Host.Step();
                     break;

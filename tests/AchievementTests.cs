@@ -53,5 +53,24 @@ namespace Game.Tests
             Host.Step(2);
             Assert.Equal("", Application.loadedLevelName);
         }
+
+        [Fact]
+        public void TheSteamScenesTestScreenSetsThenUnsetsItsAchievement()
+        {
+            Host.Reset(null);
+            Host.RegisterLevel("testSteam", () =>
+            {
+                SteamManager steam = new GameObject("SteamManager").AddComponent<SteamManager>();
+                new GameObject("Test").AddComponent<testAchievement>().steamManLink = steam;
+            });
+            Host.LoadLevel("testSteam");
+            Host.Step();
+            Assert.True(Host.ClickButton("SET ACH-True"));
+            Host.Step();
+            Assert.True(Achieved(SteamStatsAndAchievements.Achievement_ID.ACH_KILL_1_ENEMY));
+            Assert.True(Host.ClickButton("UNSET ACH-True"));
+            Host.Step();
+            Assert.False(Achieved(SteamStatsAndAchievements.Achievement_ID.ACH_KILL_1_ENEMY));
+        }
     }
 }

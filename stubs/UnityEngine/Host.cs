@@ -1,5 +1,5 @@
 // The host's part of the stand-in engine: it steps the world, sets input for the next frame, clicks named objects and
-// registers level builders. The game never calls it; the start (example/) and the tests do.
+// OnGUI buttons, and registers level builders. The game never calls it; the start (example/) and the tests do.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +27,7 @@ namespace UnityEngine
         /// <summary>Empties the world; PlayerPrefs are read from the file (kept in memory when null).</summary>
         public static void Reset(string prefsFile)
         {
-            World.Reset(); Physics.Reset(); Time.Reset(); Input.Reset(); Screen.Reset(); QualitySettings.Reset(); Application.Reset(); Random.Reset();
+            World.Reset(); Physics.Reset(); Time.Reset(); Input.Reset(); Screen.Reset(); QualitySettings.Reset(); Application.Reset(); Random.Reset(); GUILayout.Reset();
             PlayerPrefs.Use(prefsFile);
             Errors.Clear(); OpenedUrls.Clear(); PlayedSounds.Clear(); PlayedMovies.Clear(); releaseAfterStep.Clear();
             QuitRequested = false;
@@ -103,6 +103,14 @@ namespace UnityEngine
             if (go == null || !go.activeInHierarchy) return false;
             UICamera.selectedObject = go;
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            return true;
+        }
+
+        /// <summary>A click on the OnGUI button of that text shown in the last frame: the button is clicked in the next frame.</summary>
+        public static bool ClickButton(string text)
+        {
+            if (!GUILayout.shown.Contains(text)) return false;
+            GUILayout.nextClick = text;
             return true;
         }
 

@@ -50,10 +50,21 @@ namespace UnityEngine
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
     }
 
-    /// <summary>The immediate-mode GUI: nothing is drawn, so no button is ever clicked.</summary>
+    /// <summary>The immediate-mode GUI: nothing is drawn; a button is clicked in the frame after the host clicks its text.</summary>
     public static class GUILayout
     {
-        public static bool Button(string text) { return false; }
+        /// <summary>The texts of the buttons of the last OnGUI pass.</summary>
+        internal static readonly List<string> shown = new List<string>();
+        internal static string clicked, nextClick;
+
+        public static bool Button(string text)
+        {
+            shown.Add(text);
+            return text == clicked;
+        }
+
+        internal static void BeginFrame() { shown.Clear(); clicked = nextClick; nextClick = null; }
+        internal static void Reset() { shown.Clear(); clicked = nextClick = null; }
     }
 
     public static class Application

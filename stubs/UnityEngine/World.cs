@@ -371,6 +371,8 @@ namespace UnityEngine
             foreach (AudioSource a in ActiveComponents().OfType<AudioSource>().ToList()) a.Advance(dt);
             foreach (Animation a in ActiveComponents().OfType<Animation>().ToList()) if (a.enabled) a.Advance(Time.deltaTime);
             foreach (MonoBehaviour m in Running().ToList()) if (!m.destroyed) Call(m, "LateUpdate", null);
+            GUILayout.BeginFrame();
+            foreach (MonoBehaviour m in Running().ToList()) if (!m.destroyed) Call(m, "OnGUI", null);
             foreach (KeyValuePair<Object, float> d in pendingDestroy.Where(d => d.Value <= Time.time).ToList())
             {
                 pendingDestroy.Remove(d);
