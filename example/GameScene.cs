@@ -18,7 +18,7 @@ namespace Example
         {
             Host.RegisterLevel(StartVideoLevel, BuildStartVideo);
             Host.RegisterLevel(TransitionLevel, BuildTransition);
-            foreach (string empty in new[] { "EmptyScene", "Credits", "Finish_game", "testSteam" })
+            foreach (string empty in new[] { "EmptyScene", "Credits", "Finish_game" })
                 Host.RegisterLevel(empty, () => { });
             Host.RegisterOtherLevels(Build);
         }

@@ -1,6 +1,7 @@
 // The scenes of the start, built as the game's scenes would hold them: the first scene "Start" (ChooseStartScene), the
-// boot scene "Preload", and the menu scene "MainMenu" with the menu root (kept across loads), its screens, and buttons
-// named with the actions their handlers expect.
+// boot scene "Preload", the Steam stage ("EnableSteam", then "testSteam" with the SteamManager, kept across loads), and
+// the menu scene "MainMenu" with the menu root (kept across loads), its screens, and buttons named with the actions
+// their handlers expect.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -12,6 +13,7 @@ namespace Example
     {
         public const string FirstLevel = "Start";
         public const string PreloadLevel = "Preload";
+        public const string SteamLevel = "EnableSteam";
         public const string MenuLevel = "MainMenu";
         public static float PreloadWait = 2;
 
@@ -22,6 +24,8 @@ namespace Example
             if (controller != null) Host.AttachController(controller);
             Host.RegisterLevel(FirstLevel, BuildStart);
             Host.RegisterLevel(PreloadLevel, BuildPreload);
+            Host.RegisterLevel(SteamLevel, () => new GameObject("EnableSteam").AddComponent<EnableSteamScene>());
+            Host.RegisterLevel("testSteam", () => new GameObject("SteamManager").AddComponent<SteamManager>().nextScene = MenuLevel);
             Host.RegisterLevel(MenuLevel, BuildMenu);
             GameScene.Register();
             Host.LoadLevel(FirstLevel);
@@ -116,7 +120,7 @@ namespace Example
             GameObject boot = new GameObject("Preload");
             Preload preload = boot.AddComponent<Preload>();
             preload.waitTime = PreloadWait;
-            preload.loadScene = MenuLevel;
+            preload.loadScene = SteamLevel;
             preload.setFullScreen = true;
             MadeWithUnity logos = Make<MadeWithUnity>("Logos", null);
             logos.UnityLogo = Make("UnityLogo", logos.transform);

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class AchievementTests : MenuTestBase
+    public class AchievementTests : PlayTestBase
     {
         static bool Achieved(SteamStatsAndAchievements.Achievement_ID id)
         {
@@ -15,19 +15,8 @@ namespace Game.Tests
         [Fact]
         public void TheSteamSceneStartsSteamThenAnActionSetsItsAchievement()
         {
-            Host.Reset(null);
-            SteamManager.Initialized = false;
-            Host.RegisterLevel("testSteam", () => new GameObject("SteamManager").AddComponent<SteamManager>().nextScene = "Preload");
-            Host.Build(() => new GameObject("EnableSteam").AddComponent<EnableSteamScene>());
-            Host.Step();
-            Assert.Equal("testSteam", Application.loadedLevelName);
-            Host.Step();
-            Assert.Equal("Preload", Application.loadedLevelName);
-            Assert.True(SteamManager.Initialized);
-
-            var action = new GameObject("Action").AddComponent<achievementGameAction>();
-            action.ach = SteamStatsAndAchievements.Achievement_ID.AC_DARBYGONE;
-            action.perform();
+            EnterLevel(() => new GameObject("Action").AddComponent<achievementGameAction>().ach = SteamStatsAndAchievements.Achievement_ID.AC_DARBYGONE);
+            Find("Action").GetComponent<achievementGameAction>().perform();
             Assert.True(Achieved(SteamStatsAndAchievements.Achievement_ID.AC_DARBYGONE));
             new GameObject("Boo").AddComponent<achievement_boo>().perform();
             Assert.True(Achieved(SteamStatsAndAchievements.Achievement_ID.ACHIEVEMENT_15));

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Boots the program as its start does: the first scene, then the menu after Preload's wait.</summary>
+    /// <summary>Boots the program as its start does: the first scene, then the menu after Preload's wait and the Steam stage.</summary>
     public abstract class MenuTestBase
     {
         protected readonly List<string> Log = new List<string>();
@@ -24,12 +24,13 @@ namespace Game.Tests
             NewGameEventHandler.leaveForEvsatix_chapter1Text = false;
             HandlePlayerInput.ignoreGameInput = false;
             WW_TransitionScene.saveOrLoad = null;
+            SteamManager.Initialized = false;
         }
 
         protected void Boot(string controller = null)
         {
             MenuScene.Start(null, controller);
-            Host.Advance(MenuScene.PreloadWait + 0.1f);
+            Host.Advance(MenuScene.PreloadWait + 0.2f);
         }
 
         protected static GameObject Find(string name) { return GameObject.Find(name); }
@@ -65,6 +66,7 @@ namespace Game.Tests
             Assert.Equal("Preload", Application.loadedLevelName);
             Host.Advance(0.2f);
 
+            Assert.True(SteamManager.Initialized && Find("SteamManager") != null, "the Steam stage started Steam on the way");
             Assert.Equal("MainMenu", Application.loadedLevelName);
             Assert.Equal("Menu", LevelLoader.Current.ActiveScene.name);
             Assert.Equal("NewGameButton", Selected);
@@ -85,14 +87,14 @@ namespace Game.Tests
             PlayerPrefs.SetString("Player0_Name", "Old");
             PlayerPrefs.Save();
             MenuScene.Start(file, null);
-            Host.Advance(MenuScene.PreloadWait + 0.1f);
+            Host.Advance(MenuScene.PreloadWait + 0.2f);
             Assert.False(PlayerPrefs.HasKey("Player0_Name"));
             Assert.Equal(0.08f, PlayerPrefs.GetFloat("GameVersion"));
 
             PlayerPrefs.SetString("Player0_Name", "Kept");
             PlayerPrefs.Save();
             MenuScene.Start(file, null);
-            Host.Advance(MenuScene.PreloadWait + 0.1f);
+            Host.Advance(MenuScene.PreloadWait + 0.2f);
             Assert.Equal("Kept", PlayerPrefs.GetString("Player0_Name"));
             System.IO.File.Delete(file);
         }

@@ -19,7 +19,7 @@ namespace Game.Tests
         {
             MenuScene.Start(null, null);
             Host.WebFolder = Serve(json);
-            Host.Advance(MenuScene.PreloadWait + 0.1f);
+            Host.Advance(MenuScene.PreloadWait + 0.2f);
         }
 
         [Fact]

@@ -24,7 +24,7 @@ namespace Game.Tests
             string file = System.IO.Path.GetTempFileName();
             System.IO.File.Delete(file);
             MenuScene.Start(file, null);
-            Host.Advance(MenuScene.PreloadWait + 0.1f);
+            Host.Advance(MenuScene.PreloadWait + 0.2f);
             Click("SettingsButton");
 
             Settings.MusicSlider.value = 0.4f;
@@ -47,7 +47,7 @@ namespace Game.Tests
             Assert.Equal("German", PlayerPrefs.GetString("Language"));
 
             MenuScene.Start(file, null);
-            Host.Advance(MenuScene.PreloadWait + 0.1f);
+            Host.Advance(MenuScene.PreloadWait + 0.2f);
             Assert.Equal("Neues Spiel", Label("NewGameButton"));
             Assert.Equal(0.4f, Music.volume, 3);
             System.IO.File.Delete(file);

@@ -12,7 +12,7 @@ namespace Game.Tests
         {
             MenuScene.Start(null, "Pad");
             OuyaSDK.Offer("0", "2");
-            Host.Advance(MenuScene.PreloadWait + 0.1f);
+            Host.Advance(MenuScene.PreloadWait + 0.2f);
             Click("StoreButton");
             var store = LevelLoader.Current.Store.GetComponent<StoreEventHandler>();
             Assert.True(store.StoreItemButtons[0].GetComponent<UIButton>().isEnabled);

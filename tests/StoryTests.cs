@@ -11,7 +11,6 @@ namespace Game.Tests
         protected StoryTestBase()
         {
             Player.canLeavePossessedImmediately = true;
-            SteamManager.Initialized = true;
         }
 
         protected static bool Achieved(SteamStatsAndAchievements.Achievement_ID id)
