@@ -29,9 +29,9 @@ namespace Example
         {
             play_video video = new GameObject("Video").AddComponent<play_video>();
             video.movieFileName = "intro";
-            // Read only when New Game goes to the presaved games (GameData.enableLoadingPresavedGames); else the
-            // transition scene takes the first scene.
-            video.nextScene = "select_loadgame";
+            // The transition scene takes the scene New Game chose (the first one, or the presaved games' select
+            // screen) and uses its name up.
+            video.nextScene = TransitionLevel;
         }
 
         static void BuildTransition()

@@ -18,12 +18,13 @@ namespace Game.Tests
                 select.loading = new GameObject("Loading");
                 select.loading.AddComponent<Renderer>().enabled = false;
             });
+            Host.RegisterLevel("Catacombs_1", () => { GameScene.Build(); Exit("Door", 0, 0, "Catacombs_2", 1); });
             GameData.enableLoadingPresavedGames = true;
             try
             {
                 Click("NewGameButton");
                 Click("StartButton");
-                Host.Advance(1);
+                Host.Advance(6);
             }
             finally { GameData.enableLoadingPresavedGames = false; }
             Assert.Equal("select_loadgame", Application.loadedLevelName);
@@ -43,6 +44,9 @@ namespace Game.Tests
             Assert.Equal("Chapter 1", PlayerPrefs.GetString("Player0_Chapter"));
             Assert.Equal("1000000000", PlayerPrefs.GetString("PlayerProfiles"));
             Assert.False(PlayerPrefs.HasKey("pl_0_obj40"));
+            PressO();
+            Host.Advance(1);
+            Assert.Equal("Catacombs_2", Application.loadedLevelName);
         }
     }
 }
