@@ -44,6 +44,7 @@ namespace Game.Tests
             Assert.Equal("Chapter 1", PlayerPrefs.GetString("Player0_Chapter"));
             Assert.Equal("1000000000", PlayerPrefs.GetString("PlayerProfiles"));
             Assert.False(PlayerPrefs.HasKey("pl_0_obj40"));
+            Assert.Equal(0.08f, PlayerPrefs.GetFloat("GameVersion"));
             PressO();
             Host.Advance(1);
             Assert.Equal("Catacombs_2", Application.loadedLevelName);

@@ -101,8 +101,9 @@ public class WWManageGameStateLoad : MonoBehaviour
                     PlayerPrefs.SetString(key, value);
                     break;
 
-                // Real values are dropped.
+                // Real values are floats, such as "GameVersion", which GameData compares at launch.
                 case "real":
+                    PlayerPrefs.SetFloat(key, float.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
                     break;
 
                 default:
