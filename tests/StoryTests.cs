@@ -8,11 +8,6 @@ namespace Game.Tests
     /// <summary>The story's scenes: game levels from the start's builder with each scene's story objects on top.</summary>
     public abstract class StoryTestBase : PlayTestBase
     {
-        protected StoryTestBase()
-        {
-            SteamManager.Initialized = true;
-        }
-
         protected static bool Achieved(SteamStatsAndAchievements.Achievement_ID id)
         {
             SteamUserStats.GetAchievement(id.ToString(), out bool achieved);
