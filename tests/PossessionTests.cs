@@ -5,12 +5,6 @@ namespace Game.Tests
 {
     public class PossessionTests : PlayTestBase
     {
-        class CountAction : WW_Game_Action
-        {
-            public int count;
-            public override void perform() { count++; }
-        }
-
         class LeverUse : TriggerSwitchUse
         {
             public string last;
@@ -70,7 +64,6 @@ namespace Game.Tests
             TriggerSwitch lever = null, other = null;
             TriggerMovable crate = null;
             TriggerFloorSwitch plate = null;
-            CountAction pressed = null;
             EnterLevel(() =>
             {
                 lever = Lever("Lever", 2);
@@ -88,7 +81,6 @@ namespace Game.Tests
                 plate = Zone<TriggerFloorSwitch>("Plate", -4, 1);
                 plate.graphics = new GameObject("PlateUp");
                 plate.showMessage = true;
-                plate.pushedAction = pressed = plate.gameObject.AddComponent<CountAction>();
             });
 
             Tilt(-0.5f, 0, 1.4f);
