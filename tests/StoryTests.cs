@@ -411,6 +411,55 @@ namespace Game.Tests
             Assert.Equal("Dream3_0", Application.loadedLevelName);
             Assert.True(Player.canLeavePossessedImmediately);
         }
+
+        /// <summary>Dream 1: the ghost closes the cupboard and stays in it while Fleur and then Wortham speak, and the next dream follows.</summary>
+        [Fact]
+        public void InDreamOneTheGhostStaysInTheCupboardWhileFleurAndWorthamSpeakThenTheDreamEnds()
+        {
+            StartAt(() => Host.RegisterLevel("Dream1_0", () =>
+            {
+                GameScene.Build();
+                dream1_cupboard cupboard = Make("CupboardAction").AddComponent<dream1_cupboard>();
+                cupboard.trigger = Switch("Cupboard", 3, cupboard);
+                cupboard.openCupboardSound = cupboard.gameObject.AddComponent<AudioSource>();
+                cupboard.closedCupboard = Make("ClosedCupboard", 3);
+                cupboard.openCupboardSprite = Make("OpenCupboard", 3);
+                GameObject wortham = Make("Wortham", 5);
+                cupboard.fleurDiag = Dialog("FleurDialog", -15, "FLEUR_DREAM1", "410");
+                startGoodMartha turn = cupboard.fleurDiag.gameObject.AddComponent<startGoodMartha>();
+                cupboard.fleurDiag.FinishDiag = turn;
+                turn.worthamSprite = wortham.AddComponent<tk2dSprite>();
+                turn.nextWorthamDialog = Dialog("WorthamDialog", -15, "WORTHAM_DREAM1", "411");
+                wortham_void_woosh woosh = turn.nextWorthamDialog.gameObject.AddComponent<wortham_void_woosh>();
+                turn.nextWorthamDialog.FinishDiag = woosh;
+                woosh.particlesObj = Make("Void", 5);
+                woosh.particles = woosh.particlesObj.AddComponent<ParticleSystem>();
+                woosh.particlesObj.AddComponent<AudioSource>();
+                woosh.worthamObj = wortham;
+                woosh.nextScene = Exit("DreamEnd", -20, 1, "Dream2_0", 1);
+            }), "Dream1_0", "Chapter 3");
+
+            Click("XButton");
+            Host.Step();
+            Tilt(0.5f, 0, 2);
+            Click("AButton");
+            Host.Advance(0.6f);
+            Tilt(0, 1, 0.3f);
+            Assert.True(Find("ClosedCupboard").activeSelf);
+            Host.Advance(5);
+            Assert.Equal("DIALOG_FLEUR_DREAM1_TEXT", DialogText);
+            PressO();
+            Host.Advance(1);
+            Assert.False(Player.inputDisabled);
+            PressO();
+            Host.Advance(1.4f);
+            Assert.Same(Find("Cupboard"), MyCamera.objectToFollow);
+            Assert.Equal("DIALOG_WORTHAM_DREAM1_TEXT", DialogText);
+            PressO();
+            Assert.Null(DialogText);
+            Host.Advance(6);
+            Assert.Equal("Dream2_0", Application.loadedLevelName);
+        }
     }
 
     public class DemoEndTests : StoryTestBase

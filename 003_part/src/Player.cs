@@ -264,13 +264,9 @@ public class Player : MonoBehaviour
 	//------------------
 	// input and animation
 	//------------------
-	/// <summary>Input held or given back; a story beat's hold on leaving a possessed object ends with it.</summary>
 	public static void disableInputAndCollision(bool flag) {
 		inputDisabled = flag;
-		if (!flag) {
-			canLeavePossessedImmediately = true;
-			return;
-		}
+		if (!flag) return;
 		HandlePlayerInput.cancelForces();
 		isRunning = false;
 		stopMoving();
