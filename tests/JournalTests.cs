@@ -83,10 +83,19 @@ namespace Game.Tests
         {
             BootWithTexts();
             string details = string.Concat(Enumerable.Repeat("abcd ", 122)) + "x";
-            GameData.Current.DiaryTexts = new List<TextAsset> { new TextAsset("{\"Entries\":[{\"id\":\"1\",\"Title\":\"T\",\"Details\":\"" + details + "\"}]}") { name = "DiaryEnglish" } };
+            GameData.Current.DiaryTexts = new List<TextAsset> { new TextAsset("{\"Entries\":[{\"id\":\"1\",\"Title\":\"T\",\"Details\":\"" + details + "\"},{\"id\":\"2\",\"Title\":\"U\",\"Details\":\"" + new string('x', 1300) + "\"}]}") { name = "DiaryEnglish" } };
             GameData.Current.SaveDiary(1);
+            GameData.Current.SaveDiary(2);
             Click("DiaryButton");
 
+            // Text with no space, as Chinese is, is cut after a page's length.
+            Assert.Equal(new string('x', 610) + "[-]", Find("Details").GetComponent<UILabel>().text);
+            Click("DetailsNextPageButton");
+            Click("DetailsNextPageButton");
+            Assert.Equal("[000000]" + new string('x', 88), Find("Details").GetComponent<UILabel>().text);
+            WW_JournalEntryButton first = LevelLoader.Current.Journal.GetComponent<JournalEventHandler>().Titles[0];
+            UICamera.selectedObject = first.gameObject;
+            first.SendMessage("OnClick");
             Assert.Equal(details.Substring(0, 609) + "[-]", Find("Details").GetComponent<UILabel>().text);
             Assert.Equal("DetailsNextPageButton", Selected);
             Click("DetailsNextPageButton");

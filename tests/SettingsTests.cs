@@ -66,11 +66,14 @@ namespace Game.Tests
 
             Click("SettingsButton");
             Settings.MusicSlider.value = 0.5f;
+            Click("BrightnessButton");
+            Settings.BrightnessSlider.value = 0.2f;
             PickLanguage("French");
             Click("BackButton");
             Click("NoButton");
             Assert.Equal("Menu", LevelLoader.Current.ActiveScene.name);
             Assert.Equal(1f, Music.volume, 3);
+            Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), Settings.Sprite.color);
             Assert.Equal(1f, Settings.MusicSlider.value, 3);
             Assert.Equal("New Game", Label("NewGameButton"));
             Assert.False(PlayerPrefs.HasKey("MusicValue"));

@@ -70,7 +70,7 @@ public class GameData : MonoBehaviour
 
     // --- METHODS
     public void NewsfeedPushed() {
-        if(CurrentNews != null && CurrentNews.news.link != null) {
+        if(CurrentNews != null && CurrentNews.news != null && CurrentNews.news.link != null) {
             Application.OpenURL(CurrentNews.news.link);
         }
     }
@@ -488,8 +488,8 @@ public class GameData : MonoBehaviour
         for(int i=0;i<30;i++) { 
             PlayerPrefs.DeleteKey("Player"+playerIdToDelete+"_Note"+i+"_Chapter");
             PlayerPrefs.DeleteKey("Player"+playerIdToDelete+"_Diary"+i+"_Chapter");
-            PlayerPrefs.DeleteKey("Player"+playerIdToDelete+"_NoteId");
-            PlayerPrefs.DeleteKey("Player"+playerIdToDelete+"_DiaryId");
+            PlayerPrefs.DeleteKey("Player"+playerIdToDelete+"_NoteId"+i);
+            PlayerPrefs.DeleteKey("Player"+playerIdToDelete+"_DiaryId"+i);
             for(int j=0;j<30;j++) { 
                 PlayerPrefs.DeleteKey("Player"+playerIdToDelete+"_Chapter"+i+"_Diary"+j);
                 PlayerPrefs.DeleteKey("Player"+playerIdToDelete+"_Chapter"+i+"_Note"+j);

@@ -175,9 +175,10 @@ public class HerhangiGestureManager : MonoBehaviour
                         FireOnDragEndEvent(fingerId, gestureTouch.TouchPoint);
 
                         // A swipe needs no reversal and a movement within 1 s of release. Velocity
-                        // is x travel over total touch time: 300 px in 0.5 s gives 600.
+                        // is travel along the chosen axis over total touch time: 300 px in 0.5 s
+                        // gives 600.
                         if (!gestureTouch.IsSwipeFailed && Time.time - gestureTouch.LastMoveTime <= 1f)
-                            FireOnSwipeEvent(fingerId, gestureTouch.StartPoint, gestureTouch.SwipeDirection, (gestureTouch.TouchPoint.x - gestureTouch.StartPoint.x) / (Time.time - gestureTouch.StartTime));
+                            FireOnSwipeEvent(fingerId, gestureTouch.StartPoint, gestureTouch.SwipeDirection, (Direction == Directions.Horizontal ? gestureTouch.TouchPoint.x - gestureTouch.StartPoint.x : gestureTouch.TouchPoint.y - gestureTouch.StartPoint.y) / (Time.time - gestureTouch.StartTime));
                     }
                     else
                         FireOnTapEvent(fingerId, gestureTouch.StartPoint);
@@ -186,9 +187,8 @@ public class HerhangiGestureManager : MonoBehaviour
 
                     _touchDatum.Remove(fingerId);
 
-                    // This return leaves Update, so any remaining touches wait until the next
-                    // frame.
-                    return;
+                    // The remaining touches of this frame are still handled.
+                    continue;
                 }
 
                 if (!gestureTouch.IsMoved)

@@ -384,7 +384,8 @@ public class JournalEventHandler : WW_UIEventHandler
     private int _detailsIndicator;
     /// <summary>
     /// Splits long text into up to three pages at the last space at or before index _maxLength + 1
-    /// (or the text's last index, when it is only one character longer than _maxLength).
+    /// (or the text's last index, when it is only one character longer than _maxLength), or after
+    /// _maxLength characters when there is no space.
     /// With _maxLength 610 and a space at index 600, part 1 is characters 0 to 599 and part 2
     /// starts at 601. Anything left after the third page's split stays on page 3, whatever its
     /// length.
@@ -395,25 +396,30 @@ public class JournalEventHandler : WW_UIEventHandler
         if (details.Length > _maxLength)
         {
             _detailsIndicator = Math.Min(_maxLength + 1, details.Length - 1);
-            // Walks back to a space. That space is dropped from both pages.
-            while (details[_detailsIndicator] != ' ')
+            // Walks back to a space. That space is dropped from both pages. Text with no space
+            // there, such as Chinese, is cut after _maxLength characters instead.
+            while (_detailsIndicator > 0 && details[_detailsIndicator] != ' ')
             {
                 _detailsIndicator--;
             }
+            if (_detailsIndicator == 0)
+                _detailsIndicator = _maxLength;
             _detailsPageCount = 2;
             // The "[000000]" prefix reopens the colour on the next page and "[-]" closes it on the
             // page that ends. The prefix counts towards part 2's length in the next check.
-            _detailsPart2 = "[000000]" + details.Substring(_detailsIndicator + 1);
+            _detailsPart2 = "[000000]" + details.Substring(_detailsIndicator + (details[_detailsIndicator] == ' ' ? 1 : 0));
             _detailsPart1 = details.Substring(0, _detailsIndicator) + "[-]";
             if (_detailsPart2.Length > _maxLength)
             {
                 _detailsIndicator = Math.Min(_maxLength + 1, _detailsPart2.Length - 1);
-                while (_detailsPart2[_detailsIndicator] != ' ')
+                while (_detailsIndicator > 0 && _detailsPart2[_detailsIndicator] != ' ')
                 {
                     _detailsIndicator--;
                 }
+                if (_detailsIndicator == 0)
+                    _detailsIndicator = _maxLength;
                 _detailsPageCount = 3;
-                _detailsPart3 = "[000000]" + _detailsPart2.Substring(_detailsIndicator + 1);
+                _detailsPart3 = "[000000]" + _detailsPart2.Substring(_detailsIndicator + (_detailsPart2[_detailsIndicator] == ' ' ? 1 : 0));
                 _detailsPart2 = _detailsPart2.Substring(0, _detailsIndicator) + "[-]";
             }
             // For split text, page 1 is shown and focus goes to Next.

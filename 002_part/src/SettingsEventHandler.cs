@@ -542,7 +542,7 @@ public class SettingsEventHandler : WW_UIEventHandler
 	/// </summary>
 	private void UnSaveSettings()
 	{
-		SavedSettings.BrightnessValue = GameData.Current.LoadBrightnessValue();
+		BrightnessSlider.value = SavedSettings.BrightnessValue = GameData.Current.LoadBrightnessValue();
 		SavedSettings.SfxValue = GameData.Current.LoadSfxValue();
 		MusicSlider.value = SavedSettings.MusicValue = GameData.Current.LoadMusicValue();
 		GameData.Current.LoadLocalizationLanguage();
