@@ -144,6 +144,8 @@ namespace Game.Tests
                 LockedDoor("RoomGate", -2);
                 ItemPickup key = PossessionTests.Possessable<ItemPickup>("Key", 2);
                 key.selectedInvItem = ItemPickup.itemType.KEYBRASS;
+                key.possessable = false;
+                key.glowSpriteAniGO = null;
                 key.interactBtnHuman = TriggerMessage.buttonActivatesTrigger.O;
                 GameObject look = new GameObject("KeyLook");
                 look.transform.parent = key.transform.parent;

@@ -187,7 +187,7 @@ namespace Game.Tests
             EnterLevel(() => { });
             var seen = new List<string>();
             HerhangiGestureManager.TapEventHandler tap = (finger, pos) => seen.Add("tap " + pos.x);
-            HerhangiGestureManager.SwipeEventHandler swipe = (finger, start, direction, velocity) => seen.Add("swipe " + direction);
+            HerhangiGestureManager.SwipeEventHandler swipe = (finger, start, direction, velocity) => seen.Add("swipe " + direction + " " + Math.Sign(velocity));
             HerhangiGestureManager.OnTap += tap;
             HerhangiGestureManager.OnSwipe += swipe;
             try
@@ -201,7 +201,21 @@ namespace Game.Tests
                     Host.Touch(1, new Vector2(300 - 50 * i, 60), i == 0 ? TouchPhase.Began : i == 4 ? TouchPhase.Ended : TouchPhase.Moved);
                     Host.Step();
                 }
-                Assert.Equal(new[] { "tap 50", "swipe Left" }, seen.ToArray());
+                // One finger lifts in the frame another lands; then a swipe up, judged on the vertical axis.
+                Host.Touch(2, new Vector2(10, 10), TouchPhase.Began);
+                Host.Step();
+                Host.Touch(2, new Vector2(10, 10), TouchPhase.Ended);
+                Host.Touch(3, new Vector2(20, 20), TouchPhase.Began);
+                Host.Step();
+                Host.Touch(3, new Vector2(20, 20), TouchPhase.Ended);
+                Host.Step();
+                UnityEngine.Object.FindObjectOfType<HerhangiGestureManager>().Direction = Directions.Vertical;
+                for (int i = 0; i <= 4; i++)
+                {
+                    Host.Touch(4, new Vector2(100, 50 * i), i == 0 ? TouchPhase.Began : i == 4 ? TouchPhase.Ended : TouchPhase.Moved);
+                    Host.Step();
+                }
+                Assert.Equal(new[] { "tap 50", "swipe Left -1", "tap 10", "tap 20", "swipe Up 1" }, seen.ToArray());
             }
             finally
             {
@@ -252,7 +266,7 @@ namespace Game.Tests
 
     public class TriggerZoneTests : PlayTestBase
     {
-        class CountAction : WW_Game_Action
+        internal class CountAction : WW_Game_Action
         {
             public int count;
             public override void perform() { count++; }
@@ -263,8 +277,12 @@ namespace Game.Tests
         {
             TriggerMessage sign = null, second = null;
             CountAction action = null;
+            TriggerMessage bell = null;
             EnterLevel(() =>
             {
+                bell = Zone<TriggerMessage>("Bell", 0, 2);
+                bell.sensitivityArea = TriggerBasic.sensitivityAreaOpts.circle;
+                bell.myMsg = "A bell.";
                 sign = Zone<TriggerMessage>("Sign", 3, 2);
                 sign.myMsg = "Press {BUTTON} to read.";
                 sign.triggerMessage = "It says: keep out.";
@@ -273,6 +291,9 @@ namespace Game.Tests
                 second = Zone<TriggerMessage>("Other", 3.5f, 2);
                 second.myMsg = "The other sign.";
             });
+            Assert.Equal("A bell.", Prompt);
+            bell.isActive = false;
+            Host.Step();
             Assert.Equal("", Prompt);
             Tilt(0.5f, 0, 1.5f);
             Assert.Equal("Press [FFCC00][O][-] to read.", Prompt);

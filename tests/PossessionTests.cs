@@ -239,6 +239,7 @@ namespace Game.Tests
             {
                 torch = Zone<TriggerLight>("Torch", 2, 2);
                 torch.myLight = torch.gameObject.AddComponent<Light>();
+                torch.syncWithTorch = torch.gameObject.AddComponent<tk2dSpriteAnimator>();
                 torch.shadowLayer = 1 << LayerMask.NameToLayer("Shadows");
                 GameObject wall = new GameObject("Pillar");
                 wall.layer = LayerMask.NameToLayer("Shadows");
@@ -249,8 +250,46 @@ namespace Game.Tests
             Assert.False(torch.myLight.enabled);
             Tilt(0.5f, 0, 1.5f);
             Assert.True(torch.myLight.enabled);
+            // The flicker's factors are read alike on a device whose decimal separator is a comma.
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                torch.syncWithTorch.Play(new tk2dSpriteAnimationClip { frames = new[] { new tk2dSpriteAnimationFrame { triggerEvent = true, eventInfo = "0.5x1.5" } } });
+                Host.Step();
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(0.5f, torch.myLight.intensity);
+            Assert.Equal(15f, torch.myLight.range);
             Tilt(0.5f, 0, 0.6f);
             Assert.False(torch.myLight.enabled);
+        }
+
+        [Fact]
+        public void AFloorPlateStaysDownOnceWhileACrateOrElenaIsOnIt()
+        {
+            TriggerFloorSwitch plate = null;
+            TriggerZoneTests.CountAction pushed = null;
+            EnterLevel(() =>
+            {
+                Crate("Crate", 3);
+                Crate("FarCrate", 10);
+                plate = Zone<TriggerFloorSwitch>("Plate", 3, 2);
+                plate.graphics = new GameObject("PlateUp");
+                pushed = plate.gameObject.AddComponent<TriggerZoneTests.CountAction>();
+                plate.pushedAction = pushed;
+            });
+            Assert.True(plate.isBeingPushed() && !plate.graphics.activeSelf);
+            Tilt(0.5f, 0, 1.5f);
+            int count = pushed.count;
+            Host.Advance(0.5f);
+            Assert.True(plate.flooredbByPlayer);
+            Assert.Equal(count, pushed.count);
+            Tilt(-1, 0, 1);
+            Assert.True(plate.isBeingPushed() && !plate.graphics.activeSelf);
         }
     }
 }

@@ -124,6 +124,20 @@ namespace Game.Tests
             Assert.Equal("open", Find("GardenDoor").GetComponent<tk2dSprite>().spriteName);
             Assert.True(Find("GardenExit").GetComponent<TriggerChangeScene>().isActive);
         }
+
+        [Fact]
+        public void MarcusComesOnThroughTheCryptWhileNobodyIsInHisWay()
+        {
+            Ch1_scr2_marcus2 marcus = null;
+            EnterLevel(() => marcus = Make("Marcus", -20).AddComponent<Ch1_scr2_marcus2>());
+            // Elena is down in the crypt, beyond his rays' reach, when he is let loose.
+            Player.humanFormObject.transform.position = new Vector3(0, -3, Player.humanFormObject.transform.position.z);
+            marcus.transform.position = new Vector3(-20, -3, 0);
+            marcus.marcusHitMask = -1;
+            marcus.gameObject.SetActive(true);
+            Host.Advance(1);
+            Assert.True(marcus.transform.position.x > -19.5f);
+        }
     }
 
     public class GardenStoryTests : StoryTestBase

@@ -118,7 +118,7 @@ public class Ch1_scr2_marcus2 : MonoBehaviour
                 theMusicManager.ChangeArrangement(0, true);
             }
         }
-        else if(rhqi.distance >= marcusNearSensitivity && !elanaRanNowFadeOut) // move
+        else if((!someoneInMyWay || rhqi.distance >= marcusNearSensitivity) && !elanaRanNowFadeOut) // move
         {
             // MARCUS MOVES
             transform.position = new Vector3(transform.position.x + Time.deltaTime * localMarcusSpeed, transform.position.y, transform.position.z);

@@ -18,7 +18,7 @@ public class TriggerFloorSound : TriggerBasic {
 	{
 		myButton = HandlePlayerInput.KEY_TRIGGER_NA;
 		
-		myClips = Resources.LoadAll("Sounds/Footsteps", typeof(AudioClip) ) as AudioClip[];
+		myClips = Resources.LoadAll("Sounds/Footsteps", typeof(AudioClip) );
 	}
 
     public override bool triggerExit()

@@ -65,10 +65,7 @@ public class TriggerFloorSwitch : TriggerBasic
 		if (pushedAction)
 			pushedAction.perform();
 		
-		// Once either actor holds the switch down, a second push only fires pushedAction again;
-		// the flags and graphics stay as they are.
-		if (flooredByMovable || flooredbByPlayer) // has no effect
-			return;
+		bool wasPushed = isBeingPushed();
 		if (actor == PLAYER)
 		{
 			flooredbByPlayer = true;			
@@ -77,6 +74,10 @@ public class TriggerFloorSwitch : TriggerBasic
 		{
 			flooredByMovable = true;	
 		}
+		// Once either actor holds the switch down, a second push only records that actor and fires
+		// pushedAction again; the graphics stay as they are.
+		if (wasPushed)
+			return;
 		graphics.SetActive(false);
 		// The sound and message are skipped during the first second after Awake, so a switch
 		// already held down at level start stays silent.
@@ -109,6 +110,8 @@ public class TriggerFloorSwitch : TriggerBasic
 				return;
 			flooredByMovable = false;
 		}
+		if (isBeingPushed())
+			return;
 		// With hideGraphics set, the switch graphics stay hidden after the first push.
 		if (!hideGraphics)
 			graphics.SetActive(true);

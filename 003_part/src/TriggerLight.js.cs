@@ -57,6 +57,8 @@ public class TriggerLight : TriggerBasic
 
 			if ( distToPlayerNew < distToPlayerNow )
 			{
+				// triggerExit leaves the light on while the player is not in human form.
+				((TriggerLight)Player.crntLightActive).myLight.enabled = false ;
 				Player.crntLightActive.triggerExit();
 				myLight.enabled = true ;
 				Player.crntLightActive = this;
@@ -109,8 +111,8 @@ public class TriggerLight : TriggerBasic
 
 			string[] splitter = frameType.Split("x"[0]);
 		
-			myLight.intensity = (float.Parse(splitter[0]) ) * startLightIntensity ;
-			myLight.range = float.Parse(splitter[1]) * startLightRange;
+			myLight.intensity = (float.Parse(splitter[0], System.Globalization.CultureInfo.InvariantCulture) ) * startLightIntensity ;
+			myLight.range = float.Parse(splitter[1], System.Globalization.CultureInfo.InvariantCulture) * startLightRange;
 	}
 
 	public override bool triggerEnter ()

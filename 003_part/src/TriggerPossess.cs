@@ -462,7 +462,9 @@ public class TriggerPossess : TriggerBasic   //this is an interactable object, t
 		
 		//if is not possessable, doesn't have glow sprite - must be switced off
 		if(!possessable || !flag)
-			glowSpriteAniGO.SetActive(false);
+		{
+			if(glowSpriteAniGO) glowSpriteAniGO.SetActive(false);
+		}
 		else
 		{
 			// The glow sprite is cached here, and Update runs at once so the alpha is correct

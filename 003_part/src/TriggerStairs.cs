@@ -209,11 +209,11 @@ public class TriggerStairs : TriggerBasic {
 					
 					if (topOfStairsLeft){
 						if (HandlePlayerInput.FORCE_RIGHT_HUMAN != 0) activateTrigger(); 
-						else if (HandlePlayerInput.FORCE_UP_HUMAN != 0 && HandlePlayerInput.FORCE_LEFT_HUMAN == 0) activateTrigger();
+						else if (HandlePlayerInput.FORCE_DOWN_HUMAN != 0 && HandlePlayerInput.FORCE_LEFT_HUMAN == 0) activateTrigger();
 					} else { //ladder goes right and down
 						
 						if (HandlePlayerInput.FORCE_LEFT_HUMAN != 0) activateTrigger(); 
-						else if (HandlePlayerInput.FORCE_UP_HUMAN != 0 && HandlePlayerInput.FORCE_RIGHT_HUMAN == 0) activateTrigger();
+						else if (HandlePlayerInput.FORCE_DOWN_HUMAN != 0 && HandlePlayerInput.FORCE_RIGHT_HUMAN == 0) activateTrigger();
 					}
 				} else {
 					if (topOfStairsLeft){

@@ -185,6 +185,8 @@ public class WW_ManageTriggersEvents : MonoBehaviour{
 		for(int i=0; i<triggersFloorSwitchHolder.Count(); i++ )
 		{
 			var sw = triggersFloorSwitchHolder[i].reactArea;
+			// The switch is released by movables only when none of them rests on it.
+			bool movableOnSwitch = false;
 			for(int j=0; j<triggersMovableHolder.Count(); j++ )
 			{
 				var mov = triggersMovableHolder[j].reactArea;
@@ -195,18 +197,19 @@ public class WW_ManageTriggersEvents : MonoBehaviour{
 					Mathf.Abs (  sw.transform.position.y - mov.transform.position.y ) < 
 					(sw.transform.localScale.y/2 + mov.transform.localScale.y/2) ) 
 				{
+					movableOnSwitch = true;
 					if( ! triggersFloorSwitchHolder[i].flooredByMovable )
 						triggersFloorSwitchHolder[i].pushSwitch ( TriggerFloorSwitch.MOVABLE );
 					if ( debugDrawLines )
 						Debug . DrawLine ( mov.transform.position ,  sw.transform.position ,  Color.white ) ;
 				}
 				else{
-					if(triggersFloorSwitchHolder[i].flooredByMovable)
-						triggersFloorSwitchHolder[i].unpushSwitch ( TriggerFloorSwitch.MOVABLE );
 					if ( debugDrawLines )
 						Debug . DrawLine ( mov.transform.position ,  sw.transform.position ,  Color.red ) ;
 				}
 			}
+			if( ! movableOnSwitch && triggersFloorSwitchHolder[i].flooredByMovable)
+				triggersFloorSwitchHolder[i].unpushSwitch ( TriggerFloorSwitch.MOVABLE );
 			
 			TriggerFloorSwitch trigg = triggersFloorSwitchHolder[i];
 			// Floor switches test humanFormObject, while the other triggers test activeFormObject.
@@ -255,6 +258,10 @@ public class WW_ManageTriggersEvents : MonoBehaviour{
 						registerActiveTrigger ( trigg );
 						if ( debugDrawLines )
 							Debug . DrawLine ( trigg.transform.position ,  Player.activeFormObject.transform.position ,  Color.red ) ;
+					}
+					else
+					{
+						unregisterActiveTrigger ( trigg );
 					}
 				}
 			}
