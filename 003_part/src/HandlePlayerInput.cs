@@ -138,6 +138,10 @@ public class HandlePlayerInput : MonoBehaviour
 
     private string debugStr;
 
+    private Action<InControl.InputDevice> onDeviceAttached;
+
+    private Action<InControl.InputDevice> onDeviceDetached;
+
     public HandlePlayerInput()
     {
         runSensitivity = 0.8f;
@@ -164,8 +168,8 @@ public class HandlePlayerInput : MonoBehaviour
         }
         // The lambdas ignore the device argument. Any attach or detach flips the single flag, so
         // detaching one of two devices marks the controller as inactive.
-        InControl.InputManager.OnDeviceAttached += device => HandleOnDeviceAttached();
-        InControl.InputManager.OnDeviceDetached += device => HandleOnDeviceDetached();
+        InControl.InputManager.OnDeviceAttached += onDeviceAttached = device => HandleOnDeviceAttached();
+        InControl.InputManager.OnDeviceDetached += onDeviceDetached = device => HandleOnDeviceDetached();
         // The platform is always set to phone here, so formatAssignedKey returns keys unchanged
         // unless ACTIVE_PLATFORM is changed somewhere else.
         ACTIVE_PLATFORM = PLATFORM_PHONE;
@@ -176,11 +180,13 @@ public class HandlePlayerInput : MonoBehaviour
     public virtual void  OnDestroy()
     {
         Debug.Log(":GAME Preparing to destroy HandlePlayerInput. Checking if it \'s current...");
-        // Only the current instance clears Current, so destroying a duplicate leaves the active
-        // one registered.
+        // Only the current instance clears Current and drops its device listeners, so destroying a
+        // duplicate leaves the active one registered.
         if (Current == this)
         {
             Debug.Log(":GAME Preparing to destroy HandlePlayerInput. Yes, it\'s current - unregister OUYA listeners (OUYA only).");
+            InControl.InputManager.OnDeviceAttached -= onDeviceAttached;
+            InControl.InputManager.OnDeviceDetached -= onDeviceDetached;
             Current = null;
         }
         else

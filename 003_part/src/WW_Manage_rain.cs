@@ -45,7 +45,7 @@ public class WW_Manage_rain : MonoBehaviour{
 			rainScript.rainAudioSource.Play();
 			
 			if( insideButCanHearRain )
-				rainScript.rainAudioSource.volume = rainScript.rainAudioSource.volume / 1;
+				rainScript.rainAudioSource.volume = rainScript.rainAudioSource.volume / 2;
 		}
 	}
 }
