@@ -44,7 +44,7 @@ public class JournalEventHandler : WW_UIEventHandler
         set
         {
             _currentPage = value;
-            LoadProfiles(value);
+            LoadTitles(value);
         }
     }
 
@@ -70,7 +70,7 @@ public class JournalEventHandler : WW_UIEventHandler
             Details.maxLineCount = 17;
             _maxLength = 610;
         }
-        // Cleared before Initialize. LoadProfiles sets it when an entry's id equals the last added
+        // Cleared before Initialize. LoadTitles sets it when an entry's id equals the last added
         // journal id, and then that entry's details open at once.
         _openingEntryButton = null;
         Initialize();
@@ -152,7 +152,7 @@ public class JournalEventHandler : WW_UIEventHandler
     #endregion
 
     #region DataLoadMethods
-    private void LoadProfiles(int page)
+    private void LoadTitles(int page)
     {
     	int titleNumber = 0;
 		
@@ -504,18 +504,18 @@ public class JournalEventHandler : WW_UIEventHandler
     private void TitleRightPushed()
     {
         // Focus moves to the item below Back only when the chapter actually changed.
-        int temp = CurrentPage;
+        int previousPage = CurrentPage;
         NextPageButtonPushed();
-        if (temp != CurrentPage)
+        if (previousPage != CurrentPage)
         {
             UICamera.selectedObject = BackButton.PressableOnDown.gameObject;
         }
     }
     private void TitleLeftPushed()
     {
-        int temp = CurrentPage;
+        int previousPage = CurrentPage;
         PrevPageButtonPushed();
-        if (temp != CurrentPage)
+        if (previousPage != CurrentPage)
         {
             UICamera.selectedObject = BackButton.PressableOnDown.gameObject;
         }
