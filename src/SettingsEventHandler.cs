@@ -281,15 +281,15 @@ public class SettingsEventHandler : WW_UIEventHandler
 		Screen.fullScreen = check;
 	}
 
-	private void SliderSelected(WW_Button musicButton, float val)
+	private void SliderSelected(WW_Button sliderButton, float val)
 	{
 		if (val != 0f)
 		{
-			musicButton.GetComponent<WW_Wisp>().ActivateWisp();
+			sliderButton.GetComponent<WW_Wisp>().ActivateWisp();
 		}
 		else
 		{
-			musicButton.GetComponent<WW_Wisp>().DeActivateWisp();
+			sliderButton.GetComponent<WW_Wisp>().DeActivateWisp();
 		}
 	}
 
@@ -318,9 +318,9 @@ public class SettingsEventHandler : WW_UIEventHandler
 
 	private void CloseLanguageUnderlines()
 	{	  
-		foreach (GameObject t in LanguageUnderlines)
+		foreach (GameObject underline in LanguageUnderlines)
 		{
-			t.SetActive(false);
+			underline.SetActive(false);
 		}
 	}
 
