@@ -411,10 +411,9 @@ public class GameData : MonoBehaviour
     /// Returns null and logs an error when no asset is named "Notes" plus the saved language.
     /// </summary>
     public string LoadNoteText() {
-        foreach(TextAsset ta in NoteTexts) {
-            if(ta.name.Equals("Notes"+LoadLanguage())) {
-                string s = ta.text;
-                return s;
+        foreach(TextAsset textAsset in NoteTexts) {
+            if(textAsset.name.Equals("Notes"+LoadLanguage())) {
+                return textAsset.text;
             }
         }
         Debug.LogError(":UI This language is not yet defined ["+LoadLanguage()+"]. Please add it to 'Localization' GameObject & GameData GameObject");
