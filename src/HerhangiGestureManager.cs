@@ -121,8 +121,8 @@ public class HerhangiGestureManager : MonoBehaviour
     {
         if (_instance == null)
         {
-            GameObject obj = new GameObject("_HerhangiGestureManager");
-            obj.AddComponent<HerhangiGestureManager>();
+            GameObject managerObject = new GameObject("_HerhangiGestureManager");
+            managerObject.AddComponent<HerhangiGestureManager>();
         }
 
         if (_instance != null)
