@@ -142,22 +142,22 @@ public class WW_UIEventListener : MonoBehaviour
     /// </summary>
     private void HandleAllControllers()
     {
-        const float ax = 0.35f;
+        const float stickThreshold = 0.35f;
 
-        if (InputManager.ActiveDevice.GetControl(InputControlType.LeftStickLeft).Value > ax || InputManager.ActiveDevice.GetControl(InputControlType.DPadLeft).IsPressed)
+        if (InputManager.ActiveDevice.GetControl(InputControlType.LeftStickLeft).Value > stickThreshold || InputManager.ActiveDevice.GetControl(InputControlType.DPadLeft).IsPressed)
         {
             WWUIEventHandler.LeftPressed(true);
         }
-        else if (InputManager.ActiveDevice.GetControl(InputControlType.LeftStickRight).Value > ax || InputManager.ActiveDevice.GetControl(InputControlType.DPadRight).IsPressed)
+        else if (InputManager.ActiveDevice.GetControl(InputControlType.LeftStickRight).Value > stickThreshold || InputManager.ActiveDevice.GetControl(InputControlType.DPadRight).IsPressed)
         {
             WWUIEventHandler.RightPressed(true);
         }
 
-        if(InputManager.ActiveDevice.GetControl(InputControlType.LeftStickUp).Value > ax || InputManager.ActiveDevice.GetControl(InputControlType.DPadUp).IsPressed)
+        if(InputManager.ActiveDevice.GetControl(InputControlType.LeftStickUp).Value > stickThreshold || InputManager.ActiveDevice.GetControl(InputControlType.DPadUp).IsPressed)
         {
                 WWUIEventHandler.UpPressed(true);
         }
-        else if(InputManager.ActiveDevice.GetControl(InputControlType.LeftStickDown).Value > ax || InputManager.ActiveDevice.GetControl(InputControlType.DPadDown).IsPressed)
+        else if(InputManager.ActiveDevice.GetControl(InputControlType.LeftStickDown).Value > stickThreshold || InputManager.ActiveDevice.GetControl(InputControlType.DPadDown).IsPressed)
         {
                 WWUIEventHandler.DownPressed(true);
         }
