@@ -10,7 +10,7 @@ public class HideMouse : MonoBehaviour
         Screen.sleepTimeout = -1;
     }
 
-    public static void EnableWWMouse(bool flag)
+    public static void EnableWWMouse(bool isEnabled)
     {
         Debug.Log("mouse not reacting on mobile");
     }
