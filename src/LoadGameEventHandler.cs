@@ -235,7 +235,7 @@ public class LoadGameEventHandler : WW_UIEventHandler
 			if (Profiles[5].transform.parent.transform.position == Center.position)
 			{
 				EnableButton(PrevButton);
-				UICamera.selectedObject = PrevButton.transform.transform.gameObject;
+				UICamera.selectedObject = PrevButton.transform.gameObject;
 				DisableButton(NextButton);
 			}
 		}
@@ -255,7 +255,7 @@ public class LoadGameEventHandler : WW_UIEventHandler
 				if (ProfileIdList.Count > 5)
 				{
 					EnableButton(NextButton);
-					UICamera.selectedObject = NextButton.transform.transform.gameObject;
+					UICamera.selectedObject = NextButton.transform.gameObject;
 				}
 				else
 				{
