@@ -46,8 +46,8 @@ public class secret_door_open : MonoBehaviour
         {
             // This fraction goes from 1 at startX to 0 at endX, e.g. x 3.4946 gives about 0.5 of
             // the width shown.
-            float a = (endX - transform.position.x) / maxDist;
-            mySprite.ClipRect = new Rect((float)0, (float)0, a, (float)1);
+            float shownFraction = (endX - transform.position.x) / maxDist;
+            mySprite.ClipRect = new Rect(0, 0, shownFraction, 1);
         }
     }
 
