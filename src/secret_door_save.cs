@@ -11,15 +11,15 @@ public class secret_door_save : SavedData
     {
         // The second branch always matches when the first does not, so every save writes either
         // "opened" or "closed".
-        bool t = true, b = GetComponent<secret_door_open>().doorAlreadyOpen;
-        if (b == t) stringToSave = "opened";else if (!b) stringToSave = "closed";
+        bool doorOpen = GetComponent<secret_door_open>().doorAlreadyOpen;
+        if (doorOpen) stringToSave = "opened";else if (!doorOpen) stringToSave = "closed";
         base.saveState();
     }
 
     public override void loadMyState(string[] arr)
     {
-        secret_door_open acs = GetComponent<secret_door_open>();
+        secret_door_open door = GetComponent<secret_door_open>();
         // Anything other than "opened" leaves the door in its scene default state.
-        if (arr[0] == "opened") StartCoroutine(acs.doorOpened(true));
+        if (arr[0] == "opened") StartCoroutine(door.doorOpened(true));
     }
 }
