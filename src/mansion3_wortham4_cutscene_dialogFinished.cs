@@ -56,7 +56,7 @@ public class mansion3_wortham4_cutscene_dialogFinished : TriggerDialogFinished
 		else if( takeMeToEndCutScene )
 		{
 			// Change spawn cause they are on different scenes
-			PlayerPrefs.SetInt("Player"+SavedSettings.PlayerId+"_DoorId", (int)saveDoorSpawnOnEnd.myDoorId ); // somehow my file does not save this door only the other scene I am on the same scene and this door dosent load the one save exactly at that position thats odd.
+			PlayerPrefs.SetInt("Player"+SavedSettings.PlayerId+"_DoorId", saveDoorSpawnOnEnd.myDoorId ); // somehow my file does not save this door only the other scene I am on the same scene and this door dosent load the one save exactly at that position thats odd.
 			
 			// unlock ach now in a real game you can see it on screen
 			SteamManager.UnlockAchievement( SteamStatsAndAchievements.Achievement_ID.THE_SECOND_MEMBER_OF_SONG_QUARTET.ToString() );

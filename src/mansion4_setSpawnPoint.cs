@@ -10,6 +10,6 @@ public class mansion4_setSpawnPoint : WW_Game_Action
     {
         Debug.Log(":GAME Setting spawn point to top of stair, mansion4");
         // Key built as "Player<id>_DoorId"; stores which door the player respawns at after death.
-        PlayerPrefs.SetInt(("Player" + SavedSettings.PlayerId) + "_DoorId", (int)respawnDoorAfterDeath.myDoorId);
+        PlayerPrefs.SetInt(("Player" + SavedSettings.PlayerId) + "_DoorId", respawnDoorAfterDeath.myDoorId);
     }
 }

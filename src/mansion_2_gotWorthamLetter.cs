@@ -56,7 +56,7 @@ public class mansion_2_gotWorthamLetter : TriggerBasic
 		SaveLoadObjectState.saveAllAndClean(false);
 		
 		// 2.1 change our saved doordata id.
-		PlayerPrefs.SetInt("Player"+SavedSettings.PlayerId+"_DoorId", (int)respawnDoorAfterDeath.myDoorId );
+		PlayerPrefs.SetInt("Player"+SavedSettings.PlayerId+"_DoorId", respawnDoorAfterDeath.myDoorId );
 		
 		// 2.2 Turn on his new spawn spot
 		holeRallyPoint.canLeaveHole = true;
