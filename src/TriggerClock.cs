@@ -71,8 +71,6 @@ public class TriggerClock : TriggerBasic {
 	
 	public override void  activateTrigger ()
 	{
-		bool correct = true ;
-			
 			// The shared nextTriggTime gate ignores repeat presses inside the pause window.
 			if(Time.time >= Player.nextTriggTime){
 				
@@ -82,7 +80,7 @@ public class TriggerClock : TriggerBasic {
 				if(clockOpen){
 				// Closing happens before the check so the clock hides whatever the result is.
 				deactivateTrigger ();
-				if ( checkTime() == correct) {
+				if ( checkTime() ) {
 					if(clockActionCorrect)
 						StartCoroutine( activateClock());
 						

@@ -49,9 +49,8 @@ public class TriggerDoor : TriggerBasic {
 	
 	public virtual void  openDoor (bool forced)
 	{
-		bool open = true;
 		// Opening is idempotent; a second call skips the sprite, sound and actionAfterOpen.
-		if ( doorOpened == open ) return; // door is already open
+		if ( doorOpened ) return; // door is already open
 		doorOpened = true;
 		Debug.Log(":TRIGGERS Opening door ["+forced+"]{"+ObjParentAndName+"}" );
 		
