@@ -9,7 +9,7 @@ public class Preload : MonoBehaviour
 	public bool setFullScreen;
 	public virtual void  Awake (){
 		// The stored float must equal exactly 1 for fullscreen; a missing key defaults to 1.
-		if (setFullScreen) Screen.fullScreen = ((PlayerPrefs.GetFloat("Fullscreen", 1) == 1)?true:false);
+		if (setFullScreen) Screen.fullScreen = PlayerPrefs.GetFloat("Fullscreen", 1) == 1;
 	}
 	public virtual void  Start (){
 		StartCoroutine(waitThenLoad());
