@@ -24,21 +24,20 @@ public class play_video : MonoBehaviour
 	}
 	
 	public virtual  void  stopGameMusic (){
-		GameObject music = (((GameObject.FindWithTag("MusicManager"))) as GameObject);
-		if (music != null) (((MusicManager)music.GetComponent(typeof(MusicManager)))).PlayerDied();
+		GameObject music = GameObject.FindWithTag("MusicManager");
+		if (music != null) ((MusicManager)music.GetComponent(typeof(MusicManager))).PlayerDied();
 	}
 	
 	public virtual  void  nextSceneLoad (){
-		var hidden = true;
 		// An assigned action takes over the scene change, so nextScene is ignored.
 		if(actionAfterPlay){
 			Debug.Log("Loading next scene..performing action instead changing scenes. Action will change scene.");
 			actionAfterPlay.perform();
 		}else{
 		   	Debug.Log("Loading next scene.." + nextScene);
-			// While both static flags are at their initial values, the transition scene replaces
-			// nextScene.
-			if (NewGameEventHandler.leaveForEvsatix_sceneName == NewGameEventHandler.leaveForEvsatix_sceneNameInitial && NewGameEventHandler.leaveForEvsatix_chapter1Text == hidden){
+			// While a new game is on its way to the first scene with the chapter 1 title still to
+			// show, the transition scene replaces nextScene.
+			if (NewGameEventHandler.leaveForEvsatix_sceneName == NewGameEventHandler.leaveForEvsatix_sceneNameInitial && NewGameEventHandler.leaveForEvsatix_chapter1Text){
 				Application.LoadLevel("TransitionScene");
 			}else{
 				Application.LoadLevel(nextScene);
