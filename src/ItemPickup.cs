@@ -63,10 +63,10 @@ public class ItemPickup : TriggerPossess {
 		// Spawned at -100,-100,-100, well away from the scene, and only filled with the item name
 		// and big sprite here.
 		GameObject go = Instantiate(Inventory.itemUsedPrefab, new Vector3(-100,-100,-100), Quaternion.identity) as GameObject;
-		itemUsedPrefab ipfb = go.GetComponent<itemUsedPrefab>();
-		ipfb.itemName.text = ScreenMessages.getFormatedMessageWithColors("INV_ITEM_"+selectedItemID+"_NAME");
-		ipfb.itemName.Commit();
-		ipfb.itemSprite.SetSprite("InvItem"+selectedInvItem.ToString()+"_big");
+		itemUsedPrefab itemPicture = go.GetComponent<itemUsedPrefab>();
+		itemPicture.itemName.text = ScreenMessages.getFormatedMessageWithColors("INV_ITEM_"+selectedItemID+"_NAME");
+		itemPicture.itemName.Commit();
+		itemPicture.itemSprite.SetSprite("InvItem"+selectedInvItem.ToString()+"_big");
 	
 		Inventory.addInvItem(selectedItemID);
 		
@@ -135,11 +135,11 @@ public class ItemPickup : TriggerPossess {
 	
 	public virtual void showNoteWindow() {	
 		GameObject go = Instantiate(linkToNewEntryPrefab, new Vector3(1,1,1), Quaternion.identity) as GameObject;
-		NewEntryBox raNewEntryBox = go.GetComponent<NewEntryBox>();
+		NewEntryBox newEntryBox = go.GetComponent<NewEntryBox>();
 		// Without GameData.Current the window still appears, but the note is neither typed nor
 		// saved.
 		if(GameData.Current) {
-			raNewEntryBox.typeOfEntry = NewEntryBox.ENTRY_NOTE;
+			newEntryBox.typeOfEntry = NewEntryBox.ENTRY_NOTE;
 			GameData.Current.SaveNote(noteIDWhenPickedUp);
 		}
 	}
