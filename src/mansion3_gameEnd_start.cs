@@ -26,10 +26,10 @@ public class mansion3_gameEnd_start : WW_Game_Action
 		ch4Obj.SetActive(false);
 
 		// 2.0.1
-		foreach(AudioSource ua in disableSnds)
+		foreach(AudioSource sound in disableSnds)
 		{
-			ua.Stop();
-			ua.mute = true;
+			sound.Stop();
+			sound.mute = true;
 		}
 		
 		// Make Elena move controlledy
