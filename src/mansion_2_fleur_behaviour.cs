@@ -72,7 +72,7 @@ public class mansion_2_fleur_behaviour : TriggerDialogFinished
                 diag.itemUsedToActivate = ItemPickup.itemType.LOVELETTER.ToString();
                 diag.FinishDiagItemYes = this;
             }
-            else if (((diag.saveMe.getState() == null)))
+            else if (diag.saveMe.getState() == null)
             {
                 //set didn't talk with fleur
                 Debug.Log(":GAME First talk with Fleur.");
@@ -108,7 +108,7 @@ public class mansion_2_fleur_behaviour : TriggerDialogFinished
         }
         else
         {
-            if ((diag.saveMe.getState() == null))
+            if (diag.saveMe.getState() == null)
             {
                 diag.saveMe.saveState("dialoged_once");
                 linkToFurniture.isActive = true;
