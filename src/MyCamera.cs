@@ -87,7 +87,7 @@ public class MyCamera : MonoBehaviour {
 		doubleVisComponent = GetComponent<CC_DoubleVision>();
 		brightnessScript = GetComponent<CC_BrightnessContrastGamma>();
 		
-		mainCam = GetComponent<Camera>() as Camera;
+		mainCam = GetComponent<Camera>();
 		savingMessage = savingMessageLink;
 		StartCoroutine(hideSaveText());
 		
@@ -110,14 +110,14 @@ public class MyCamera : MonoBehaviour {
 		// Bounds are shrunk by half the view size so the camera edge, not its centre, stops at the
 		// walls. E.g. walls 40 wide at x=0 with a half view of 8 gives left -12 and right 12.
 		if( walls ) {
-			Vector3 findTheFollowObject;
-			findTheFollowObject = mainCam.ViewportToWorldPoint(new Vector3(0.5f,0.5f,1));
+			Vector3 viewCenter;
+			viewCenter = mainCam.ViewportToWorldPoint(new Vector3(0.5f,0.5f,1));
 			Vector3 originPoint;
 			originPoint = mainCam.ViewportToWorldPoint(new Vector3(0,0,1));
 			float xOffset;
-			xOffset = findTheFollowObject.x-originPoint.x;
+			xOffset = viewCenter.x-originPoint.x;
 			float yOffset;
-			yOffset = findTheFollowObject.y-originPoint.y;
+			yOffset = viewCenter.y-originPoint.y;
 			boundaryLeft = walls.transform.position.x+-walls.renderer.bounds.size.x/2.0f+xOffset;
 			boundaryRight = walls.transform.position.x+walls.renderer.bounds.size.x/2.0f-xOffset;
 			boundaryTop = walls.transform.position.y+walls.renderer.bounds.size.y/2.0f-yOffset;
@@ -246,8 +246,8 @@ public class MyCamera : MonoBehaviour {
 	{
 		Current.brightnessScript.enabled=true;
 		// The stored 0..1 slider maps to -50..50. The default 0.5 gives 0.
-		int mrp = (int)((PlayerPrefs.GetFloat("Brightness",0.5f)-0.5f)*100);
-		Current.brightnessScript.brightness = mrp;
+		int brightness = (int)((PlayerPrefs.GetFloat("Brightness",0.5f)-0.5f)*100);
+		Current.brightnessScript.brightness = brightness;
 		
 	}
 	
@@ -290,24 +290,24 @@ public class MyCamera : MonoBehaviour {
 		{
 			Debug.Log(":CAMERA Setting paralax");
 			paralaxBackgroundFar = GameObject.FindWithTag("text_back_tag");
-			Vector3 changedPos;
-			changedPos = paralaxBackgroundFar.transform.position;
-			changedPos.z = 2;
-			paralaxBackgroundFar.transform.position = changedPos;
+			Vector3 backPos;
+			backPos = paralaxBackgroundFar.transform.position;
+			backPos.z = 2;
+			paralaxBackgroundFar.transform.position = backPos;
 			paralaxBackgroundFarOrigPos = new Vector3(paralaxBackgroundFar.transform.position.x,paralaxBackgroundFar.transform.position.y,paralaxBackgroundFar.transform.position.z);
 			
 			paralaxBackgroundNear = GameObject.FindWithTag("text_mid_tag");
-			Vector3 changedPos2;
-			changedPos2 = paralaxBackgroundNear.transform.position;
-			changedPos2.z = 1.8f;
-			paralaxBackgroundNear.transform.position = changedPos2;
+			Vector3 midPos;
+			midPos = paralaxBackgroundNear.transform.position;
+			midPos.z = 1.8f;
+			paralaxBackgroundNear.transform.position = midPos;
 			paralaxBackgroundNearOrigPos = new Vector3(paralaxBackgroundNear.transform.position.x,paralaxBackgroundNear.transform.position.y,paralaxBackgroundNear.transform.position.z);
 			
 			paralaxBackgroundClosest = GameObject.FindWithTag("text_front_tag");
-			Vector3 changedPos3;
-			changedPos3 = paralaxBackgroundClosest.transform.position;
-			changedPos3.z = 1;
-			paralaxBackgroundClosest.transform.position = changedPos3;
+			Vector3 frontPos;
+			frontPos = paralaxBackgroundClosest.transform.position;
+			frontPos.z = 1;
+			paralaxBackgroundClosest.transform.position = frontPos;
 			paralaxBackgroundClosestOrigPos = new Vector3(paralaxBackgroundClosest.transform.position.x,paralaxBackgroundClosest.transform.position.y,paralaxBackgroundClosest.transform.position.z);
 			
 			middleOfWorld = new Vector2(walls.transform.position.x,walls.transform.position.y);
