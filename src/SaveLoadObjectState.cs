@@ -33,11 +33,11 @@ public class SaveLoadObjectState : MonoBehaviour {
 		saveObjs.Clear();
 	}
 	
-	public static void registerToScene(SavedData obj)
+	public static void registerToScene(SavedData savedData)
 	{
-		saveObjs.Add(obj);
+		saveObjs.Add(savedData);
 		// Registering also restores the object's saved state immediately.
-		obj.loadState();
+		savedData.loadState();
 	}
 	
 	public static void saveAllAndClean(bool clean)

@@ -13,10 +13,10 @@ public class mansion3_chapter4_wortham : MonoBehaviour
 		Debug.Log ( ":GAME CHAPTER 4 Wortham.", gameObject );
 
 		// 1.1
-		foreach(GameObject obj in chapter3Elements)
+		foreach(GameObject element in chapter3Elements)
 		{
 			// Hides the chapter 3 objects; gameEnd_start calls this Start again by hand.
-			obj.SetActive(false);
+			element.SetActive(false);
 		}
 	}
 	
