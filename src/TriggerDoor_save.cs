@@ -7,10 +7,9 @@ public class TriggerDoor_save : SavedData {
 	/// The door state is saved as "open" or "closed", the only two values loadMyState accepts.
 	/// </summary>
 	public override void saveState() {
-		bool true2 = true;
 		bool doorOpened = GetComponent<TriggerDoor>().doorOpened;
 		
-		if ( doorOpened == true2 )
+		if ( doorOpened == true )
 			stringToSave = "open";
 		else if ( doorOpened == false )
 			stringToSave = "closed";

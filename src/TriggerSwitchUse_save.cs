@@ -7,10 +7,9 @@ public class TriggerSwitchUse_save : SavedData {
 	/// The switch state is saved as "up" or "down", matching the values loadMyState checks.
 	/// </summary>
 	public override void saveState() {
-		bool true2 = true;
 		bool switchState = GetComponent<TriggerSwitch>().switchState;
 		
-		if ( switchState == true2 )
+		if ( switchState == true )
 			stringToSave = "up";
 		else if ( switchState == false )
 			stringToSave = "down";
