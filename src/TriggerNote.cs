@@ -74,13 +74,13 @@ public class TriggerNote : TriggerBasic
 		SavedData mySaveData = this.GetComponent<SavedData>();
 		// The "done" event sets the saved state to "y", which makes the note stay hidden on load.
 		mySaveData.dispatchEvent("done");
-		((TriggerNote_save)this.GetComponent<TriggerNote_save>()).saveState();
+		this.GetComponent<TriggerNote_save>().saveState();
 		//-----
 		
 		
 		destroy();//destroy this trigger - it's no longer needed..
 
-		((GameObject)transform.parent.gameObject).SetActive(false);//destroy parent gameObject, because already saved
+		transform.parent.gameObject.SetActive(false);//destroy parent gameObject, because already saved
 	}
 
 

@@ -28,6 +28,6 @@ public class TriggerNote_save : SavedData
 		TriggerNote myTrigger = this.GetComponent<TriggerNote>();
 		myTrigger.isActive=false;
 		
-		((GameObject)transform.parent.gameObject).SetActive(false);//destroy parent gameObject, because already saved
+		transform.parent.gameObject.SetActive(false);//destroy parent gameObject, because already saved
 	}	
 }

@@ -445,8 +445,8 @@ public class TriggerPossess : TriggerBasic   //this is an interactable object, t
 			Player.dragObject = null;
 			Player.speed = Player.speed_walk;
 		}
-		if (((GameObject)this.transform.parent.gameObject).rigidbody)
-		((GameObject)this.transform.parent.gameObject).rigidbody.velocity = new Vector3(0,0,0);
+		if (this.transform.parent.gameObject.rigidbody)
+		this.transform.parent.gameObject.rigidbody.velocity = new Vector3(0,0,0);
 		
 		
 		//dissapear glowb sprite

@@ -199,7 +199,7 @@ public class TriggerSwitch : TriggerPossess {
 	 */
 	public virtual bool loadSwitchSprite(){
 		
-			string myName = sprite.GetCurrentSpriteDef().name as string;	
+			string myName = sprite.GetCurrentSpriteDef().name;	
 			switchSpriteID = myName[0];
 
 		return (switchSpriteID.ToString().Length > 0);
