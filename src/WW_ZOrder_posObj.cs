@@ -6,6 +6,6 @@ public class WW_ZOrder_posObj : MonoBehaviour{
 	/// <summary>
 	/// This class holds settings only; no logic reads them here.
 	/// </summary>
-	public WW_ZOrder.Z myLayer = (WW_ZOrder.Z)1234567890;
+	public WW_ZOrder.Z myLayer = WW_ZOrder.Z.NONE;
 	public bool overridePos = false;
 }
