@@ -134,9 +134,9 @@ public class TriggerPossess : TriggerBasic   //this is an interactable object, t
 						dist-=1;
 						if(dist<0) dist=0;
 						
-						float dist2 = 1 - (dist/2); //***parse time var
+						float alpha = 1 - (dist/2); //***parse time var
 					
-						if(glowSprite) glowSprite.color = new Color(glowSprite.color.r,glowSprite.color.g,glowSprite.color.b,dist2);//increase color singal strength
+						if(glowSprite) glowSprite.color = new Color(glowSprite.color.r,glowSprite.color.g,glowSprite.color.b,alpha);//increase color singal strength
 					}
 				}
 				else

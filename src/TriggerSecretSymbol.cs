@@ -59,9 +59,9 @@ public class TriggerSecretSymbol : TriggerMessage  //glow, script check in updat
 				
 			// Alpha 1.2 at the symbol and 0 at 2.4 units; beyond that it goes negative, and it is
 			// not clamped.
-			float dist2 = 1.2f - (dist/2);//***parse time var
+			float alpha = 1.2f - (dist/2);//***parse time var
 		
-			glowSprite.color = new Color(glowSprite.color.r,glowSprite.color.g,glowSprite.color.b,dist2);//increase color singal strength
+			glowSprite.color = new Color(glowSprite.color.r,glowSprite.color.g,glowSprite.color.b,alpha);//increase color singal strength
 		}
 	}
 	
