@@ -245,9 +245,9 @@ public class WW_ManageTriggersEvents : MonoBehaviour{
 			if(trigg . sensitivityArea == TriggerBasic.sensitivityAreaOpts.circle)
 			{
 				//CIRCLE TRIGGER
-				var dist2 = Vector2.Distance ( trigg.transform.position ,  Player.activeFormObject . transform . position );
+				var dist = Vector2.Distance ( trigg.transform.position ,  Player.activeFormObject . transform . position );
 					
-				if ( dist2 > trigg.sensitivityRadius )
+				if ( dist > trigg.sensitivityRadius )
 				{
 					unregisterActiveTrigger ( trigg );
 				}
