@@ -27,8 +27,8 @@ public class WW_Manage_rain : MonoBehaviour{
 				isOutsideScene ) );
 		
 		// Needs a Rain child under _GameCamera; if it is missing, the GetComponent call throws.
-		GameObject obj = GameObject.Find( "_GameCamera/Rain" );
-		rainScript = obj.GetComponent<WW_rain>();
+		GameObject rainObj = GameObject.Find( "_GameCamera/Rain" );
+		rainScript = rainObj.GetComponent<WW_rain>();
 	
 		
 		if ( SavedData.getChapter () == "Chapter 4" )
