@@ -211,9 +211,9 @@ public class TriggerLadderClimb : TriggerBasic
 				}
 				else
 				{
-					TriggerBasic obj =  lTrigg.GetComponent<TriggerBasic>();	
-					obj.activateTrigger();
-					if (!obj.isActive )
+					TriggerBasic ladderTrigger =  lTrigg.GetComponent<TriggerBasic>();	
+					ladderTrigger.activateTrigger();
+					if (!ladderTrigger.isActive )
 					{
 						Player.inputDisabled = true;
 						Player.changeAnimation("Ladder");
@@ -227,15 +227,15 @@ public class TriggerLadderClimb : TriggerBasic
 
 			// Height above the bottom, wrapped to one rung (0.531757) and scaled to 16 frames.
 			// Example: 0.8 above gives 0.268 in the rung, so frame 8.
-			float holder = Player.humanFormObject.transform.position.y - ladderBottTrigg.bottomOfLadder ;			
+			float frame = Player.humanFormObject.transform.position.y - ladderBottTrigg.bottomOfLadder ;			
 
-			holder = Mathf.Abs(Mathf.FloorToInt(holder % distBetween2Rungs / distBetween2Rungs * totalFrames));
+			frame = Mathf.Abs(Mathf.FloorToInt(frame % distBetween2Rungs / distBetween2Rungs * totalFrames));
 
-			Player.activeAniSpriteAnimator.SetFrame((int)holder);
+			Player.activeAniSpriteAnimator.SetFrame((int)frame);
 
-			// The sound plays once per band; lastFrame keeps the two bands taking turns. holder
+			// The sound plays once per band; lastFrame keeps the two bands taking turns. frame
 			// only reaches 0..15, so 16 and 17 never match.
-			if (holder == 14 || holder == 15 || holder == 16 || holder == 17)
+			if (frame == 14 || frame == 15 || frame == 16 || frame == 17)
 			{
 				if (lastFrame != 16)
 				{
@@ -245,7 +245,7 @@ public class TriggerLadderClimb : TriggerBasic
 					lastFrame = 16;
 				}
 			}
-			else if ( holder == 6 || holder == 7 || holder == 8 || holder == 9 )
+			else if ( frame == 6 || frame == 7 || frame == 8 || frame == 9 )
 			{
 				if (lastFrame != 8)
 				{
