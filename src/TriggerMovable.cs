@@ -173,9 +173,8 @@ public class TriggerMovable : TriggerPossess
 		}
 		else
 		{
-			int z =0;
 			Vector3 newVelocity = Player.dragObject.rigidbody.velocity;
-			newVelocity.x = z;
+			newVelocity.x = 0;
 			Player.dragObject.rigidbody.velocity = newVelocity;
 		}
 		
@@ -197,17 +196,15 @@ public class TriggerMovable : TriggerPossess
 		}
 		else
 		{
-			int z =0;
 			Vector3 newVelocity = Player.dragObject.rigidbody.velocity;
-			newVelocity.y = z;
+			newVelocity.y = 0;
 			Player.dragObject.rigidbody.velocity = newVelocity;
 			
 		}		
 		else
 		{
-			int z =0;
 			Vector3 newVelocity = Player.dragObject.rigidbody.velocity;
-			newVelocity.y = z;
+			newVelocity.y = 0;
 			Player.dragObject.rigidbody.velocity = newVelocity;
 			
 		}
