@@ -43,7 +43,7 @@ public class TriggerMusicChange : TriggerBasic
 				// This will be our first time firing, so we store our current stem states if possible
 				if (mm_go){
 					// The arrangement is saved before any change is applied.
-					stemStatesBeforeEnteringTrigger = (((theMusicManager.GetStemStates().ToBuiltin(typeof(bool)) as bool[])));
+					stemStatesBeforeEnteringTrigger = theMusicManager.GetStemStates().ToBuiltin(typeof(bool)) as bool[];
 					for(int i = 0; i < stemsToChange.Length; i++){
 						theMusicManager.ChangeArrangement(stemsToChange[i], changesToMakeToStems[i]);
 					}
