@@ -15,9 +15,7 @@ public class active_save : SavedData {
 	}
 	
 	public override void saveState() {
-		bool true2 = true;
-		
-		if ( gameObject.activeSelf == true2 )
+		if ( gameObject.activeSelf )
 			stringToSave = "y";
 		else
 			stringToSave = "n";
