@@ -34,17 +34,17 @@ public class boo_script : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The flag picks Hide when true and Chase when false; the ghost scale value becomes this
+	/// hide picks Hide when true and Chase when false; the ghost scale value becomes this
 	/// sprite's x scale.
 	/// </summary>
-	public virtual void facingGhost (bool flag, int ghostXScale) {
+	public virtual void facingGhost (bool hide, int ghostXScale) {
 		int valX = ghostXScale;
 		
 		Vector3 scale = animator.Sprite.scale;
 		scale.x = valX;
 		animator.Sprite.scale = scale;
 		
-		if(flag)
+		if(hide)
 			animator.Play("Hide");
 		else {
 			animator.Play("Chase");
