@@ -116,13 +116,13 @@ public class ch0_over0_skyflowerchange : TriggerDialogFinished
     /// The scene exit and the locked-door trigger are always set to opposite states, so only one of
     /// them works at a time.
     /// </summary>
-    public virtual void openDoor(bool flag)
+    public virtual void openDoor(bool open)
     {
-        doorAlreadyOpen = flag;
-        changeSceneTrig.isActive = flag;
-        triggerDoor.isActive = !flag;
+        doorAlreadyOpen = open;
+        changeSceneTrig.isActive = open;
+        triggerDoor.isActive = !open;
 
-        if (flag)
+        if (open)
         {
             gardenDoorSprite.SetSprite("open");
         }
