@@ -31,18 +31,14 @@ public class Ch1_scr1_caveinTrigger : TriggerBasic
 		// Only an active trigger raises the rubble to startY; a trigger already used stays where
 		// the loaded state put it.
 		if (isActive) {
-			var targetY = startY;
 			var graphicsPos = caveinGraphics.transform.localPosition;
-			var newY = targetY;
-			graphicsPos.y = newY;
-			var newPos = graphicsPos;
-			caveinGraphics.transform.localPosition = newPos;
+			graphicsPos.y = startY;
+			caveinGraphics.transform.localPosition = graphicsPos;
 		}
 	}
 
 	public override bool triggerEnter ()
 	{
-		int result;
 		if (base.triggerEnter ()) {
 			//saving the state of the trigger
 			GetComponent<SavedData> (). dispatchEvent ("done");
@@ -53,11 +49,10 @@ public class Ch1_scr1_caveinTrigger : TriggerBasic
 			// never finishes.
 			destroy ();
 			StartCoroutine (callTheRestAfterYield ());
-			result = 1;
+			return true;
 		} else {
-			result = 0;
+			return false;
 		}
-		return result != 0;
 	}
 
 	/*
@@ -70,12 +65,9 @@ public class Ch1_scr1_caveinTrigger : TriggerBasic
 	{
 		yield return new WaitForSeconds (0.7f);
 		//all done with yielding
-		var targetY = endY;
 		var graphicsPos = caveinGraphics.transform.localPosition;
-		var newY = targetY;
-		graphicsPos.y = newY;
-		var newPos = graphicsPos;
-		caveinGraphics.transform.localPosition = newPos;
+		graphicsPos.y = endY;
+		caveinGraphics.transform.localPosition = graphicsPos;
 		MyCamera.shakeCamera (0.03f,2.5f,0);
 		audioSourceLink.Play ();
 		quakeFX.Play (true);
