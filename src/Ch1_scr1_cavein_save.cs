@@ -33,12 +33,9 @@ public class Ch1_scr1_cavein_save : SavedData
 		// Puts the rubble at endY and turns the trigger off, so Start skips moving it to startY
 		// and the cave-in cannot play again.
 		var triggerScript = GetComponent<Ch1_scr1_caveinTrigger> ();
-		var targetY = triggerScript.endY;
 		var graphicsPos = triggerScript.caveinGraphics.transform.localPosition;
-		var newY = targetY;
-		graphicsPos.y = newY;
-		var newPos = graphicsPos;
-		triggerScript.caveinGraphics.transform.localPosition = newPos;
+		graphicsPos.y = triggerScript.endY;
+		triggerScript.caveinGraphics.transform.localPosition = graphicsPos;
 		triggerScript.isActive = false;
 	}
 }
