@@ -14,16 +14,14 @@ public class Ch1_scr1_flyingHawk1b : TriggerBasic
 	/// </summary>
 	public override bool triggerEnter ()
 	{
-		int result;
 		if (!triggerEntered) {
 			isActive = false;
 			Player.canSwitchForm = false;
 			Debug.Log ("(+)triggerEnter" + " (" + GetType ().ToString () + ")");
 			destroy ();
-			result = 1;
+			return true;
 		} else {
-			result = 0;
+			return false;
 		}
-		return result != 0;
 	}
 }
