@@ -47,7 +47,6 @@ public class CreatureXTrigger : TriggerBasic
 
 	public override bool triggerEnter(CreatureX creature)
 	{
-		int num;
 		// A creature already in the zone is not added twice and the enter hook does not fire
 		// again; false tells the caller nothing changed.
 		if (!this.creaturesInTrigger.Contains(creature))
@@ -55,11 +54,10 @@ public class CreatureXTrigger : TriggerBasic
 			UnityEngine.Debug.Log((":MONSTER (+)triggerEnter" + " (" + this.GetType().ToString()) + ")");
 			this.creaturesInTrigger.Add(creature);
 			this.creatureTriggerEnter(creature);
-			num = 1;
+			return true;
 		}
 		else
-			num = 0;
-		return num != 0;
+			return false;
 	}
 
 	public override bool triggerExit(CreatureX creature)
