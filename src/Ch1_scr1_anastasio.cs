@@ -40,8 +40,8 @@ public class Ch1_scr1_anastasio : TriggerDialogFinished
 		// Baseline for the jump check in Update; a later change in her Y ends the follow.
 		elenas_y = Player.humanFormObject.transform.position.y;
 		blockerObject1.SetActive (false);
-		((TriggerBasic)disableDialog).triggerExit ();
-		((TriggerBasic)disableDialog).isActive = false;
+		disableDialog.triggerExit ();
+		disableDialog.isActive = false;
 		disableMsg1.triggerCollider = TriggerBasic.triggerReactsWith.none;
 		// Only reports "done" to SavedData once the dialog trigger already holds the needed item.
 		if (disableDialog.haveNeededItem) {
@@ -72,39 +72,29 @@ public class Ch1_scr1_anastasio : TriggerDialogFinished
 
 			var translate = Mathf.Lerp (anastasioObject.transform.position.x, Player.humanFormObject.transform.position.x, Time.deltaTime * anastasio_speed);
 			var ghostPos = anastasioObject.transform.position;
-			var ghostX = translate;
-			ghostPos.x = ghostX;
-			var newGhostPos = ghostPos;
-			anastasioObject.transform.position = newGhostPos;
+			ghostPos.x = translate;
+			anastasioObject.transform.position = ghostPos;
 			
 			//Mirroring the anastasio to look in the direction of moving:
 			
 			if (anastasioObject.transform.position.x <= Player.humanFormObject.transform.position.x) {
 				var spriteScale = ghostSprite.scale;
-				var scaleX = 1;
-				spriteScale.x = scaleX;
-				var newScale = spriteScale;
-				ghostSprite.scale = newScale;
+				spriteScale.x = 1;
+				ghostSprite.scale = spriteScale;
 				//Translating the lantern light:
 				var lanternTranslate = Mathf.Lerp (lanternLight.transform.localPosition.x, -0.4680786f, Time.deltaTime * anastasio_speed);
 				var lanternPos = lanternLight.transform.localPosition;
-				var lanternX = lanternTranslate;
-				lanternPos.x = lanternX;
-				var vec = lanternPos;
-				lanternLight.transform.localPosition = vec;
+				lanternPos.x = lanternTranslate;
+				lanternLight.transform.localPosition = lanternPos;
 			} else {
 				var spriteScale2 = ghostSprite.scale;
-				var scaleX2 = -1;
-				spriteScale2.x = scaleX2;
-				var newScale2 = spriteScale2;
-				ghostSprite.scale = newScale2;
+				spriteScale2.x = -1;
+				ghostSprite.scale = spriteScale2;
 				//Translating the lantern light:
 				var lanternTranslate2 = Mathf.Lerp (lanternLight.transform.localPosition.x, 0.4680786f, Time.deltaTime * anastasio_speed);
 				var lanternPos2 = lanternLight.transform.localPosition;
-				var lanternX2 = lanternTranslate2;
-				lanternPos2.x = lanternX2;
-				var vec2 = lanternPos2;
-				lanternLight.transform.localPosition = vec2;
+				lanternPos2.x = lanternTranslate2;
+				lanternLight.transform.localPosition = lanternPos2;
 			}
 			
 			//Creating stop event for anastasio when Elena jumps (movement along the Y axis):
@@ -126,7 +116,7 @@ public class Ch1_scr1_anastasio : TriggerDialogFinished
 		//for now the solution to the problem with flickering ghosts that do not disappear from the screen
 		anastasioObject.transform.position = anastasio_orig_pos;																   
 		blockerObject1.SetActive (true);
-		((TriggerBasic)disableDialog).isActive = true;
+		disableDialog.isActive = true;
 		disableMsg1.triggerCollider = TriggerBasic.triggerReactsWith.human;
 	}
 }
