@@ -53,20 +53,20 @@ public class Ch1_scr2_marcus2 : MonoBehaviour
         // the ghost.
         Ray checkPlayerRay = new Ray(this.gameObject.transform.position + new Vector3(0, 0.95f, 0), directVec * 15.0f); // left to right
         Ray checkPlayerRay2 = new Ray(this.gameObject.transform.position + new Vector3(0, -0.2f, 0), directVec * 15.0f); // left to right
-        RaycastHit rhqi;
+        RaycastHit hit;
         
         Debug.DrawRay(this.gameObject.transform.position + new Vector3(0, 0.95f, 0), directVec * 15.0f, Color.green);
         Debug.DrawRay(this.gameObject.transform.position + new Vector3(0, -0.2f, 0), directVec * 15.0f, Color.green);
 
         // PLAYER IN LEFTRAY IS TOO NEAR - STOP
-        if (Physics.Raycast(checkPlayerRay, out rhqi, 15.0f, marcusHitMask.value) &&
-            rhqi.collider.gameObject == Player.humanFormObject)
+        if (Physics.Raycast(checkPlayerRay, out hit, 15.0f, marcusHitMask.value) &&
+            hit.collider.gameObject == Player.humanFormObject)
             someoneInMyWay = true;
 
-        // The second ray only runs if the first missed, so rhqi keeps the hit that found the
+        // The second ray only runs if the first missed, so hit keeps the one that found the
         // player.
-        if (!someoneInMyWay && Physics.Raycast(checkPlayerRay2, out rhqi, 15.0f, marcusHitMask.value) &&
-            rhqi.collider.gameObject == Player.humanFormObject)
+        if (!someoneInMyWay && Physics.Raycast(checkPlayerRay2, out hit, 15.0f, marcusHitMask.value) &&
+            hit.collider.gameObject == Player.humanFormObject)
             someoneInMyWay = true;
 
         float localMarcusSpeed = this.marcusSpeed;
@@ -78,7 +78,7 @@ public class Ch1_scr2_marcus2 : MonoBehaviour
             Debug.DrawRay(this.gameObject.transform.position + new Vector3(0, -0.2f, 0), directVec * 15.0f, Color.red);
 
             // PLAYER IN LEFTRAY IS TOO NEAR - STOP
-            if (rhqi.distance <= marcusNearSensitivity && !elanaRanNowFadeOut)
+            if (hit.distance <= marcusNearSensitivity && !elanaRanNowFadeOut)
             {
                 Debug.Log(":MONSTER Marcus caught Elena..", marcusTrigger.gameObject);
                 marcusTrigger.marcusCaughtMe();
@@ -90,7 +90,7 @@ public class Ch1_scr2_marcus2 : MonoBehaviour
             {
                 // Speed grows with distance: at 5 units, 5 / (11 * 0.65) ≈ 0.70 units per second;
                 // the ghost catches up slowly when near and faster when far.
-                localMarcusSpeed = rhqi.distance / (11 * marcusSpeed);
+                localMarcusSpeed = hit.distance / (11 * marcusSpeed);
 
                 // Limited to 0.02 units per second at the low end so the ghost never stands still;
                 // values over 8 become 68.
@@ -118,7 +118,7 @@ public class Ch1_scr2_marcus2 : MonoBehaviour
                 theMusicManager.ChangeArrangement(0, true);
             }
         }
-        else if((!someoneInMyWay || rhqi.distance >= marcusNearSensitivity) && !elanaRanNowFadeOut) // move
+        else if((!someoneInMyWay || hit.distance >= marcusNearSensitivity) && !elanaRanNowFadeOut) // move
         {
             // MARCUS MOVES
             transform.position = new Vector3(transform.position.x + Time.deltaTime * localMarcusSpeed, transform.position.y, transform.position.z);
