@@ -50,7 +50,7 @@ public class Ch1_scr2_marcus1 : TriggerBasic
         if (base.triggerEnter() && Inventory.getInvItem(ItemPickup.itemType.KEYCRESCENT.ToString(), true))
         {
             // remember to respown at this door
-            PlayerPrefs.SetInt("Player" + SavedSettings.PlayerId + "_DoorId", (int)respawnDoorAfterDeath.myDoorId);
+            PlayerPrefs.SetInt("Player" + SavedSettings.PlayerId + "_DoorId", respawnDoorAfterDeath.myDoorId);
 
             // Saved before the scene plays, so reloading after a death skips this trigger instead
             // of replaying the opening.
