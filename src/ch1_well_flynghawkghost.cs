@@ -14,7 +14,7 @@ public class ch1_well_flynghawkghost : UnityEngine.MonoBehaviour
 	
 	public virtual void  Start()
 	{
-		animator = ((tk2dSpriteAnimator) GetComponent<tk2dSpriteAnimator>());
+		animator = GetComponent<tk2dSpriteAnimator>();
 	}
 	
 	

@@ -18,14 +18,14 @@ public class ch2_garden_buford_dig : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void  startDigging()
 	{
-		((tk2dSpriteAnimator) GetComponent<tk2dSpriteAnimator>()).Play("Buford_Scratch");
+		GetComponent<tk2dSpriteAnimator>().Play("Buford_Scratch");
 		audio.Play();
 	}
 	
 	
 	public virtual void  digOver()
 	{
-		((tk2dSpriteAnimator) GetComponent<tk2dSpriteAnimator>()).Play("Buford_Walk");
+		GetComponent<tk2dSpriteAnimator>().Play("Buford_Walk");
 		// Opening the crawl space also removes the vine message.
 		crawlSpace.SetActive(true);
 		vineDialog.gameObject.SetActive(false);
