@@ -32,7 +32,7 @@ public class ch2_garden_bush_monster : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			monster_ani = ((tk2dSpriteAnimator) GetComponent<tk2dSpriteAnimator>());
+			monster_ani = GetComponent<tk2dSpriteAnimator>();
 			// Sounds and the grab outcome are driven by frame events from the clips.
 			monster_ani.AnimationEventTriggered = AnimationEventHandler;
 		}
@@ -134,18 +134,17 @@ public class ch2_garden_bush_monster : UnityEngine.MonoBehaviour
 	{
 		// Frame events: popup, retract, grab, end; anything else logs an error.
 		string eventInfo = clip.GetFrame(frameNum).eventInfo;
-		string s = eventInfo;
-		if (s == "popup")
+		if (eventInfo == "popup")
 		{
 			soundPopup.pitch = UnityEngine.Random.Range(0.96f, 1.04f);
 			soundPopup.Play();
 		}
-		else if (s == "retract")
+		else if (eventInfo == "retract")
 		{
 			soundRetract.pitch = UnityEngine.Random.Range(0.96f, 1.04f);
 			soundRetract.Play();
 		}
-		else if (s == "grab")
+		else if (eventInfo == "grab")
 		{
 			soundAttack.pitch = UnityEngine.Random.Range(0.96f, 1.04f);
 			soundAttack.Play();
@@ -161,7 +160,7 @@ public class ch2_garden_bush_monster : UnityEngine.MonoBehaviour
 				}
 			}
 		}
-		else if (s == "end")
+		else if (eventInfo == "end")
 		{
 			// A monster that landed a grab stays locked unless it is the follower, so a stationary
 			// bush grabs at most once.
