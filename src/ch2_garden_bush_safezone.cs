@@ -19,7 +19,7 @@ public class ch2_garden_bush_safezone : TriggerBasic
 		{
 			triggerEntered = true;
 			// followerObj may be unset; the Unity bool check skips the call then.
-			if ((bool) followerObj)
+			if (followerObj)
 			{
 				followerObj.elenaEntered();
 			}
@@ -36,7 +36,7 @@ public class ch2_garden_bush_safezone : TriggerBasic
 		if (triggerEntered)
 		{
 			triggerEntered = false;
-			if ((bool) followerObj)
+			if (followerObj)
 			{
 				followerObj.elenaExited();
 			}
