@@ -15,12 +15,12 @@ public class chapter_select : UnityEngine.MonoBehaviour
 	{
 		// Index 0 is a placeholder that the cursor never reaches; indices 1 to 7 line up with the
 		// save sprite names.
-		saveGames = (((string[]) (new string[]{"-na-", "save1", "save2", "save3", "save4", "save5", "save6", "save7"})));
+		saveGames = new string[]{"-na-", "save1", "save2", "save3", "save4", "save5", "save6", "save7"};
 	}
 
 	public virtual void Start()
 	{
-		maxSelection = ((string[]) saveGames).Length;
+		maxSelection = saveGames.Length;
 	}
 	
 	public virtual void Update()
