@@ -51,17 +51,15 @@ public class FogOfWar_element : UnityEngine.MonoBehaviour
 			// tile.
 			savedDataObj = (fog_of_war_save) GetComponent(typeof(fog_of_war_save));
 			WW_ManageFogOfWar.linkToInstance.registerElement(this);
-			float alphaArnd=0.0f;
-			alphaArnd = this.hideFogVolume;
 			UnityEngine.Color col = this.slcdSprite.color;
-			col.a=alphaArnd;
+			col.a=this.hideFogVolume;
 			this.slcdSprite.color = col;
 		}
 	}
 	
 	public virtual void refreshDraw()
 	{
-		if (this.debugThis) UnityEngine.Debug.Log((((("refresh draw, Scalex:" + this.transform.localScale.x) + ">") + this.transform.position.x) + ">") + ((UnityEngine.GameObject) ((UnityEngine.Component) this.transform.root).gameObject).name, this.gameObject);
+		if (this.debugThis) UnityEngine.Debug.Log((((("refresh draw, Scalex:" + this.transform.localScale.x) + ">") + this.transform.position.x) + ">") + this.transform.root.gameObject.name, this.gameObject);
 		if (!this.slcdSprite) this.slcdSprite = (tk2dSlicedSprite) GetComponent(typeof(tk2dSlicedSprite));
 		// Sprite dimensions are in pixels at 100 per world unit: a size of 3 x 2 gives 300 x 200.
 		this.slcdSprite.dimensions = new UnityEngine.Vector2(100 * this.size.x, 100 * this.size.y);

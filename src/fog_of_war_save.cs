@@ -14,9 +14,8 @@ public class fog_of_war_save : SavedData
 		FogOfWar_element fow_ = (FogOfWar_element) GetComponent(typeof(FogOfWar_element));
 		// Also changes hideFogVolume so later reads of the field see the visited value.
 		fow_.hideFogVolume = fow_.hideFogVolumeAfterVisited;
-		float alphaArnd = fow_.hideFogVolume;
 		UnityEngine.Color col = fow_.slcdSprite.color;
-		col.a = alphaArnd;
+		col.a = fow_.hideFogVolume;
 		fow_.slcdSprite.color = col;
 	}
 }
