@@ -228,10 +228,10 @@ public class HandlePlayerInput : MonoBehaviour
 
     public virtual void  handleControllerInput()
     {
-        float num = 0.25f;
+        float stickThreshold = 0.25f;
         // Left is tested before right and up before down, so opposing inputs never set both forces
         // in one frame. The 0.25 threshold applies only to the stick; a held d-pad always counts.
-        if (InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.LeftStickLeft).Value > num || InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.DPadLeft).IsPressed)
+        if (InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.LeftStickLeft).Value > stickThreshold || InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.DPadLeft).IsPressed)
         {
             // The ghost's left force is the negated human force, so the ghost moves opposite
             // horizontally on left. The same holds for down, while right and up are copied with
@@ -241,20 +241,20 @@ public class HandlePlayerInput : MonoBehaviour
         }
         else
         {
-            if (InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.LeftStickRight).Value > num || InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.DPadRight).IsPressed)
+            if (InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.LeftStickRight).Value > stickThreshold || InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.DPadRight).IsPressed)
             {
                 FORCE_RIGHT_HUMAN = 1;
                 FORCE_RIGHT_GHOST = FORCE_RIGHT_HUMAN;
             }
         }
-        if (InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.LeftStickUp).Value > num || InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.DPadUp).IsPressed)
+        if (InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.LeftStickUp).Value > stickThreshold || InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.DPadUp).IsPressed)
         {
             FORCE_UP_HUMAN = 1;
             FORCE_UP_GHOST = FORCE_UP_HUMAN;
         }
         else
         {
-            if (InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.LeftStickDown).Value > num || InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.DPadDown).IsPressed)
+            if (InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.LeftStickDown).Value > stickThreshold || InControl.InputManager.ActiveDevice.GetControl(InControl.InputControlType.DPadDown).IsPressed)
             {
                 FORCE_DOWN_HUMAN = 1;
                 FORCE_DOWN_GHOST = -FORCE_DOWN_HUMAN;
@@ -380,8 +380,8 @@ public class HandlePlayerInput : MonoBehaviour
                 // Input.inputString holds the characters typed this frame, so several characters
                 // in one frame match no single key. It is upper-cased to compare against the
                 // upper-case key strings. The space key matches KEY_O_EQUIVALENT_ON_PC (" ").
-                string str = Input.inputString.ToUpper();
-                if (str == KEY_O_EQUIVALENT_ON_PC)
+                string typed = Input.inputString.ToUpper();
+                if (typed == KEY_O_EQUIVALENT_ON_PC)
                 {
                     CURRENT_BUTTON_DOWN = KEY_O;
                     // Only the O action sets ACTION_KEY_PRESSED. It is cleared only when a frame
@@ -390,25 +390,25 @@ public class HandlePlayerInput : MonoBehaviour
                 }
                 else
                 {
-                    if (str == KEY_U_EQUIVALENT_ON_PC)
+                    if (typed == KEY_U_EQUIVALENT_ON_PC)
                     {
                         CURRENT_BUTTON_DOWN = KEY_U;
                     }
                     else
                     {
-                        if (str == KEY_Y_EQUIVALENT_ON_PC)
+                        if (typed == KEY_Y_EQUIVALENT_ON_PC)
                         {
                             CURRENT_BUTTON_DOWN = KEY_Y;
                         }
                         else
                         {
-                            if (str == KEY_A_EQUIVALENT_ON_PC)
+                            if (typed == KEY_A_EQUIVALENT_ON_PC)
                             {
                                 CURRENT_BUTTON_DOWN = KEY_A;
                             }
                             else
                             {
-                                if (str == KEY_CHANGEFORM)
+                                if (typed == KEY_CHANGEFORM)
                                 {
                                     CURRENT_BUTTON_DOWN = KEY_CHANGEFORM;
                                 }
@@ -543,69 +543,68 @@ public class HandlePlayerInput : MonoBehaviour
     /// </summary>
     public static string getAssignedKey(string key)
     {
-        string str = formatAssignedKey(key);
-        if (str == " ")
+        string label = formatAssignedKey(key);
+        if (label == " ")
         {
-            str = "SPACE";
+            label = "SPACE";
         }
-        if (str == "SPACE")
+        if (label == "SPACE")
         {
             string language = PlayerPrefs.GetString("Language", "English");
             // The language is matched by its first two letters, lower-cased. A stored language
             // shorter than two characters makes Substring throw. Unmatched prefixes keep "SPACE".
-            string str2 = language.Substring(0, 2).ToLower();
-            string str3 = str2;
-            if (str3 == "br")
+            string prefix = language.Substring(0, 2).ToLower();
+            if (prefix == "br")
             {
-                str = "espaço";
+                label = "espaço";
             }
             else
             {
-                if (str3 == "ch")
+                if (prefix == "ch")
                 {
-                    str = "空格键";
+                    label = "空格键";
                 }
                 else
                 {
-                    if (str3 == "fr")
+                    if (prefix == "fr")
                     {
-                        str = "espace";
+                        label = "espace";
                     }
                     else
                     {
-                        if (str3 == "ge")
+                        if (prefix == "ge")
                         {
-                            str = "Leertaste";
+                            label = "Leertaste";
                         }
                         else
                         {
-                            if (str3 == "it")
+                            if (prefix == "it")
                             {
-                                str = "spazio";
+                                label = "spazio";
                             }
                             else
                             {
-                                if (str3 == "po")
+                                if (prefix == "po")
                                 {
-                                    str = "Spacja";
+                                    label = "Spacja";
                                 }
                                 else
                                 {
-                                    if (str3 == "ru")
+                                    if (prefix == "ru")
                                     {
-                                        str = "Пробел";
+                                        label = "Пробел";
                                     }
                                     else
                                     {
-                                        if (str3 == "sp")
+                                        if (prefix == "sp")
                                         {
-                                            str = "espaciadora";
+                                            label = "espaciadora";
                                         }
                                         else
                                         {
-                                            if (str3 == "uk")
+                                            if (prefix == "uk")
                                             {
-                                                str = "Пробіл";
+                                                label = "Пробіл";
                                             }
                                         }
                                     }
@@ -618,8 +617,8 @@ public class HandlePlayerInput : MonoBehaviour
         }
         // formatAssignedKey can return null for an unknown key on PC, and null reaches this
         // ToUpper call.
-        str = str.ToUpper();
-        return "[" + str + "]";
+        label = label.ToUpper();
+        return "[" + label + "]";
     }
 
     /// <summary>
@@ -629,41 +628,41 @@ public class HandlePlayerInput : MonoBehaviour
     /// </summary>
     public static string formatAssignedKey(string key)
     {
-        string str2;
+        string assignedKey;
         if (ACTIVE_PLATFORM == PLATFORM_PC)
         {
             if (key == KEY_O)
             {
-                str2 = KEY_O_EQUIVALENT_ON_PC;
+                assignedKey = KEY_O_EQUIVALENT_ON_PC;
             }
             else
             {
                 if (key == KEY_U)
                 {
-                    str2 = KEY_U_EQUIVALENT_ON_PC;
+                    assignedKey = KEY_U_EQUIVALENT_ON_PC;
                 }
                 else
                 {
                     if (key == KEY_Y)
                     {
-                        str2 = KEY_Y_EQUIVALENT_ON_PC;
+                        assignedKey = KEY_Y_EQUIVALENT_ON_PC;
                     }
                     else
                     {
                         if (key == KEY_A)
                         {
-                            str2 = KEY_A_EQUIVALENT_ON_PC;
+                            assignedKey = KEY_A_EQUIVALENT_ON_PC;
                         }
                         else
                         {
                             if (key == KEY_TRIGGER_UP || key == KEY_TRIGGER_DOWN || key == KEY_TRIGGER_LEFT || key == KEY_TRIGGER_RIGHT || key == KEY_TRIGGER_NA)
                             {
-                                str2 = key;
+                                assignedKey = key;
                             }
                             else
                             {
                                 Debug.LogWarning("Can\'t indetify this key [" + key + "] on this platform [" + ACTIVE_PLATFORM + "]");
-                                str2 = null;
+                                assignedKey = null;
                             }
                         }
                     }
@@ -674,21 +673,21 @@ public class HandlePlayerInput : MonoBehaviour
         {
             if (ACTIVE_PLATFORM == PLATFORM_OUYA || ACTIVE_PLATFORM == PLATFORM_PHONE)
             {
-                str2 = key;
+                assignedKey = key;
             }
             else
             {
                 Debug.LogError("Unknown platform! " + ACTIVE_PLATFORM);
-                str2 = " ";
+                assignedKey = " ";
             }
         }
-        return str2;
+        return assignedKey;
     }
 
-    public static void  IgnoreGameUserInput(bool flag)
+    public static void  IgnoreGameUserInput(bool ignore)
     {
-        Debug.Log(":INPUT \'IgnoreGameUserInput\' called [" + flag + "]");
-        ignoreGameInput = flag;
+        Debug.Log(":INPUT \'IgnoreGameUserInput\' called [" + ignore + "]");
+        ignoreGameInput = ignore;
     }
 
     /// <summary>
