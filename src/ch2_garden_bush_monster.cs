@@ -41,7 +41,6 @@ public class ch2_garden_bush_monster : UnityEngine.MonoBehaviour
 	
 	public virtual void  Update()
 	{
-		bool followsElena = true;
 		// Pause and resume only on a change, not every frame.
 		if (prevPauseSetting != SavedSettings.IsGamePaused)
 		{
@@ -63,8 +62,7 @@ public class ch2_garden_bush_monster : UnityEngine.MonoBehaviour
 		{
 			return;
 		}
-		// followsElena is always true, so this compares the inspector flag to true.
-		if (thisOneFollowsElena == followsElena)
+		if (thisOneFollowsElena)
 		{
 			if (elenaIsInSafeZone)
 			{
