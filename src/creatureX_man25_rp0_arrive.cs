@@ -21,10 +21,10 @@ public class creatureX_man25_rp0_arrive : WW_Game_Action {
 	public virtual void wentInsideHole () {
 		// Cleared first so that the "hide" clip finishing does not call this again.
 		creatX.creatureSpriteAni.AnimationCompleted = null;
-		StartCoroutine(IEnumeratorFunction());
+		StartCoroutine(stayInsideHole());
 	}
 	
-	public virtual IEnumerator IEnumeratorFunction () {
+	public virtual IEnumerator stayInsideHole () {
 		creatX.creatureSpriteAni.Play("hide");
 		creatX.creatureX_component.playSound(creatX.creatureX_component.creatureInsideWall);
 		

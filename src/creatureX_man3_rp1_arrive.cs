@@ -20,10 +20,10 @@ public class creatureX_man3_rp1_arrive : WW_Game_Action {
 	public virtual void wentInsideHole () {
 		// Cleared so that the "hide" clip ending does not restart this coroutine.
 		creatX.creatureSpriteAni.AnimationCompleted = null;
-		StartCoroutine(IEnumeratorFunction());
+		StartCoroutine(stayInsideHole());
 	}
 	
-	public virtual IEnumerator IEnumeratorFunction () {
+	public virtual IEnumerator stayInsideHole () {
 		
 		creatX.creatureSpriteAni.Play("hide");
 		creatX.creatureX_component.playSound(creatX.creatureX_component.creatureInsideWall);
