@@ -178,7 +178,7 @@ public class CreatureX : UnityEngine.MonoBehaviour
 			if (moveDirection.x != -1) flipCreature();
 		nextRP++;
 		if (nextRP == this.rallyPoints.Length) nextRP = 0;
-		UnityEngine.Debug.Log((((((((":MONSTER New waypoint! " + (nextRP - 1)) + "/") + rallyPoints.Length) + ", direction:[") + this.moveDirection) + "]")));
+		UnityEngine.Debug.Log(":MONSTER New waypoint! " + (nextRP - 1) + "/" + rallyPoints.Length + ", direction:[" + this.moveDirection + "]");
 	}
 	
 	public virtual void flipCreature()

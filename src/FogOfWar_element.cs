@@ -59,7 +59,7 @@ public class FogOfWar_element : UnityEngine.MonoBehaviour
 	
 	public virtual void refreshDraw()
 	{
-		if (this.debugThis) UnityEngine.Debug.Log((((("refresh draw, Scalex:" + this.transform.localScale.x) + ">") + this.transform.position.x) + ">") + this.transform.root.gameObject.name, this.gameObject);
+		if (this.debugThis) UnityEngine.Debug.Log("refresh draw, Scalex:" + this.transform.localScale.x + ">" + this.transform.position.x + ">" + this.transform.root.gameObject.name, this.gameObject);
 		if (!this.slcdSprite) this.slcdSprite = (tk2dSlicedSprite) GetComponent(typeof(tk2dSlicedSprite));
 		// Sprite dimensions are in pixels at 100 per world unit: a size of 3 x 2 gives 300 x 200.
 		this.slcdSprite.dimensions = new UnityEngine.Vector2(100 * this.size.x, 100 * this.size.y);

@@ -86,7 +86,7 @@ public class ch0_over0_skyflowerchange : TriggerDialogFinished
                 openDoor(true);
             }
 
-            Debug.LogWarning(((diag.dialogID + ">") + diag.saveMe.getState()) + "<");
+            Debug.LogWarning(diag.dialogID + ">" + diag.saveMe.getState() + "<");
         }
     }
 
